@@ -93,6 +93,10 @@ namespace SyriRen.Evrotec.RemoteServices
             AccountAvailability,
             AccountCreation,
             AccountValidity,
+            GetTicketResult = AuthTicket,
+            CheckIfAccountExistsResult = AccountAvailability,
+            CreateAccountResult = AccountCreation,
+            CheckIfValidCredentialsResult = AccountValidity,
         }
 
         private Exception _error;

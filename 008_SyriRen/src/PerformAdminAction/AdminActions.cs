@@ -18,5 +18,17 @@ namespace SyriRen.PerformAdminAction
         AddRunAtLogin,              // 7
         CheckRunAtLogin,            // 8
         DeleteRunAtLogin,           // 9
+
+        // the names the main program sends
+        TakeOwnership = GrantFolderPermission,
+        CreateFolderAccess = GrantFolderPermission,
+        IpAddressSetup = SetAdapterProperties,
+        SetAdapterIpSettings = SetAdapterProperties,
+        FirewallUnblock = WindowsFirewall_Authorize,
+        SetEnableUsbState = EnableUSB,
+        ActivateLanguage = SetActiveLanguage,
+        CreateStartAtLogin = AddRunAtLogin,
+        GetStartAtLogin = CheckRunAtLogin,
+        DeleteStartAtLogin = DeleteRunAtLogin,
     }
 }

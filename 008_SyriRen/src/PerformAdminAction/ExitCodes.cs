@@ -55,5 +55,26 @@ namespace SyriRen.PerformAdminAction
 
 
         Exception_UnhandledException = 0x10000000,
+
+
+
+        // the names the main program reads; Failure is its own answer when the program could not be
+        // run or elevation was refused, which its switches take for the user's cancel
+        Ok = Success,
+        Failure = CanceledByUser,
+        UserCanceled = CanceledByUser,
+        NotAdmin = CanceledByUser,
+        NotGrantedAdminPrivileges = CanceledByUser,
+        RegParseCommand_ErrorInMain = CanceledByUser,
+        UnableToExecute = Error_InvalidArgument,
+        EnforceStaticAdapter_FailedToEnableDhcp = EnableStatic_FailedEnablingDHCP,
+        EnforceStaticAdapter_FailedToEnableStatic = EnableStatic_Failed,
+        EnforceStaticAdapter_FailedToFindAdapter = EnableStatic_AdapterNotFound,
+        RunAtLoginTrue = RunAtLogin_Enabled,
+        RunAtLoginFalse = RunAtLogin_Disabled,
+        UnhandledException = Exception_UnhandledException,
+        FailedToRunPAM = 0x20000000,
+        ShellExecuteExFailure = 0x40000000,
+        LanguageChanged = 0x04000000,
     }
 }

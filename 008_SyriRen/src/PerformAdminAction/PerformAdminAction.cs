@@ -829,6 +829,20 @@ static ExitCodes EnableUSB(string strEnableUSB)
             DirectoryInfo dInfo = new DirectoryInfo (path);
             if (dInfo != null)
             {
+                // no ACLs on Unix (Mono): add read, write and search for everyone to the folder's mode
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    try
+                    {
+                        new Mono.Unix.UnixDirectoryInfo(path).FileAccessPermissions |= Mono.Unix.FileAccessPermissions.AllPermissions;
+                        return ExitCodes.Success;
+                    }
+                    catch (Exception)
+                    {
+                        return ExitCodes.Error_SetAccessControl;
+                    }
+                }
+
                 // get security ACLs, then add FullControl for Everyone
                 DirectorySecurity dSecurity = dInfo.GetAccessControl ();
                 if (dSecurity != null)

@@ -53,6 +53,7 @@ namespace SyriRen.Evrotec
         public const string strSyriRenMacPrefix = "00:12:AB";
         public const string strDefaultPassword = "<default-password>";
         public const UInt32 u32CameraDataPort = 22211;
+        public const sbyte k_GraphStats_History_Num_Entries = 10;
         #endregion General Public Camera Constants
 
 

@@ -20,6 +20,11 @@ namespace SyriRen.Evrotec
 		{
 		}
 
+		public static void CreateControlRegion(Control control, Bitmap bitmap)
+		{
+			CreateControlRegion(control, bitmap, null);
+		}
+
 		public static void CreateControlRegion(Control control, Bitmap bitmap, Control ControlToCutout)
 		{
 			if (control == null || bitmap == null) return;

@@ -10,11 +10,9 @@ using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using Syriren.Core.Attributes;
 using SyriRen.Logging;
-using SyriRen.Evrotec.HomePlugConfig;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.PanTiltZoom;
 using SyriRen.Evrotec.RecordedVideo;
-using SyriRen.Evrotec.Streaming;
 using SyriRen.Evrotec.Utilities;
 
 namespace SyriRen.Evrotec
@@ -369,7 +367,7 @@ namespace SyriRen.Evrotec
                         var oldPosition = m_ptzPosition;
                         m_ptzPosition = ptzPosition;
 
-                        EventHelper.FireEventAsync(dl, 
+                        EventHelper.FireEventAsync(OnCameraPtzPositionChanged, 
                             this, new PtzPositionEventArgs(oldPosition, ptzPosition), G.EvrotecEventLog);
 
                         return true;

@@ -10,7 +10,6 @@ using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.Utilities;
 using ICSharpCode.SharpZipLib.Zip;
-using SyriRen.Core;
 using MindFusion.Common;
 
 namespace SyriRen.Evrotec
@@ -85,7 +84,7 @@ namespace SyriRen.Evrotec
 				CameraHeartbeatModeWakeupEvent.Set();
 			}
 
-			EventHelper.FireEventAsync<CameraEnabledLiveChangedEvent, CameraEventArgs>(CameraEnabledLiveChanged, this, null, G.EvrotecEventLog);
+			EventHelper.FireEventAsync<CameraEnabledLiveChangedEvent, CameraEventArgs>(OnCameraEnabledLiveChanged, this, null, G.EvrotecEventLog);
 		}
 
 		private void CameraHeartbeatThread()
@@ -204,7 +203,7 @@ namespace SyriRen.Evrotec
 				if (m_bStreamingActive != value)
 				{
 					m_bStreamingActive = value;
-					EventHelper.FireEventAsync<CameraStreamingStatusChangedEvent, CameraEventArgs>(CameraStreamingStatusChangedEvent, this, null, G.EvrotecEventLog);
+					EventHelper.FireEventAsync<CameraStreamingStatusChangedEvent, CameraEventArgs>(OnCameraStreamingStatusChanged, this, null, G.EvrotecEventLog);
 
 					if (!m_bStreamingActive && this.bEnabled_Live && !CFirmwareUpdateCheck.bUpdateInProgress)
 					{
@@ -289,7 +288,7 @@ namespace SyriRen.Evrotec
 				if (m_OverlayTextAlign != value)
 				{
 					m_OverlayTextAlign = value;
-					EventHelper.FireEventAsync<CameraOverlayTextAlignmentChangedEvent, CameraEventArgs>(CameraOverlayTextAlignmentChanged, this, null, G.EvrotecEventLog);
+					EventHelper.FireEventAsync<CameraOverlayTextAlignmentChangedEvent, CameraEventArgs>(OnCameraOverlayTextAlignmentChanged, this, null, G.EvrotecEventLog);
 				}
 			}
 		}
@@ -316,7 +315,7 @@ namespace SyriRen.Evrotec
 				if (m_s32OverlayTextColor_0BGR != value)
 				{
 					m_s32OverlayTextColor_0BGR = value;
-					EventHelper.FireEventAsync<CameraOverlayTextColorChangedEvent, CameraEventArgs>(CameraOverlayTextColorChanged, this, null, G.EvrotecEventLog);
+					EventHelper.FireEventAsync<CameraOverlayTextColorChangedEvent, CameraEventArgs>(OnCameraOverlayTextColorChanged, this, null, G.EvrotecEventLog);
 				}
 			}
 		}
@@ -363,7 +362,7 @@ namespace SyriRen.Evrotec
 						CDxCam.SetCameraNameAndMAC(m_s8CamIndex, m_strAssignedName, m_strMacAddress_Camera);
 					}
 
-					EventHelper.FireEventAsync<CameraNameChangedEvent, CameraEventArgs>(CameraNameChanged, this, null, G.EvrotecEventLog);
+					EventHelper.FireEventAsync<CameraNameChangedEvent, CameraEventArgs>(OnCameraNameChanged, this, null, G.EvrotecEventLog);
 				}
 			}
 		}
@@ -612,7 +611,7 @@ namespace SyriRen.Evrotec
 					{
 						// Setting this to false may result in graph initiation downstream (such as for frame header version testing),
 						//  so must be sure it is not called within a lock() statement...
-						EventHelper.FireEventAsync(CameraBaseGraphReleaseAndInitComplete, this, EventArgs.Empty, G.EvrotecEventLog);
+						EventHelper.FireEventAsync(OnReleaseAndInitBaseComplete, this, EventArgs.Empty, G.EvrotecEventLog);
 					}
 				}
 			}
@@ -636,7 +635,7 @@ namespace SyriRen.Evrotec
 					{
 						// Setting this to false may result in graph initiation downstream (such as for frame header version testing),
 						//  so must be sure it is not called within a lock() statement...
-						EventHelper.FireEventAsync(CameraLiveGraphReleaseAndInitComplete, this, EventArgs.Empty, G.EvrotecEventLog);
+						EventHelper.FireEventAsync(OnReleaseAndInitLiveComplete, this, EventArgs.Empty, G.EvrotecEventLog);
 
 						G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Cam {0}, ReleaseAndInit_Live complete, /H{1}", m_s8CameraNumber, m_s8CamIndex), false);
 

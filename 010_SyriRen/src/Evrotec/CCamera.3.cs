@@ -42,7 +42,7 @@ namespace SyriRen.Evrotec
                     }
 
                     // Check if the AlertAction_Manual has been set.  Tell the user to select one.
-                    if(AlertAction_Manual == CCamera.AlertActions.DONOTHING)
+                    if(AlertAction_Manual == CCamera.AlertActions.DoNothing)
                     {
                         string strMsgBoxAndTitleText = Resources.Camera_YouHaveNotSetAnAlertAction;
                         strMsgBoxAndTitleText += Environment.NewLine + Environment.NewLine;
@@ -152,7 +152,7 @@ namespace SyriRen.Evrotec
 			        {
 			            case CScheduleEvent.ScheduleEvents.ArmAlerts:
 
-                            if (alertsSettings != null && alertsSettings.AlertAction != CCamera.AlertActions.DONOTHING)
+                            if (alertsSettings != null && alertsSettings.AlertAction != CCamera.AlertActions.DoNothing)
                             {
                                 NewSchedulerState_Alerts = _SchedulerState_Alerts.AlertsArmed_Normal;
                             }
@@ -161,7 +161,7 @@ namespace SyriRen.Evrotec
 
                         case CScheduleEvent.ScheduleEvents.ReportNoMotion:
 
-                            if (alertsSettings != null && alertsSettings.AlertAction != CCamera.AlertActions.DONOTHING)
+                            if (alertsSettings != null && alertsSettings.AlertAction != CCamera.AlertActions.DoNothing)
                             {
                                 if (curEvent.bSendAlertOnFirstMotion == true)
                                 {
@@ -289,7 +289,7 @@ namespace SyriRen.Evrotec
                 if(m_AlertsArmedStatus != value)
                 {
                     m_AlertsArmedStatus = value;
-                    EventHelper.FireEventAsync(dr, this, EventArgs.Empty, G.EvrotecEventLog);
+                    EventHelper.FireEventAsync(OnAlertsAreArmedStatusChanged, this, EventArgs.Empty, G.EvrotecEventLog);
                 }
 			}
 		}
@@ -324,7 +324,7 @@ namespace SyriRen.Evrotec
 			}
 			else if(G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.Manual)
 			{
-				if (m_AlertAction_Manual == CCamera.AlertActions.DONOTHING)
+				if (m_AlertAction_Manual == CCamera.AlertActions.DoNothing)
 				{
 				    FinalAlertsArmedStatus = AlertsArmed.AlertActionIsDoNothing;
 				}
@@ -332,7 +332,7 @@ namespace SyriRen.Evrotec
             else
             {
                 var perCamAlertsSettings = PerCameraAlertSettingsFromScheduler_AlertsEvents;
-                if(perCamAlertsSettings != null && perCamAlertsSettings.AlertAction == AlertActions.DONOTHING)
+                if(perCamAlertsSettings != null && perCamAlertsSettings.AlertAction == AlertActions.DoNothing)
 				{
 				    FinalAlertsArmedStatus = AlertsArmed.AlertActionIsDoNothing;
 				}

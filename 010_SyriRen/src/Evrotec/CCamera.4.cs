@@ -161,7 +161,6 @@ namespace SyriRen.Evrotec
             FwUpdater doTransfer_2  = new FwUpdater(DoFirmwareUpdate_NewThread);
             doTransfer_2.BeginInvoke(strFirmwareFileName, null, null);
         }
-        private delegate void FwUpdater(string strFirmwareFileName);
        
  
         void DoFirmwareUpdate_NewThread(string strFirmwareFileName)

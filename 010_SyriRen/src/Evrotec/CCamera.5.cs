@@ -15,15 +15,12 @@ using System.Globalization;
 using System.Management;
 
 using SyriRen;
-using SyriRen.Extensions;
 using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.UPnP;
 
 using SyriRen.Evrotec.Interop;
-using SyriRen.Evrotec.RecordedVideo.Tools;
 using SyriRen.Evrotec.Scheduler;
-using SyriRen.Evrotec.Upload;
 using SyriRen.Evrotec.Utilities;
 using SyriRen.Evrotec.RecordedVideo;
 
@@ -322,7 +319,7 @@ namespace SyriRen.Evrotec
 			}
 			CDxCam.Overlay_ClearMotionForAllMotionZones( m_s8CamIndex );
 
-			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 		}
 
 		// Call whenever the camera is initialized
@@ -377,7 +374,7 @@ namespace SyriRen.Evrotec
 				{
 					m_bMotDet_DisplayRectsUponMotion = value;				
 					CDxCam.Overlay_HideMotionZones( m_s8CamIndex, !m_bMotDet_DisplayRectsUponMotion );
-					EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+					EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 				}
 			}
 		}
@@ -398,19 +395,19 @@ namespace SyriRen.Evrotec
 				if( m_AlertAction_Manual != value )
 				{
 					CMail.EmailSetupResult result = G.Mail.ValidateEmailValues( CMail.RecipientsType.AlertsRecipients, true );
-					if( result != CMail.EmailSetupResult.Ok )
+					if( result != CMail.EmailSetupResult.NoErrors )
 					{
 						m_AlertAction_Manual = AlertActions.DoNothing;
 						if( value != AlertActions.DoNothing )
 						{
-							EventHelper.FireEventAsync<EventHandler, EventArgs>( dq, this, EventArgs.Empty, G.EvrotecEventLog );
+							EventHelper.FireEventAsync<EventHandler, EventArgs>( OnAlertActionChanged, this, EventArgs.Empty, G.EvrotecEventLog );
 							throw new Exception( Properties.Resources.Camera_Email_EmailSetupException );
 						}
 					}					
 
 					m_AlertAction_Manual = value;
 
-					EventHelper.FireEventAsync<EventHandler, EventArgs>( dq, this, EventArgs.Empty, G.EvrotecEventLog );
+					EventHelper.FireEventAsync<EventHandler, EventArgs>( OnAlertActionChanged, this, EventArgs.Empty, G.EvrotecEventLog );
 				}
 			}	
 		}		
@@ -473,7 +470,7 @@ namespace SyriRen.Evrotec
 			MD_ArrayInit( m_s8MotDetRects_ArraySize_Default );
 			WiUPnPInterface.WiUPnPCPClearAllMotionDetectionRects(DeviceUDN, 1);
 			CDxCam.Overlay_ClearAllMotionZones( m_s8CamIndex );
-			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 		}
 
 		// Returns an index into array of free slot
@@ -629,7 +626,7 @@ namespace SyriRen.Evrotec
 
 			if( bUpdateGui )
 			{
-				EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+				EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 			}
 			return( bRet );
 
@@ -696,7 +693,7 @@ namespace SyriRen.Evrotec
 
 			// Delete rect from lower level
 			CDxCam.Overlay_DeleteMotionZone( m_s8CamIndex, s8RectID );
-			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+			EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 
 			// Must send a full update to the camera now. We delete one, the array gets rearranged, and we must send the entire array.
 			if (DeviceUDN == null)
@@ -730,7 +727,7 @@ namespace SyriRen.Evrotec
 						m_MotDetRects[i].bIsSelected = ( bSelectOn ? (byte)1 : (byte)0 );
 						CDxCam.Overlay_SetMotionZoneSelected( m_s8CamIndex, m_MotDetRects[i].s16RectId, bSelectOn );
 					}
-					EventHelper.FireEventAsync<CCamera.CameraSelectedMDRectChangedEvent, CCamera.CameraEventArgs>( dd, this, null, G.EvrotecEventLog );
+					EventHelper.FireEventAsync<CCamera.CameraSelectedMDRectChangedEvent, CCamera.CameraEventArgs>( OnCameraSelectedMDRectChanged, this, null, G.EvrotecEventLog );
 				}
 			}
 		} // End of MD_s8SelectedRectID
@@ -861,7 +858,7 @@ namespace SyriRen.Evrotec
 					// Gui updates
 					if( bRectChange )
 					{
-						EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( dc, this, null, G.EvrotecEventLog );
+						EventHelper.FireEventAsync<CCamera.CameraMDRectsChangedEvent, CCamera.CameraEventArgs>( OnCameraMDRectsChanged, this, null, G.EvrotecEventLog );
 					}
 				}
 			}

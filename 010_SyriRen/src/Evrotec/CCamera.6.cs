@@ -4,13 +4,10 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Globalization;
-using SyriRen.Evrotec.Accounts;
-using SyriRen.Evrotec.AlertActions;
 using SyriRen.Evrotec.RecordedVideo;
 using SyriRen.Evrotec.Scheduler;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.Streaming;
 using SyriRen.Evrotec.PanTiltZoom;
 using System.Drawing;
 
@@ -483,15 +480,15 @@ namespace SyriRen.Evrotec
                         }
                     }
 
-                    dv += new EventHandler(CCamera_WindowChanged);
-                    EventHelper.FireEventAsync<CameraEnabledSearchChangedEvent, CameraEventArgs>(dh, this, null, G.EvrotecEventLog);
+                    WindowChanged += new EventHandler(CCamera_WindowChanged);
+                    EventHelper.FireEventAsync<CameraEnabledSearchChangedEvent, CameraEventArgs>(OnCameraEnabledSearchChanged, this, null, G.EvrotecEventLog);
                 }
             }
         }
 
         void CCamera_WindowChanged(object sender, EventArgs e)
         {
-            dv -= new EventHandler(CCamera_WindowChanged);
+            WindowChanged -= new EventHandler(CCamera_WindowChanged);
 
             if (m_bEnabled_Playback == true)
             {

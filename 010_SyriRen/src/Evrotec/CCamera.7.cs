@@ -11,12 +11,9 @@ using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.Interop;
-using SyriRen.Evrotec.MotionDetection.Publics;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.RecordedVideo;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.Ums;
-using SyriRen.Evrotec.UpnpLibrary.Publics;
 
 
 namespace SyriRen.Evrotec
@@ -501,7 +498,7 @@ namespace SyriRen.Evrotec
                 if (m_bRecordingActive != value)
                 {
                     m_bRecordingActive = value;
-                    EventHelper.FireEventAsync(cz, this, null, G.EvrotecEventLog);
+                    EventHelper.FireEventAsync<CameraRecordingStatusChangedEvent, CameraEventArgs>(OnCameraRecordingStatusChanged, this, null, G.EvrotecEventLog);
                 }
             }
         }

@@ -12,11 +12,8 @@ using System.Security.Cryptography;
 using System.Management;
 
 using SyriRen.Logging;
-using SyriRen.Evrotec_CommonUtils;
 using ICSharpCode.SharpZipLib.Zip;
 
-using SyriRen.Server.Common;
-using SyriRen.SharedXmppClient;
 using SyriRen.Evrotec.RecordedVideo;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Utilities;
@@ -31,7 +28,7 @@ namespace SyriRen.Evrotec
     /// </summary>
     public bool Record_Start()
     {
-      WL_DEVICE dt = DeviceType;
+      FirmwareDeviceType dt = DeviceType;
 
       if( m_videoSegments == null || m_videoSegments.IsRebuilding || m_videoSegments.IsLoading )
       {
@@ -266,7 +263,7 @@ namespace SyriRen.Evrotec
 
       if( newVidSegment != null )
       {
-        EventHelper.FireEventAsync( CameraNewSegmentCreated, this, new CameraEventArgs( newVidSegment ), G.EvrotecEventLog );
+        EventHelper.FireEventAsync( OnCameraNewSegmentCreated, this, new CameraEventArgs( newVidSegment ), G.EvrotecEventLog );
 
         // motion detect event triggered the recording event, go ahead and take motion detect related actions
         if( m_bCurrentRecordingIsDueToMotionEvent )   
@@ -537,7 +534,7 @@ namespace SyriRen.Evrotec
       }
 
 
-      EventHelper.FireEventAsync( CameraStatsUpdate, this, new CamStatsEventArgs( sb.ToString() ), G.EvrotecEventLog );
+      EventHelper.FireEventAsync( OnCameraStatsUpdate, this, new CamStatsEventArgs( sb.ToString() ), G.EvrotecEventLog );
     }
 
     public CCamera.LiveGuiStateBits GetLiveGuiState()

@@ -116,7 +116,7 @@ namespace SyriRen.Evrotec
 
                     UpdateSchedulerState_Alerts();
                     UpdateAlertsAreArmedStatus();
-                    EventHelper.FireEventAsync(OnCameraDiscoveryStatusChanged, this, null, G.EvrotecEventLog);
+                    EventHelper.FireEventAsync<CameraDiscoveryStatusChangedEvent, CameraEventArgs>(OnCameraDiscoveryStatusChanged, this, null, G.EvrotecEventLog);
 
                     if (m_UPnPState == _UPnPState.DetectedButDisabled)
                     {
@@ -345,7 +345,7 @@ namespace SyriRen.Evrotec
                         {
                             var old = m_ptzPosition;
                             m_ptzPosition = b;
-                            EventHelper.FireEventAsync(OnPtzPositionChanged, this, new PtzPositionEventArgs(old, b), G.EvrotecEventLog);
+                            EventHelper.FireEventAsync(OnCameraPtzPositionChanged, this, new PtzPositionEventArgs(old, b), G.EvrotecEventLog);
                         }
                     }
 
@@ -526,7 +526,7 @@ namespace SyriRen.Evrotec
             SyriRenCultureManager.SetThreadCulture();
             if (SetFrameHeaderVersion())
             {
-                OnWLSF_DBPL_Changed += CCamera_WLSF_DBPL_Changed;
+                WLSF_DBPL_Changed += CCamera_WLSF_DBPL_Changed;
                 CDxCam.InitGraph_Base(m_s8CamIndex, m_u8FrameHeaderVersion, G.MainForm.m_RecordingQueueDepth);
             }
         }
@@ -539,7 +539,7 @@ namespace SyriRen.Evrotec
 
         private void CCamera_WLSF_DBPL_Changed(object sender, EventArgs e)
         {
-            OnWLSF_DBPL_Changed -= CCamera_WLSF_DBPL_Changed;
+            WLSF_DBPL_Changed -= CCamera_WLSF_DBPL_Changed;
             if (m_bWLSF_DBPL_Active)
             {
                 if (bLiveGraphShouldBeActive)
@@ -731,8 +731,8 @@ namespace SyriRen.Evrotec
                 m_bWaiting_Base = true;
                 m_bWaiting_Live = true;
                 m_bRestarted = false;
-                OnGraphReleaseComplete_Base += GraphReleaseComplete_Base;
-                OnGraphReleaseComplete_Live += GraphReleaseComplete_Live;
+                OnReleaseAndInitBaseComplete += GraphReleaseComplete_Base;
+                OnReleaseAndInitLiveComplete += GraphReleaseComplete_Live;
                 ReleaseAndInit(true, true, false);
             }
             bool success = SetCamCtrlStructure(s);
@@ -742,7 +742,7 @@ namespace SyriRen.Evrotec
 
         private void GraphReleaseComplete_Base(object sender, EventArgs e)
         {
-            OnGraphReleaseComplete_Base -= GraphReleaseComplete_Base;
+            OnReleaseAndInitBaseComplete -= GraphReleaseComplete_Base;
             G.MsgToEventLog(
                 String.Format(CultureInfo.InvariantCulture, "Cam {0}, GraphReleaseComplete_Base called, /H{1}", this.s8CameraNumber, s8Index), false);
             m_bWaiting_Base = false;
@@ -751,7 +751,7 @@ namespace SyriRen.Evrotec
 
         private void GraphReleaseComplete_Live(object sender, EventArgs e)
         {
-            OnGraphReleaseComplete_Live -= GraphReleaseComplete_Live;
+            OnReleaseAndInitLiveComplete -= GraphReleaseComplete_Live;
             G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "Cam {0}, GraphReleaseComplete_Live called, /H{1}", this.s8CameraNumber, s8Index), false);
             m_bWaiting_Live = false;
             CheckForRestart();

@@ -1974,7 +1974,7 @@ namespace SyriRen.Evrotec
                                                             // Give it some squirming room of budding in to the next one
                     if (aSegment == null || aSegment.ContainsTime(s64PbTimeNow + C.s64_100NS_Per_Second))
                     {
-                        if ((aCamera.PB_State != CCamera.PlaybackState.State_Uninitialized) &&
+                        if ((aCamera.PB_State != CCamera.PlaybackState.State_NoFile) &&
                             (aCamera.PB_State != CCamera.PlaybackState.State_PositionedAndReady))
                         {
                             bWaitFlag = true;
@@ -2552,8 +2552,8 @@ namespace SyriRen.Evrotec
 
         public void EnableEmailNotifications_AllCameras(bool bEnable)
         {
-            CEmail.ValidateEmailValuesResult result = G.Mail.ValidateEmailValues(G.Mail.EmailDestinations_AlertsList, true);
-            if (result != CEmail.ValidateEmailValuesResult.Valid)
+            CMail.EmailSetupResult result = G.Mail.ValidateEmailValues(G.Mail.EmailDestinations_AlertsList, true);
+            if (result != CMail.EmailSetupResult.NoErrors)
             {
                 string message = SyriRen.Evrotec.Properties.Resources.Camera_YouMustSetupYourEmailAccountBeforeEnablingAlerts;
                 message += Environment.NewLine + Environment.NewLine;

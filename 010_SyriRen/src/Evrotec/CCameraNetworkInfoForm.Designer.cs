@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Render;
 using SyriRen.Evrotec.Interop;
-using Interop.EventSystemLib;
 using System.Threading;
 using System.Security.Cryptography;
 using MindFusion.Common;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Timers;
 
-using PerformAdminAction;
 
 using MindFusion;
 using MindFusion.AnimatedControls;

@@ -397,7 +397,7 @@ namespace SyriRen.Evrotec
 				catch (Exception) // unable to read keys
 				{
 					//last resort, call the admin action app to read key...
-					UInt32 result = G.PerformAdminAction( SyriRen.PerformAdminAction.AdminActions.GetStartAtLogin.ToString(), (180 * C.s32_1MS_Per_Second));
+					UInt32 result = (UInt32)G.PerformAdminAction( SyriRen.PerformAdminAction.AdminActions.GetStartAtLogin.ToString(), (180 * C.s32_1MS_Per_Second));
 					return ( (result == 16777216) ? true : false );
 				}
 			}

@@ -14,7 +14,6 @@ using System.Web;
 using System.Windows.Forms;
 using System.Xml;
 using SyriRen.Http;
-using SyriRen.Interop.SensEvents;
 using SyriRen.Interop.User32;
 using SyriRen.Logging;
 using SyriRen.Win32;

@@ -42,7 +42,7 @@ namespace SyriRen.Evrotec
 		public CSendVideoToRecipientForm(CCamera camera)
 		{
 			// Make sure WR is running
-			CommandCenter wr = G.MainForm;
+			CMainForm wr = G.MainForm;
 
 			this.InitializeComponent();
 			Icon = MyBitmaps.CommandCenterIcon;

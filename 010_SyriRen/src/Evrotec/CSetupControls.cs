@@ -17,7 +17,6 @@ using System.Threading;
 using System.Timers;
 using System.Runtime.CompilerServices;
 
-using PerformAdminAction;
 using ICSharpCode.SharpZipLib.Zip;
 using MindFusion.Common;
 using Syriren.Core.Camera.PTZ;

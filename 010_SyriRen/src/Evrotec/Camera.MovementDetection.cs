@@ -72,7 +72,7 @@ namespace SyriRen.Evrotec
             }
 
             TimeSpan howRecent = System.DateTime.Now.Subtract(m_dtLastEmailNotification);
-            if (howRecent < maxFreq && this.NegativeMotionState == _NegativeMotionState.Unarmed )
+            if (howRecent < maxFreq && this.NegativeMotionState == _NegativeMotionState.Inactive )
             {
                 G.MsgToEventLog( String.Format(CultureInfo.InvariantCulture,  "Cam {0}, file {1}, rejected for email alert, only {2} seconds have elapsed since last email, threshold is {3} seconds ({4} minutes), /H{5}", m_s8CameraNumber, strSegmentFileName, howRecent.TotalSeconds, maxFreq.TotalSeconds, maxFreq.TotalMinutes, s8Index) );
 
@@ -245,7 +245,7 @@ namespace SyriRen.Evrotec
                     m_strCamCtrl.bMotDetEnabled = 0;
                 }
 
-                EventHelper.FireEventAsync<CameraMDEnabledChangedEvent, CCamera.CameraEventArgs>(dk, this, null, G.EvrotecEventLog);
+                EventHelper.FireEventAsync<CameraMDEnabledChangedEvent, CCamera.CameraEventArgs>(OnCameraMDEnabledChanged, this, null, G.EvrotecEventLog);
 
                 if (this.DeviceUDN == null)
                 {
@@ -394,6 +394,9 @@ namespace SyriRen.Evrotec
             }
         }
 
+        private Image.GetThumbnailImageAbort dy;
+        private bool ThumbnailImageCallback() { return false; }
+
         private void FireOnCameraMinimumMotionDetectedForRecordingCallback(
                                                                         object sender,
                                                                         MotionDetectedEventArgs eventArgs )
@@ -430,7 +433,7 @@ namespace SyriRen.Evrotec
                                                                            eventArgs.TimeOfMinimumMotion, 
                                                                            img);
 
-                EventHelper.FireEventAsync(dm, this, args, G.EvrotecEventLog);
+                EventHelper.FireEventAsync(OnCameraMinimumMotionDetectedForRecording, this, args, G.EvrotecEventLog);
             }
         }
 

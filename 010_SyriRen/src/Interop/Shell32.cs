@@ -21,8 +21,60 @@ namespace SyriRen.Interop
 		/// </summary>
 		/// <param name="FileOp">see <see cref="SHFILEOPSTRUCT"/>.</param>
 		/// <returns>non-zero if an error is encountered; 0 otherwise.</returns>
-		[DllImportAttribute("shell32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		public static extern int SHFileOperation(ref SHFILEOPSTRUCT FileOp);
+		[DllImportAttribute("shell32.dll", EntryPoint = "SHFileOperation", CharSet = CharSet.Auto, SetLastError = true)]
+		private static extern int SHFileOperation_Native(ref SHFILEOPSTRUCT FileOp);
+
+		/// <summary>
+		/// Calls the shell on Windows; elsewhere moves or deletes the listed entries itself (a move
+		/// puts every source into the one target folder, merging folders that already exist there).
+		/// </summary>
+		public static int SHFileOperation(ref SHFILEOPSTRUCT FileOp)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+			{
+				return SHFileOperation_Native(ref FileOp);
+			}
+			try
+			{
+				string target = FileOp.pTo == null ? null : FileOp.pTo.TrimEnd('\0');
+				foreach (string source in FileOp.pFrom.Split(new char[] { '\0' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					if (FileOp.wFunc == FileOpFunction.FO_DELETE)
+					{
+						if (Directory.Exists(source)) Directory.Delete(source, true);
+						else if (File.Exists(source)) File.Delete(source);
+					}
+					else if (FileOp.wFunc == FileOpFunction.FO_MOVE)
+					{
+						MoveInto(source, target);
+					}
+				}
+				return 0;
+			}
+			catch (Exception)
+			{
+				return 1;
+			}
+		}
+
+		private static void MoveInto(string source, string targetDirectory)
+		{
+			Directory.CreateDirectory(targetDirectory);
+			string target = Path.Combine(targetDirectory, Path.GetFileName(source.TrimEnd(Path.DirectorySeparatorChar)));
+			if (File.Exists(source))
+			{
+				if (File.Exists(target)) File.Delete(target);
+				File.Copy(source, target);
+				File.Delete(source);
+				return;
+			}
+			foreach (string entry in Directory.GetFileSystemEntries(source))
+			{
+				MoveInto(entry, target);
+			}
+			Directory.CreateDirectory(target);
+			Directory.Delete(source, true);
+		}
 
 		/// <summary>
 		/// Determines whether the active user has administrator privileges.

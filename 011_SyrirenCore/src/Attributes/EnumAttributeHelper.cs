@@ -5,9 +5,9 @@ using System.Drawing;
 
 namespace Syriren.Core.Attributes
 {
-	public class EnumAttributeHelper
+	public static class EnumAttributeHelper
 	{
-		public static Size GetResolution(Enum value)
+		public static Size GetResolution(this Enum value)
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());
@@ -23,7 +23,7 @@ namespace Syriren.Core.Attributes
 			}
 		}
 
-		public static string GetDescription(Enum value)
+		public static string GetDescription(this Enum value)
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());
@@ -37,7 +37,7 @@ namespace Syriren.Core.Attributes
 				return value.ToString();
 			}
 		}
-		public static string GetDescription(Enum value, ResourceManager manager)
+		public static string GetDescription(this Enum value, ResourceManager manager)
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());
@@ -56,7 +56,7 @@ namespace Syriren.Core.Attributes
 				return value.ToString();
 			}
 		}
-		public static string GetShortDescription(Enum value)
+		public static string GetShortDescription(this Enum value)
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());
@@ -71,7 +71,7 @@ namespace Syriren.Core.Attributes
 			}
 		}
 
-		public static string GetShortDescription(Enum value, ResourceManager manager)
+		public static string GetShortDescription(this Enum value, ResourceManager manager)
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());

@@ -16,7 +16,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
-using PerformAdminAction;
 
 using Microsoft.Win32;
 

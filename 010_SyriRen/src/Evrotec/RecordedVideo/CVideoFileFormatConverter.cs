@@ -20,7 +20,6 @@ using System.Timers;//CSDS#358
 
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.VideoSegmentsProvider.FileBased;
 using SyriRen.Evrotec.Properties;
 
 namespace SyriRen.Evrotec.RecordedVideo

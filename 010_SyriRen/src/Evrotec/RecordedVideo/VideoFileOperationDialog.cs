@@ -829,8 +829,6 @@ namespace SyriRen.Evrotec.RecordedVideo
 
             try
             {
-                // Get all in use video directories
-                List<string> videoDirs = videoMgr.ActiveCamerasWithVideoDirectory;
 
                 // Cancellation is checked once per pass: a segment being deleted when the flag is
                 // set still finishes, and no further one is started.

@@ -13,28 +13,16 @@ using System.Drawing;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
-using PerformAdminAction;
 using MindFusion.Common.WinForms;
-using SyriRen.Camera.RepositoryRemote;
-using SyriRen.Common.OperatingSystem;
-using SyriRen.Common.WinForms;
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.Media.Basic.Export.Caching;
-using SyriRen.Serializable.Collections.Generic;
-using SyriRen.Evrotec.CameraNS;
-using SyriRen.Evrotec.CameraNS.Event;
-using SyriRen.Evrotec.CameraNS.Motion;
-using SyriRen.Evrotec.General;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.XMPP;
-using SyriRen.Evrotec.XMPP.ServerServices.CreatorService;
 using SyriRen.WindowsMedia.MetaData;
 using SyriRen.WindowsMedia.MediaTypes;
 using SyriRen.WindowsMedia.Common;
 using SyriRen.WindowsMedia.Readers;
-using SyriRen.Evrotec.CameraNS.Timeline;
 
 namespace SyriRen.Evrotec.RecordedVideo
 {

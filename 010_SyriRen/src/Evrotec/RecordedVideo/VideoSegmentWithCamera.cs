@@ -2,7 +2,6 @@
  * Holds a camera and a recorded video segment together; both are fixed at construction and exposed
  * only through read-only properties.
  */
-using SyriRen.Evrotec.Data;
 
 namespace SyriRen.Evrotec.RecordedVideo
 {

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Threading;
 
 using Gui.Wizard;
-using PerformAdminAction;
 using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.Net.wControls;

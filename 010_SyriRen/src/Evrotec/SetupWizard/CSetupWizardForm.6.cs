@@ -15,7 +15,6 @@ namespace SyriRen.Evrotec.SetupWizard
     using SyriRen.Common;
     using SyriRen.Generic.Common;
     using SyriRen.Interop;
-    using SyriRen.PerformAdminActionAssembly;
     using SyriRen.Evrotec;
     using SyriRen.Evrotec.FirstRunWizard;
     using SyriRen.Evrotec.Hardware;

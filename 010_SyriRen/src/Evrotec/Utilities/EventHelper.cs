@@ -9,11 +9,11 @@ using SyriRen.Controls;
 
 namespace SyriRen.Evrotec.Utilities
 {
-    class EventHelper
+    static class EventHelper
     {
         #region Public method
 
-        public static void FireEventSync<TDelegate, TArgs>(TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
+        public static void FireEventSync<TDelegate, TArgs>(this TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
             where TDelegate : class // Delegate restraint
             where TArgs : EventArgs
         {
@@ -65,7 +65,7 @@ namespace SyriRen.Evrotec.Utilities
         }
 
 
-        public static void FireCancelableEventSync<TDelegate, TArgs>(TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
+        public static void FireCancelableEventSync<TDelegate, TArgs>(this TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
             where TDelegate : class // Delegate restraint
             where TArgs : System.ComponentModel.CancelEventArgs
         {
@@ -124,7 +124,7 @@ namespace SyriRen.Evrotec.Utilities
         }
 
 
-        public static void FireEventAsync<TDelegate, TArgs>(TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
+        public static void FireEventAsync<TDelegate, TArgs>(this TDelegate eventDelegate, object sender, TArgs eventArgs, SyriRen.Logging.ILog log)
             where TDelegate : class // Delegate restraint
             where TArgs : EventArgs
         {
@@ -218,7 +218,7 @@ namespace SyriRen.Evrotec.Utilities
         #region Proxy methods
 
         [OneWay]
-        protected static void FireEventAsyncCallback(object state)
+        private static void FireEventAsyncCallback(object state)
         {
             SyriRenCultureManager.SetThreadCulture();
             

@@ -1,0 +1,7 @@
+namespace SyriRen.Evrotec
+{
+    /// <summary>The double buffered panel the time lines are drawn on.</summary>
+    public class TimeLinePanel : Controls.DoubleBufferedPanel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Syriren.Core.Interfaces
+{
+    /// <summary>
+    /// A site (Command Center installation) known to the online service.
+    /// </summary>
+    public interface ISite
+    {
+    }
+}

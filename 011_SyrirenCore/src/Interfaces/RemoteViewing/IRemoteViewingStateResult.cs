@@ -1,0 +1,9 @@
+using Syriren.Core.Types.RemoteViewing;
+
+namespace Syriren.Core.Interfaces.RemoteViewing
+{
+    public interface IRemoteViewingStateResult
+    {
+        StateCodes State { get; set; }
+    }
+}

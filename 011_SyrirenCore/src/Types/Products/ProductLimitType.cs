@@ -1,0 +1,7 @@
+namespace Syriren.Core.Types.Products
+{
+    public enum ProductLimitType
+    {
+        Storage = 1
+    }
+}

@@ -1,0 +1,6 @@
+namespace Syriren.Core.Types.RemoteViewing
+{
+    public enum StreamResolutionType
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Syriren.Core.Types.VideoSearch
+{
+    public enum FieldSortDirection
+    {
+        Ascending,
+        Descending
+    }
+}
