@@ -5,7 +5,6 @@ using Coversant.SoapBox.Core;
 using Coversant.SoapBox.Core.IQ;
 using Syriren.Core.Interfaces;
 using Syriren.Core.Interfaces.Device;
-using Syriren.Core.Interfaces.Device.Version;
 using Syriren.Core.Types;
 using Syriren.Core.Types.XMPP;
 

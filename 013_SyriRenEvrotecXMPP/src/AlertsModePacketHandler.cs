@@ -247,7 +247,7 @@ namespace SyriRen.Evrotec.XMPP
 
                         List<KeyValuePair<string, string>> alertsModes = new List<KeyValuePair<string, string>>();
                         string activeAlertsMode = string.Empty;
-                        AlertsModeGetResult result = m_alertsModeGetHandler(out alertsModes, out activeAlertsMode);
+                        AlertsModeGetResult result = m_alertsModeGetHandler(ref alertsModes, ref activeAlertsMode);
 
                         resultPacket.ActiveAlertsMode = activeAlertsMode;
                         resultPacket.AlertsModes = alertsModes;

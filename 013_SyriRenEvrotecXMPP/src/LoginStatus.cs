@@ -21,6 +21,36 @@ namespace SyriRen.Evrotec.XMPP
 
         [ShortDescription("LoginStatus_Disconnecting_ShortDescription", "Disconnecting")]
         [Description("LoginStatus_Disconnecting_Description", "Command Center is disconnecting from remote viewing.")]
-        Disconnecting = 3
+        Disconnecting = 3,
+
+        [ShortDescription("LoginStatus_Disconnected_ShortDescription", "Disconnected")]
+        NotLoggedIn = Disconnected,
+
+        [ShortDescription("LoginStatus_Disconnecting_ShortDescription", "Disconnecting")]
+        LoggedOut = Disconnecting,
+
+        [ShortDescription("LoginStatus_AttemptingConnection_ShortDescription", "Attempting Connection")]
+        LoginInProgress = AttemptingConnection,
+
+        [ShortDescription("LoginStatus_AttemptingConnection_ShortDescription", "Attempting Connection")]
+        Connecting = AttemptingConnection,
+
+        [ShortDescription("LoginStatus_AttemptingConnection_ShortDescription", "Attempting Connection")]
+        Connected_PreLogin = AttemptingConnection,
+
+        [ShortDescription("LoginStatus_AttemptingConnection_ShortDescription", "Attempting Connection")]
+        PROCESSING = AttemptingConnection,
+
+        [ShortDescription("LoginStatus_AttemptingConnection_ShortDescription", "Attempting Connection")]
+        ACCOUNT_ONLY = AttemptingConnection,
+
+        [ShortDescription("LoginStatus_Connected_ShortDescription", "Connected")]
+        LoggedIn = Connected,
+
+        [ShortDescription("LoginStatus_Connected_ShortDescription", "Connected")]
+        Connected_LoggedIn = Connected,
+
+        [ShortDescription("LoginStatus_Connected_ShortDescription", "Connected")]
+        LOGIN = Connected
     }
 }

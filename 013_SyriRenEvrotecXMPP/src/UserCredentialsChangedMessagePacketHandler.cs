@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Reflection;
 using System.Globalization;
-using Syriren.Core.Utilities;
 using Syriren.XMPP.Coversant2007.Packets.RemoteViewing;
 using Coversant.SoapBox.Base;
 using Coversant.SoapBox.Core;

@@ -1,9 +1,7 @@
 using System;
 using Coversant.SoapBox.Base;
-using SyriRen.Diagnostics;
 using SyriRen.Logging;
 using System.Threading;
-using SyriRen.VideoIndex;
 using Syriren.XMPP.Coversant2007.Packets.RemoteViewing;
 using Coversant.SoapBox.Core;
 using System.Globalization;

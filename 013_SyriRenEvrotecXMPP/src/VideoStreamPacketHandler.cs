@@ -1,10 +1,8 @@
 using System;
 using Coversant.SoapBox.Base;
-using SyriRen.Diagnostics;
 using SyriRen.Logging;
 using System.Diagnostics;
 using System.Threading;
-using SyriRen.VideoIndex;
 using Syriren.XMPP.Coversant2007.Packets.RemoteViewing;
 using Coversant.SoapBox.Core;
 using System.Globalization;
@@ -255,7 +253,7 @@ namespace SyriRen.Evrotec.XMPP
 
 						bool durationValid = false;
 						TimeSpan duration = new TimeSpan();
-						response.State = m_endVideoStreamHandler(out durationValid, out duration);
+						response.State = m_endVideoStreamHandler(ref durationValid, ref duration);
 						response.Duration = duration;
 						response.DurationValid = durationValid;
 

@@ -11,7 +11,11 @@ namespace SyriRen.Evrotec.XMPP
         Success,
         CameraUnexpectedError,
         CameraWithMacAddressNotFound,
-        CameraNotDetected
+        CameraNotDetected,
+        Ok = Success,
+        UnexpectedError = CameraUnexpectedError,
+        CameraNotFound = CameraWithMacAddressNotFound,
+        CameraNotReady = CameraNotDetected
     }
 
     /// <summary>
@@ -22,7 +26,10 @@ namespace SyriRen.Evrotec.XMPP
         Success,
         CameraUnexpectedError,
         CameraWithMacAddressNotFound,
-        CameraNotDetected
+        CameraNotDetected,
+        Ok = Success,
+        CameraNotFound = CameraWithMacAddressNotFound,
+        CameraNotReady = CameraNotDetected
     }
     #endregion
 
@@ -35,7 +42,9 @@ namespace SyriRen.Evrotec.XMPP
         Success,
         UnexpectedError,
         CameraWithMacAddressNotFound,
-        NoSearchableCamerasFound
+        NoSearchableCamerasFound,
+        NotFoundError = NoSearchableCamerasFound,
+        RequestedCameraNotFoundError = CameraWithMacAddressNotFound
     }
     /// <summary>
     /// Request enum for VidoeSearchpacket
@@ -53,7 +62,8 @@ namespace SyriRen.Evrotec.XMPP
         Success,
         UnexpectedError,
         CameraWithMacAddressNotFound,
-        BadQuery
+        BadQuery,
+        NoSearchableCamerasProvidedError = CameraWithMacAddressNotFound
     }
 
 
@@ -71,7 +81,9 @@ namespace SyriRen.Evrotec.XMPP
         Success,
         NullOrEmptyArgumentException,
         InvalidModeException,
-        UnexpectedError
+        UnexpectedError,
+        NullOrEmptyArg = NullOrEmptyArgumentException,
+        InputArgInvalid = InvalidModeException
     }
     #endregion
 }

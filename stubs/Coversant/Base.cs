@@ -31,7 +31,11 @@ namespace Coversant.SoapBox.Base
 			if (From != null) root.SetAttribute("from", From.ToString());
 			if (ID != null) root.SetAttribute("id", ID);
 			if (!HideCultureInfo && Culture != null && Culture.Name.Length > 0)
-				root.SetAttribute("lang", "http://www.w3.org/XML/1998/namespace", Culture.Name);
+			{
+				XmlAttribute lang = root.OwnerDocument.CreateAttribute("xml", "lang", "http://www.w3.org/XML/1998/namespace");
+				lang.Value = Culture.Name;
+				root.Attributes.Append(lang);
+			}
 		}
 
 		public virtual void SetProperties(XmlNode properties)

@@ -147,7 +147,7 @@ namespace Coversant.SoapBox.Core
 				if (features["session", "urn:ietf:params:xml:ns:xmpp-session"] != null)
 					LoginIQ("<session xmlns='urn:ietf:params:xml:ns:xmpp-session'/>");
 			}
-			catch (IOException e) when (e.InnerException is SocketException se && se.SocketErrorCode == SocketError.TimedOut)
+			catch (IOException e) when (e.InnerException is SocketException se && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock))
 			{
 				throw new Base.TimeoutException("The server did not answer the login in time");
 			}

@@ -138,7 +138,7 @@ class Program
             foreach (char c in user.ToLowerInvariant())
                 node.Append(" \"&'/:<>@\\".IndexOf(c) >= 0 ? "\\" + ((int)c).ToString("x2") : c.ToString());
             ProcessStartInfo psi = new ProcessStartInfo("prosodyctl") { UseShellExecute = false };
-            psi.Arguments = "register \"" + node.ToString().Replace("\\", "\\\\") + "\" " + prosodyHost + " \"" + password.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
+            psi.Arguments = "register \"" + node + "\" " + prosodyHost + " \"" + password.Replace("\"", "\\\"") + "\"";
             using (Process p = Process.Start(psi)) p.WaitForExit();
         }
         return "SUCCESS";
@@ -185,7 +185,7 @@ class Program
         // Unpaid: no account here holds a storage product, so its quota is 0 bytes.
         const long quota = 0;
         string message = size > quota
-            ? "<Message type=\"error\">The video (" + size + " bytes) exceeds the online storage quota (" + quota + " bytes).</Message>"
+            ? "<Message type=\"error\">The upload (" + size + " bytes) exceeds the online storage quota (" + quota + " bytes).</Message>"
             : "<Message type=\"success\"/>";
         Reply(ctx, 200, "text/xml; charset=utf-8", "<?xml version=\"1.0\" encoding=\"utf-8\"?><VideoFileUploadResponse xmlns=\"urn:syriren.com:video:upload:response\">" + message + "</VideoFileUploadResponse>");
     }

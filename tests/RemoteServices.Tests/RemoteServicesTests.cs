@@ -13,20 +13,31 @@ using Xunit;
 
 public sealed class WebServiceFixture : IDisposable
 {
-    public readonly string BaseUrl;
-    readonly Process _process;
+    readonly int _port = FreePort();
+    Process _process;
 
     public WebServiceFixture()
     {
-        int port = FreePort();
-        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebService.exe");
-        _process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + port) { UseShellExecute = false, RedirectStandardOutput = true });
-        Assert.StartsWith("Listening", _process.StandardOutput.ReadLine());
-        BaseUrl = "http://127.0.0.1:" + port + "/";
+        WriteConfig("http://127.0.0.1:" + _port + "/");
+        Start();
         // The simulated router that the NAT stand-in finds (stubs/native/WiUPnPNAT.c).
         Environment.SetEnvironmentVariable("WIUPNPNAT_ROUTER", "Acme|R-1|100|Acme router|1.2|127.0.0.1|198.51.100.7");
         WiUPnPNATInterface.Init();
         WiUPnPNATInterface.bEnableUPnPNAT = true;
+    }
+
+    public void Start()
+    {
+        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebService.exe");
+        _process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + _port) { UseShellExecute = false, RedirectStandardOutput = true });
+        Assert.StartsWith("Listening", _process.StandardOutput.ReadLine());
+    }
+
+    public void Stop()
+    {
+        _process.Kill();
+        _process.WaitForExit();
+        _process.Dispose();
     }
 
     public static int FreePort()
@@ -38,26 +49,29 @@ public sealed class WebServiceFixture : IDisposable
         return port;
     }
 
-    /// <summary>Writes the program's appSettings into the running configuration file.</summary>
-    public static void WriteConfig(string serviceBaseUrl)
+    /// <summary>
+    /// Writes the program's appSettings as its configuration file. The test host has no entry assembly, so once a
+    /// web-service proxy exists Mono's System.Web configuration reads them from System.Web.dll.config in the base directory.
+    /// </summary>
+    static void WriteConfig(string serviceBaseUrl)
     {
-        Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-        string[][] settings = {
-            new[] { "wsUrl", serviceBaseUrl + "EvrotecService30.asmx" }, new[] { "wsConnectionTestUrl", serviceBaseUrl + "ConnectionTest.asmx" },
-            new[] { "ServiceLoginUrl", serviceBaseUrl + "Login" }, new[] { "VideoUploadUrl", serviceBaseUrl + "Upload" } };
-        foreach (string[] setting in settings)
+        string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings>" +
+            "<add key=\"wsUrl\" value=\"" + serviceBaseUrl + "EvrotecService30.asmx\"/>" +
+            "<add key=\"wsConnectionTestUrl\" value=\"" + serviceBaseUrl + "ConnectionTest.asmx\"/>" +
+            "<add key=\"ServiceLoginUrl\" value=\"" + serviceBaseUrl + "Login\"/>" +
+            "<add key=\"VideoUploadUrl\" value=\"" + serviceBaseUrl + "Upload\"/>" +
+            "</appSettings></configuration>";
+        File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Web.dll.config"), xml);
+        if (Type.GetType("Mono.Runtime") == null)
         {
-            config.AppSettings.Settings.Remove(setting[0]);
-            config.AppSettings.Settings.Add(setting[0], setting[1]);
+            File.WriteAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, xml);
+            ConfigurationManager.RefreshSection("appSettings");
         }
-        config.Save(ConfigurationSaveMode.Modified);
-        ConfigurationManager.RefreshSection("appSettings");
     }
 
     public void Dispose()
     {
-        _process.Kill();
-        _process.Dispose();
+        Stop();
     }
 }
 
@@ -68,7 +82,6 @@ public class RemoteServicesTests : IClassFixture<WebServiceFixture>
     public RemoteServicesTests(WebServiceFixture service)
     {
         _service = service;
-        WebServiceFixture.WriteConfig(service.BaseUrl);
     }
 
     static RemoteAdapterWS NewAdapter()
@@ -143,11 +156,26 @@ public class RemoteServicesTests : IClassFixture<WebServiceFixture>
     [Fact]
     public void CallWhileServiceIsDownReportsTheError()
     {
-        WebServiceFixture.WriteConfig("http://127.0.0.1:" + WebServiceFixture.FreePort() + "/");
         RemoteAdapterWS ws = NewAdapter();
-        CreateAccountEventArgs e = Await(ws, () => ws.CheckAccountAvailability(NewUser()));
-        Assert.Equal(CreateAccountEventArgs.EventTypes.AccountAvailability, e.EventType);
-        Assert.IsType<WebException>(e.Error);
+        bool accountEvent = false;
+        ws.CreateAccountEvent += (s, e) => accountEvent = true;
+        _service.Stop();
+        try
+        {
+            // The completion handler reads the failed call's Result, which throws: the adapter reports ExceptionEvent
+            // (the wizard's "unable to contact server" path).
+            using (ManualResetEvent failed = new ManualResetEvent(false))
+            {
+                ws.ExceptionEvent += (s, e) => failed.Set();
+                ws.CheckAccountAvailability(NewUser());
+                Assert.True(failed.WaitOne(20000), "no ExceptionEvent");
+            }
+            Assert.False(accountEvent);
+        }
+        finally
+        {
+            _service.Start();
+        }
     }
 
     [Fact]

@@ -1179,7 +1179,7 @@ namespace SyriRen.Evrotec
 
             // Don't mess with the USB adapter when using the setup wizard, or when not using LAN.
             if (G.CameraMgr.u8NumCamerasExpected <= 0 || G.MainForm.bFirstRunWizardActive ||
-                G.MainForm.NetworkConnectionType != CMainForm.NetworkConnectionTypes.LAN)
+                G.MainForm.NetworkConnectionType != CMainForm.NetworkConnectionTypes.SyriRenUSB)
             {
                 return result;
             }

@@ -10,7 +10,6 @@ using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.Utilities;
 using ICSharpCode.SharpZipLib.Zip;
-using MindFusion.Common;
 
 namespace SyriRen.Evrotec
 {

@@ -20,7 +20,7 @@ namespace SyriRen.Evrotec
                 {
                     // Check if the email setup is complete.
                     if (G.Mail.ValidateEmailValues(G.Mail.EmailDestinations_AlertsList, true) !=
-                        SyriRenMailMessageValidationResult.Valid)
+                        CMail.EmailSetupResult.NoErrors)
                     {
                         // The email setup isn't complete.  Display a message, and give the user the opportunity to 
                         // correct the problem.
@@ -252,7 +252,7 @@ namespace SyriRen.Evrotec
                 {
 			        if(e.Event.AffectsCamera(this))
 			        {
-                        if(e.Type == CScheduler.SchedulerEventArgs.EventType.EventStart)
+                        if(e.Type == CScheduler.SchedulerEventArgs.EventType.EventBegin)
                         {
                             NegativeMotionState = _NegativeMotionState.Armed_NotSatisfied;
                         }
@@ -318,7 +318,7 @@ namespace SyriRen.Evrotec
             {
 				FinalAlertsArmedStatus = AlertsArmed.AlertsManuallyDisabled;
 			}
-			else if (G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) != SyriRenMailMessageValidationResult.Valid)
+			else if (G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) != CMail.EmailSetupResult.NoErrors)
 			{
 				FinalAlertsArmedStatus = AlertsArmed.EmailSetupNotComplete;
 			}
@@ -498,7 +498,7 @@ namespace SyriRen.Evrotec
 		    {
 
 			    // C API folder must already exist.
-                string full_path = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}\\{1}.wmv", PersistentVideoSubFolder, strTruncatedVideoFileName);
+                string full_path = Path.Combine(PersistentVideoSubFolder, strTruncatedVideoFileName + ".wmv");
 
                 long s64_StartTime_100NSec = C.s64_Email_ClipStartTime_100NSec;
 

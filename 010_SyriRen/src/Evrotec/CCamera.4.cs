@@ -686,11 +686,11 @@ namespace SyriRen.Evrotec
                                                     Resources.Camera_FileName_ImageFromVideo,
                                                     FileSystemHelpers.SanitizeStringForUseInFileName(strCamNameNotNullOrEmpty),
                                                     createdTime);
-                string strFileName_Bmp = String.Format(CultureInfo.CurrentCulture, "{0}\\{1}.bmp", strCameraDirectory, strFileName);
+                string strFileName_Bmp = Path.Combine(strCameraDirectory, strFileName + ".bmp");
 
                 if (CDxCam.CaptureImage_FromClip(strInputFileName_WMV, strFileName_Bmp, s64FileOffset) >= 0)
                 {
-                    string strFileName_Jpeg = String.Format(CultureInfo.CurrentCulture, "{0}\\{1}.jpg", strCameraDirectory, strFileName);
+                    string strFileName_Jpeg = Path.Combine(strCameraDirectory, strFileName + ".jpg");
                     ConvertBmpToJpeg(strFileName_Bmp, strFileName_Jpeg, quality);
                     
 

@@ -180,7 +180,7 @@ namespace SyriRen.Evrotec
 				string dir = G.VideoFileManager.EnsureCameraVideoDirectory( this );
 				if( !String.IsNullOrEmpty( dir ) )
 				{
-					fileNameWritten = String.Format( CultureInfo.CurrentCulture, "{0}\\{1}.jpg", dir, defaultFileName );
+					fileNameWritten = Path.Combine( dir, defaultFileName + ".jpg" );
 
 					hbitmap = CDxCam.VMR_GetCurrentImage_AsBitmap( s8Index, G.MainForm.DvssMode );
 					if( hbitmap != IntPtr.Zero )

@@ -19,7 +19,6 @@ using MindFusion.Scheduling;
 
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.Evrotec.Configuration;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.Utilities;
 

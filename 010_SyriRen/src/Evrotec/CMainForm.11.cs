@@ -8,6 +8,7 @@ using Syriren.Core;
 using SyriRen.Logging;
 
 using SyriRen.Evrotec.Alerts;
+using SyriRen.Evrotec.Scheduler;
 using SyriRen.Evrotec.Utilities;
 using SyriRen.Evrotec.Properties;
 
@@ -197,7 +198,7 @@ namespace SyriRen.Evrotec
 					PersSubObj.AlertArmExitDelay, m_AlertArmExitDelay.Minutes);
 				sw.WriteLine(sOut);
 
-				bool bAlertsManuallyArmed = (G.Scheduler.UserAssignedAlertsMode == eAlertArmMode.Arm)
+				bool bAlertsManuallyArmed = (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
 					|| m_bCountdownToManualAlertArmingActive;
 				sOut =
 					String.Format(CultureInfo.InvariantCulture, "{0}:{1}:{2}:{3}",

@@ -11,25 +11,18 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using MindFusion.Scheduling.WinForms;
-using MindFusion.Common;
 
 using SyriRen.Logging;
-using SyriRen.Evrotec.Actions;
 
 using SyriRen.Evrotec.RemoteServices;
-using SyriRen.Evrotec.RemoteServices.Components;
 
 using SyriRen.Interop;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.Camera;
 using SyriRen.Evrotec.Scheduler;
 using SyriRen.Evrotec.Alerts;
 
-using SyriRen.Evrotec.XMPPClient;
-using SyriRen.Evrotec.XMPPClient.Commands;
 
 namespace SyriRen.Evrotec
 {

@@ -7,13 +7,8 @@ using System.Drawing;
 using System.Timers;
 
 
-using MindFusion;
-using MindFusion.AnimatedControls;
 
-using SyriRen.VideoControlInterfaces;
 using SyriRen.Logging;
-using SyriRen.ExternalVideoSourceInterface;
-using SyriRen.Evrotec.Cameras;
 using SyriRen.Evrotec.PanTiltZoom;
 
 using System.Diagnostics.CodeAnalysis;

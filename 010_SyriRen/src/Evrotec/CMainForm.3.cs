@@ -111,7 +111,7 @@ namespace SyriRen.Evrotec
          {
             aCamera.UpdateSchedulerState_Alerts();
             aCamera.UpdateAlertsAreArmedStatus();
-            CCamera.AlertsArmedStatuses AlertsArmedStatus = aCamera.AlertsArmedStatus;
+            CCamera.AlertsArmed AlertsArmedStatus = aCamera.AlertsArmedStatus;
             strToolTipText = EnumAttributeHelper.GetDescription(aCamera.AlertsArmedStatus, Evrotec.Properties.Resources.ResourceManager);
             bAlertsEnabled = aCamera.bAlertsAreArmed;
          }

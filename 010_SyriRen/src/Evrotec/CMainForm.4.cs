@@ -13,7 +13,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using Microsoft.Win32;
 
-using MindFusion.Common;
 
 using SyriRen;
 using SyriRen.Interop;

@@ -13,19 +13,14 @@ using System.Security.Principal;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml;
-using SyriRen.Http;
-using SyriRen.Interop.User32;
+using static SyriRen.Interop.User32;
 using SyriRen.Logging;
-using SyriRen.Win32;
 using SyriRen.Evrotec.Alerts;
-using SyriRen.Evrotec.ExportStrategy;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.PanTiltZoom;
 using SyriRen.Evrotec.RemoteServices;
 using SyriRen.Evrotec.RemoteServices.UPnPNATInterface;
 using SyriRen.Evrotec.XMPP;
-using BootAction = SyriRen.Evrotec.RemoteServices.BootAction;
-using CDateSelector = MindFusion.Common.CDateSelector;
 
 #region Imports
 

@@ -15,7 +15,6 @@ namespace SyriRen.Evrotec
     using SyriRen.Evrotec.Interop;
     using SyriRen.Evrotec.RecordedVideo;
     using SyriRen.Evrotec.RemoteServices.UPnPNATInterface;
-    using SyriRen.Threads;
 
     public partial class CMainForm : Form, System.Windows.Forms.IMessageFilter
     {
@@ -71,7 +70,7 @@ namespace SyriRen.Evrotec
 
                 if (G.EvrotecEventLog.IsOpen)
                 {
-                    G.EvrotecEventLog.Write (SyriRen.Logging.LogLevel.ERROR, strError);
+                    G.EvrotecEventLog.Write (SyriRen.Logging.LogLevel.Error, strError);
                 }
             }
             finally
@@ -206,9 +205,9 @@ namespace SyriRen.Evrotec
                     CDxCam.SetDvssMode (m_DvssMode);
                     Enable_Timer_Update (false);
                     Enable_Timer_Watchdog (true);
-                    if (OnModeChanging != null)
+                    if (OnDvssModeChanged_Phase1 != null)
                     {
-                        OnModeChanging (m_DvssMode);
+                        OnDvssModeChanged_Phase1 (m_DvssMode);
                     }
 
                     // Setup analog clock for current mode
@@ -239,9 +238,9 @@ namespace SyriRen.Evrotec
 
                     Button_LiveSearch_UpdateGui ();
 
-                    if (OnModeChanged != null)
+                    if (OnDvssModeChanged_Phase2 != null)
                     {
-                        OnModeChanged (m_DvssMode);
+                        OnDvssModeChanged_Phase2 (m_DvssMode);
                     }
 
                     SetJogWheel (0);
@@ -317,7 +316,8 @@ namespace SyriRen.Evrotec
                         ref bDontShowAgain,
                         true,
                         20,
-                        true);
+                        true,
+                        null);
                 }
                 else
                 {
@@ -542,7 +542,7 @@ namespace SyriRen.Evrotec
                 }
 
                 // Don't overlay forms if firstrun wizard has not been dismissed
-                if (CMainForm.bFirstRunWizardActive == true)
+                if (this.bFirstRunWizardActive == true)
                 {
                     return false;
                 }

@@ -7,8 +7,6 @@ using System.Timers;
 using System.Windows.Forms;
 using SyriRen;
 using SyriRen.Logging;
-using SyriRen.Security;
-using SyriRen.Timer;
 using SyriRen.UPnP;
 using System.Xml.Serialization;
 
@@ -360,7 +358,7 @@ namespace SyriRen.Evrotec {
 
 		public void SelectCameraForPtzControl( CCamera camera )
 		{
-			if ( DvssMode == ParentApp.TContextModes.DMode &&
+			if ( DvssMode == DvssModes.LiveView &&
 				PanTiltZoomControls.IsPtzControlAvailable )
 			{
 				PanTiltZoomControls.SelectCameraForPtzControl( camera );

@@ -10,16 +10,9 @@ using System.Reflection;
 using System.Security.Permissions;
 using System.Threading;
 using System.Windows.Forms;
-using SyriRen.Data;
-using SyriRen.Diagnostics;
 using SyriRen.Interop;
-using SyriRen.RemoteServices;
-using SyriRen.Requests;
-using SyriRen.Security.GUID;
-using SyriRen.Evrotec.AlarmEvents;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.RecordedVideo;
-using SyriRen.Evrotec.Zones;
 using User32 = SyriRen.Interop.User32;
 
 
@@ -203,12 +196,6 @@ namespace SyriRen.Evrotec
             {
                 thrParent.Start(dtMonthBeforeUserAction);
             }
-        }
-        private enum DayOrNight
-        {
-            Is_Invalid = 0,
-            Is_Daylight = 1,
-            Is_NightTime = 2
         }
         private void ComputeBoldedDates_WorkerThread(object o)
         {

@@ -511,7 +511,6 @@ namespace SyriRen.Evrotec
 
             SyriRen.Evrotec.Interop.ReportCrash.TestCrash(SyriRen.Evrotec.Interop.ReportCrash.TestTypes.DereferenceNull);
         }
-        public delegate void Delegate_String_Bool_SByte(string text, bool bClear, SByte s8SecondsToLive);
         public void TextToInfoPanel(string text, bool bClear, SByte s8SecondsToLive)
         {
             if (this.InvokeRequired)

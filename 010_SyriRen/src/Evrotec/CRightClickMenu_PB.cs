@@ -407,9 +407,9 @@ namespace SyriRen.Evrotec
 
                if (c != null)
                {
-                  // If it passes (CMail.EmailValidationResult.Valid), show form
+                  // If it passes (CMail.EmailSetupResult.NoErrors), show form
                   if ((G.Mail.ValidateEmailValues(CMail.RecipientsType.SendToRecipients, false)
-                     == CMail.EmailValidationResult.Valid))
+                     == CMail.EmailSetupResult.NoErrors))
                   {
                      CSendVideoToRecipientForm frmSendVideoToRecipient =
                         new CSendVideoToRecipientForm(c);

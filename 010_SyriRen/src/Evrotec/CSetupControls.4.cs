@@ -3,10 +3,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
-using SyriRen.IO;
-using SyriRen.Net;
-using SyriRen.Net.FtpUtils;
-using SyriRen.Evrotec.HelperClasses;
 using SyriRen.Controls;
 using SyriRen.Logging;
 

@@ -18,20 +18,14 @@ using System.Timers;
 using System.Runtime.CompilerServices;
 
 using ICSharpCode.SharpZipLib.Zip;
-using MindFusion.Common;
-using Syriren.Core.Camera.PTZ;
 using Syriren.Core.Types;
 using Timer = System.Timers.Timer;
 
 using SyriRen.Controls;
 using SyriRen.Controls.PieChart;
-using SyriRen.RemoteViewing;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Alerts;
-using SyriRen.Evrotec.XMPP.Core;
-using SyriRen.Evrotec.XMPP.Core.UPNP;
 
-using SyrirenEvents;
 using Syriren.Core;
 
 using System.ComponentModel;

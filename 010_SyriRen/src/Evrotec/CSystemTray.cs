@@ -800,6 +800,12 @@ namespace SyriRen.Evrotec
 
                 Type	t = m_NotifyIcon.GetType();
 
+                // Mono's NotifyIcon has no such hook: there the menu is shown at the mouse position.
+                if (t.GetMethod("ShowContextMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) == null)
+                {
+                    m_NotifyIconMenu.Show(this, PointToClient(Cursor.Position));
+                }
+                else
                 t.InvokeMember("ShowContextMenu",
                                 System.Reflection.BindingFlags.NonPublic
                                     | System.Reflection.BindingFlags.Instance

@@ -2,7 +2,6 @@ namespace SyriRen.Evrotec
 {
     #region using directives
 
-    using Calendar;
     using Microsoft.Win32;
     using SyriRen.PerformAdminAction;
     using SyriRen.Logging;
@@ -25,9 +24,7 @@ namespace SyriRen.Evrotec
     using System.Windows.Forms;
     using SyriRen.Interop;
     using SyriRen.LUKSDK.DeviceStack;
-    using SyriRen.Security;
     using SyriRen.UPnP.Authentication;
-    using SyriRen.Evrotec.AlarmDetection;
     using SyriRen.Evrotec.Interop;
     using SyriRen.Evrotec.RecordedVideo;
     using SyriRen.Evrotec.RemoteViewing;
@@ -712,9 +709,7 @@ namespace SyriRen.Evrotec
 
         private static string GetSettingsFolder(Environment.SpecialFolder specialFolder)
         {
-            String strParentFolder = String.Format(CultureInfo.InvariantCulture,
-                                                   "{0}\\{1}",
-                                                   Application.CompanyName,
+            String strParentFolder = Path.Combine(Application.CompanyName,
                                                    Application.ProductName);
 
             String strTargetFolder = Path.Combine(Environment.GetFolderPath(specialFolder), strParentFolder);
@@ -852,7 +847,7 @@ namespace SyriRen.Evrotec
             return (diff64);
         }
 
-        public static void MsgToEventLog(string message, bool isAbnormal)
+        public static void MsgToEventLog(string message, bool isAbnormal = false)
         {
             if (EvrotecEventLog != null)
             {

@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 
-using SyriRen.Runtime;
 using SyriRen.Interop;
 using SyriRen.Controls;
 

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
-using SyriRen.Collections.Specialized;
 using SyriRen.Controls;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Properties;

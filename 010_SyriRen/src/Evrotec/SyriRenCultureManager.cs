@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Threading;
 using System.Xml.XPath;
-using Syriren.Core.Utility;
 using SyriRen.Logging;
 using SyriRen.PerformAdminAction;
 using Microsoft.Win32;

@@ -8,7 +8,6 @@
 using System;
 using System.Reflection;
 using SyriRen.Logging;
-using CommonBase;
 using System.Net.Mail;
 
 

@@ -343,10 +343,10 @@ namespace SyriRen.Evrotec
         protected bool CheckOSSessionLockedState()
         {
             bool result = false;
-            nint hDesktop = Interop.User32.OpenDesktop("default", Interop.User32.DesktopControlFlags.DF_NONE, false, Interop.User32.DesktopAccessFlags.DESKTOP_SWITCHDESKTOP);
+            nint hDesktop = SyriRen.Interop.User32.OpenDesktop("default", SyriRen.Interop.User32.DesktopControlFlags.DF_NONE, false, SyriRen.Interop.User32.DesktopAccessFlags.DESKTOP_SWITCHDESKTOP);
             if (hDesktop != IntPtr.Zero)
             {
-                bool bSucceeded = Interop.User32.SwitchDesktop(hDesktop);
+                bool bSucceeded = SyriRen.Interop.User32.SwitchDesktop(hDesktop);
                 
                 if (bSucceeded == true)
                 {
@@ -361,7 +361,7 @@ namespace SyriRen.Evrotec
                     G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "The desktop is locked."), true);
                 }
 
-                Interop.User32.CloseDesktop(hDesktop);
+                SyriRen.Interop.User32.CloseDesktop(hDesktop);
                 hDesktop = IntPtr.Zero;
             }
             else
@@ -378,7 +378,7 @@ namespace SyriRen.Evrotec
             bool result = false;
 
             uint sysVal = 0;
-            if (Interop.User32.SystemParametersInfoUInt(Interop.User32.SystemParametersInfoActions.SPI_GETSCREENSAVERRUNNING, 0, ref sysVal, 0))
+            if (SyriRen.Interop.User32.SystemParametersInfoUInt(SyriRen.Interop.User32.SystemParametersInfoActions.SPI_GETSCREENSAVERRUNNING, 0, ref sysVal, 0))
             {
                 // Determine if a screen saver is currently running
                 result = sysVal != 0;
@@ -404,8 +404,8 @@ namespace SyriRen.Evrotec
             if (this.m_isXpOrLater)
             {
                 // determine the session IDs so we can get our own state
-                ourSessionId = Interop.Wtsapi32.GetCurrentSessionId();
-                uint consoleSessionId = Interop.Wtsapi32.WTSGetActiveConsoleSessionId();
+                ourSessionId = SyriRen.Interop.Wtsapi32.GetCurrentSessionId();
+                uint consoleSessionId = SyriRen.Interop.Wtsapi32.WTSGetActiveConsoleSessionId();
 
                 // we're not the console session
                 if ((consoleSessionId == UInt32.MaxValue) || (ourSessionId != consoleSessionId))
@@ -423,9 +423,9 @@ namespace SyriRen.Evrotec
                 else
                 {
                     // yes, we're the console session; what's the session state?
-                    Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS connectState = Interop.Wtsapi32.GetSessionState(ourSessionId);
+                    SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS connectState = SyriRen.Interop.Wtsapi32.GetSessionState(ourSessionId);
 
-                    if ((connectState != Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) && (connectState != Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
+                    if ((connectState != SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) && (connectState != SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
                     {
                         // log this once
                         if (m_logActiveSessionMessage == true)
@@ -600,13 +600,13 @@ namespace SyriRen.Evrotec
         {
             if (m_registeredSessionNotifications && m_hWnd != IntPtr.Zero)
             {
-                Interop.Wtsapi32.WTSUnRegisterSessionNotification(m_hWnd);
+                SyriRen.Interop.Wtsapi32.WTSUnRegisterSessionNotification(m_hWnd);
                 m_registeredSessionNotifications = false;
             }
             m_hWnd = this.Handle;
             if (this.m_isXpOrLater && m_hWnd != IntPtr.Zero)
             {
-                m_registeredSessionNotifications = Interop.Wtsapi32.WTSRegisterSessionNotification(m_hWnd, 1);
+                m_registeredSessionNotifications = SyriRen.Interop.Wtsapi32.WTSRegisterSessionNotification(m_hWnd, 1);
             }
 
             base.OnHandleChange();
@@ -616,7 +616,7 @@ namespace SyriRen.Evrotec
         {
             if (m_registeredSessionNotifications && m_hWnd != IntPtr.Zero)
             {
-                Interop.Wtsapi32.WTSUnRegisterSessionNotification(m_hWnd);
+                SyriRen.Interop.Wtsapi32.WTSUnRegisterSessionNotification(m_hWnd);
                 m_registeredSessionNotifications = false;
             }
 
@@ -789,14 +789,14 @@ namespace SyriRen.Evrotec
         protected void OnWtsSessionChange(ref Message message, ref bool handled)
         {
             // retrieve our session ID
-            uint ourSessionId = Interop.Wtsapi32.GetCurrentSessionId();
+            uint ourSessionId = SyriRen.Interop.Wtsapi32.GetCurrentSessionId();
 
             // decode the wParam (the kind of change) and lParam (the session ID)
             int wParam = (int)message.WParam;
             uint eventSessionId = (uint)((int)message.LParam);
 
             // get the current session state
-            Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS connectState = Interop.Wtsapi32.GetSessionState(ourSessionId);
+            SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS connectState = SyriRen.Interop.Wtsapi32.GetSessionState(ourSessionId);
 
             // only process session changes for our session
             if (ourSessionId != eventSessionId)
@@ -810,7 +810,7 @@ namespace SyriRen.Evrotec
 
             switch (wParam)
             {
-                case Interop.Wtsapi32.WTS_SESSION_CONSOLE_CONNECT:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_CONSOLE_CONNECT:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} was connected to the console session.", eventSessionId), false);
 
@@ -819,7 +819,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_CONSOLE_DISCONNECT:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_CONSOLE_DISCONNECT:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} was disconnected from the console session.", eventSessionId), false);
 
@@ -828,7 +828,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_REMOTE_CONNECT:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_REMOTE_CONNECT:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} was connected to the remote session.", eventSessionId), false);
 
@@ -837,7 +837,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_REMOTE_DISCONNECT:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_REMOTE_DISCONNECT:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} was disconnected from the remote session.", eventSessionId), false);
 
@@ -846,7 +846,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_LOGON:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_LOGON:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: A user has logged on to session {0}.", eventSessionId), false);
 
@@ -855,7 +855,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_LOGOFF:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_LOGOFF:
                     {
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: A user has logged off session {0}.", eventSessionId), false);
 
@@ -864,10 +864,10 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_LOCK:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_LOCK:
                     {
                         // event handling...  this event can be passed with the wrong state; check for the correct states and drop the event otherwise
-                        if ((connectState == Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) || (connectState == Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
+                        if ((connectState == SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) || (connectState == SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
                         {
                             G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} has been locked.", eventSessionId), false);
                             HandleSessionLock(eventSessionId);
@@ -879,10 +879,10 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_UNLOCK:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_UNLOCK:
                     {
                         // event handling...  this event can be passed with the wrong state; check for the correct states and drop the event otherwise
-                        if ((connectState == Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) || (connectState == Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
+                        if ((connectState == SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSActive) || (connectState == SyriRen.Interop.Wtsapi32.WTS_CONNECTSTATE_CLASS.WTSConnected))
                         {
                             G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} has been unlocked.", eventSessionId), false);
                             HandleSessionUnlock(eventSessionId);
@@ -894,7 +894,7 @@ namespace SyriRen.Evrotec
                         break;
                     }
 
-                case Interop.Wtsapi32.WTS_SESSION_REMOTE_CONTROL:
+                case SyriRen.Interop.Wtsapi32.WTS_SESSION_REMOTE_CONTROL:
                     {
                         // only logged
                         G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "WM_WTSSESSION_CHANGE: Session {0} has changed its remote controlled status.", eventSessionId), false);

@@ -58,7 +58,7 @@ namespace SyriRen.Evrotec
                 SyriRenCultureManager.UICulture.Name);
             string filename = string.Format(CultureInfo.InvariantCulture, _xmlFileLocalName,
                 SyriRenCultureManager.UICulture.Name);
-            string localFilename = Path.Combine(EvrotecGlobal.GetSettingsPerApplicationFolder(), filename);
+            string localFilename = Path.Combine(G.GetSettingsPerApplicationFolder(), filename);
 
             // Construct the xml configuration file
             m_urlsConfig = new XmlConfigurationFile(xmlSelectionNamespaces,
@@ -99,11 +99,11 @@ namespace SyriRen.Evrotec
 
         public static void LaunchUrlInWebBrowser(string url)
         {
-            if (EvrotecGlobal.MainForm != null)
+            if (G.MainForm != null)
             {
-                if (EvrotecGlobal.MainForm.InvokeRequired)
+                if (G.MainForm.InvokeRequired)
                 {
-                    EvrotecGlobal.MainForm.BeginInvoke(new LaunchLinkInWebBrowserDelegate(LaunchUrlInWebBrowser), url);
+                    G.MainForm.BeginInvoke(new LaunchLinkInWebBrowserDelegate(LaunchUrlInWebBrowser), url);
                     return;
                 }
 
@@ -133,7 +133,7 @@ namespace SyriRen.Evrotec
                     }
                     catch (Exception)
                     {
-                        EvrotecGlobal.MainForm.ShowModalMessageBox(
+                        G.MainForm.ShowModalMessageBox(
                             string.Format(CultureInfo.CurrentCulture,
                                 Properties.Resources.UrlManager_LaunchUrlInWebBrowser_Error_Message, url),
                                     Properties.Resources.UrlManager_LaunchUrlInWebBrowser_Error_Title,
@@ -220,7 +220,7 @@ namespace SyriRen.Evrotec
                 }
                 catch (Exception e)
                 {
-                    EvrotecGlobal.EvrotecEventLog.Write(string.Format(CultureInfo.InvariantCulture,
+                    G.EvrotecEventLog.Write(string.Format(CultureInfo.InvariantCulture,
                         "Unexpected exception in {0}.{1}.\r\n{2}",
                         MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().Name, e));
                 }
@@ -235,7 +235,7 @@ namespace SyriRen.Evrotec
 
         private static void m_urlsConfig_NewRevisionDownloaded(object sender, EventArgs e)
         {
-            EventHelper.FireEventAsync(NewXmlFileDownloaded, sender, e, EvrotecGlobal.EvrotecEventLog);
+            EventHelper.FireEventAsync(NewXmlFileDownloaded, sender, e, G.EvrotecEventLog);
         }
         #endregion
 

@@ -33,5 +33,10 @@ namespace Syriren.Core.Types
         {
             return new StorageSpace(a.TotalBytes + b.TotalBytes, a.ProtectedBytes + b.ProtectedBytes, a.UnprotectedBytes + b.UnprotectedBytes);
         }
+
+        public static StorageSpace operator -(StorageSpace a, StorageSpace b)
+        {
+            return new StorageSpace(a.TotalBytes - b.TotalBytes, a.ProtectedBytes - b.ProtectedBytes, a.UnprotectedBytes - b.UnprotectedBytes);
+        }
     }
 }

@@ -12,7 +12,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using MindFusion.Scheduling;
-using SyriRen.Drawing;
 using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Scheduler;

@@ -21,33 +21,21 @@ using Microsoft.Win32;
 
 using SyriRen;
 using SyriRen.Interop;
-using SyriRen.ExceptionReporting;
 using SyriRen.Logging;
-using SyriRen.Diagnostics;
-using SyriRen.Network;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.Interop;
-using SyriRen.Evrotec.MultipleNics;
-using SyriRen.Evrotec.Outlook;
 using SyriRen.Evrotec.RecordedVideo;
 using SyriRen.Evrotec.RemoteServices;
 using SyriRen.Evrotec.RemoteServices.UPnP;
 using SyriRen.Evrotec.RemoteServices.UPnPNATInterface;
 using SyriRen.Evrotec.RemoteViewing;
-using SyriRen.Evrotec.Resources;
-using SyriRen.Evrotec.Updates;
 using SyriRen.Evrotec.Utilities;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.XMPP;
 
 using Syriren.Core;
 using Syriren.Core.Attributes;
-using Syriren.Core.Data;
-using Syriren.Core.Exceptions;
-using Syriren.Core.Remote;
-using Syriren.Core.Security;
 using Syriren.Core.Types.RemoteViewing;
-using Syriren.Core.Utils.DateTime;
 
 namespace SyriRen.Evrotec.Diagnostics
 {

@@ -1208,7 +1208,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                     {
                         m_fileProgressCount++;
                         
-                        string strVideo = String.Format(CultureInfo.InvariantCulture, @"{0}\F_{1:D6}.wmv", dirFullName, tmpNumber);
+                        string strVideo = Path.Combine(dirFullName, String.Format(CultureInfo.InvariantCulture, "F_{0:D6}.wmv", tmpNumber));
                         if (!File.Exists(strVideo))
                         {
                             continue;
@@ -1345,7 +1345,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                     try
                     {
                         osp = (OldTxtSegmentParams)oldTxtSegmentSortedList.GetByIndex(index);
-                        string strVideo = String.Format(CultureInfo.InvariantCulture, @"{0}\F_{1:D6}.wmv", dirFullName, osp.fileNumber);
+                        string strVideo = Path.Combine(dirFullName, String.Format(CultureInfo.InvariantCulture, "F_{0:D6}.wmv", osp.fileNumber));
                         if (!File.Exists(strVideo))
                         {
                             continue;

@@ -626,7 +626,7 @@ namespace SyriRen.Evrotec.RecordedVideo
             if (!String.IsNullOrEmpty(cameraVideoDirectory))
             {
                 DateTime segmentStartTime = segment.StartTime;
-                return String.Format(CultureInfo.InvariantCulture, "{0}\\{1:D4}\\{2:D2}\\{3:D2}\\{4}", cameraVideoDirectory, segmentStartTime.Year, segmentStartTime.Month, segmentStartTime.Day, segment.FileName);
+                return Path.Combine(cameraVideoDirectory, segmentStartTime.Year.ToString("D4", CultureInfo.InvariantCulture), segmentStartTime.Month.ToString("D2", CultureInfo.InvariantCulture), segmentStartTime.Day.ToString("D2", CultureInfo.InvariantCulture), segment.FileName);
             }
         }
 

@@ -13,7 +13,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
-using MindFusion.Common.WinForms;
 using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Interop;

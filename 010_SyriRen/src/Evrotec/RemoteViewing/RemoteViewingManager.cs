@@ -17,7 +17,7 @@ using Syriren.Core.Types;
 using Syriren.Core.Types.Products;
 using Syriren.Core.Types.RemoteViewing;
 using SyriRen.Interop;
-using SyriRen.Interop.User32;
+using static SyriRen.Interop.User32;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.Properties;

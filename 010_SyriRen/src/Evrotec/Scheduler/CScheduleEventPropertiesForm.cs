@@ -16,12 +16,8 @@ using MindFusion.Scheduling;
 using SyriRen.Controls;
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.Utility;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.Controls;
-using SyriRen.Syriren.Core.SyrirenUtility;
-using SyriRen.Syriren.Core.SyrirenUtility.Patterns;
-using SyriRen.Evrotec.ServiceMgt;
 using Syriren.Core.Attributes;
 
 namespace SyriRen.Evrotec.Scheduler

@@ -17,7 +17,6 @@ using MindFusion.Scheduling;
 using MindFusion.Scheduling.WinForms;
 using System.Xml;
 using System.IO;
-using MindFusion.Common;
 using System.Text;
 using System.Globalization;
 using System.Reflection;

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Globalization;
-using SyriRen.Evrotec.Syriren_v3_0;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Controls;
 

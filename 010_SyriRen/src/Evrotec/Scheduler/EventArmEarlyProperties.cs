@@ -18,7 +18,6 @@ using SyriRen.Controls;
 using SyriRen.Logging;
 using SyriRen.Evrotec.Controls;
 using SyriRen.Evrotec.Properties;
-using SyriRen.Versioning;
 
 using Syriren.Core.Attributes;
 using Syriren.Core;

@@ -19,7 +19,6 @@ using SyriRen.Controls;
 using SyriRen.Interop;
 using SyriRen.Evrotec.Controls;
 using RC = SyriRen.Evrotec.Properties.Resources;
-using SyriRen.Evrotec.Reports;
 using System.Globalization;
 
 namespace SyriRen.Evrotec.Scheduler {

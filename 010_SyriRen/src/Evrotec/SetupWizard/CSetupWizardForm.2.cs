@@ -20,11 +20,9 @@ using SyriRen.Logging;
 using SyriRen.Evrotec.Interop;
 using Microsoft.Win32;
 using Syriren.Core;
-using SyriRen.Evrotec.Common_XMPP;
 using SyriRen.Evrotec.FirstRunWizard;
 using SyriRen.Evrotec.Properties;
 
-using CFRWProperties = SyriRen.Evrotec.FirstRunWizard.Properties;
 
 namespace SyriRen.Evrotec.SetupWizard
 {

@@ -6,10 +6,7 @@ using System.Threading;
 using System.Net.NetworkInformation;
 using System.Globalization;
 
-using SyriRen.HomePlug;
 using SyriRen.Interop;
-using SyriRen.Network;
-using SyriRen.Network.RemoteServer;
 using SyriRen.Evrotec.FirstRunWizard;
 using SyriRen.Evrotec.SetupWizard;
 

@@ -10,13 +10,7 @@ using System.Threading;
 using Gui.Wizard;
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.Net.wControls;
-using SyriRen.Net.wFormPieces.UserControls;
-using SyriRen.Themes;
-using SyriRen.Utilities;
 using SyriRen.Evrotec.FirstRunWizard;
-using SyriRen.Evrotec.MainForm;
-using SyriRen.Evrotec.ProductNumbers;
 using SyriRen.Evrotec.RecordedVideo;
 using Syriren.Core;
 

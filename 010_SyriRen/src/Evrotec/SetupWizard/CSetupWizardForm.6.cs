@@ -10,18 +10,12 @@ namespace SyriRen.Evrotec.SetupWizard
     using System.Windows.Forms;
     using System.Linq;
     using System.Xml.Serialization;
-    using Calendar;
     using ICSharpCode.SharpZipLib.Zip;
-    using SyriRen.Common;
-    using SyriRen.Generic.Common;
     using SyriRen.Interop;
     using SyriRen.Evrotec;
     using SyriRen.Evrotec.FirstRunWizard;
-    using SyriRen.Evrotec.Hardware;
     using SyriRen.Evrotec.Interop;
     using SyriRen.Evrotec.RemoteServices;
-    using SyriRen.Zone.Interop;
-    using SyriRen.Zone;
 
     unsafe public partial class CSetupWizardForm : Form
     {

@@ -7,21 +7,13 @@ using System.Text;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using Calendar.NET;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
-using SyriRen.Core.Http;
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.System;
 using SyriRen.Evrotec.FirstRunWizard;
-using SyriRen.Evrotec.HomeNetworkDiagnostics;
-using SyriRen.Evrotec.Http;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.RemoteServices;
-using SyriRen.Evrotec.Signing;
-using SyriRen.Evrotec.Upnp;
-using SyriRen.Evrotec.Xmpp;
 using FirstRunWizardResources = SyriRen.Evrotec.FirstRunWizard.FirstRunWizardResources;
 
 

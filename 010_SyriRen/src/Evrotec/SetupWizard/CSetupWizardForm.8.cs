@@ -15,7 +15,6 @@ using System.Management;
 using System.Timers;
 using System.Security;
 using System.Security.Permissions;
-using MindFusion.Common;
 using SyriRen.Logging; 
 
  //WMI
@@ -24,13 +23,8 @@ using Microsoft.Win32;
 
 //Local references
 using SyriRen.Evrotec;
-using SyriRen.Common.SetupWizard;
-using SyriRen.Evrotec.UPnP;
 using SyriRen.Evrotec.Diagnostics;
 using SyriRen.Evrotec.FirstRunWizard;
-using SyriRen.Evrotec.Data;
-using SyriRen.Evrotec.Backup;
-using SyriRen.Evrotec.RVSetup;
  
 namespace SyriRen.Evrotec.SetupWizard
 {

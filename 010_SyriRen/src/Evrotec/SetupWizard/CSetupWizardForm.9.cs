@@ -12,7 +12,7 @@ using SyriRen.Evrotec.FirstRunWizard;
 using SyriRen.Evrotec.RemoteServices;
 using SyriRen.Evrotec.RemoteServices.com.selnevik.services_3.EvrotecService;
 
-using SyriRen.Gui.Wizard;
+using Gui.Wizard;
 
 namespace SyriRen.Evrotec.SetupWizard
 {

@@ -9,7 +9,7 @@ using System.Threading;
 using System.Collections.Generic;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.Zip;
-using SyriRen.Gui.Wizard;
+using Gui.Wizard;
 using SyriRen.Logging;
 using SyriRen.Evrotec.RemoteServices;
 

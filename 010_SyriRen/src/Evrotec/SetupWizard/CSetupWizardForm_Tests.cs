@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using SyriRen.Interop;
 using SyriRen.Logging;
-using SyriRen.Utilities;
 using SyriRen.Evrotec.FirstRunWizard;
 using SyriRen.Evrotec.Interop;
 
