@@ -1027,7 +1027,17 @@ namespace SyriRen.Evrotec.Interop
             if (index >= 0 && index != s.PlaybackFrame)
             {
                 s.PlaybackFrame = index;
-                Show(s, Decode(s.Playback, index));
+                try
+                {
+                    Show(s, Decode(s.Playback, index));
+                }
+                catch (Exception e)
+                {
+                    // the file went away (deleted, moved) under the reader: its playback ends
+                    if (s_debugMessage != null) s_debugMessage("DxCam playback of " + s.Playback.Path + " stopped: " + e.Message, true);
+                    ClosePlayback(s);
+                    return;
+                }
                 if (playing && !s.StartSent)
                 {
                     s.StartSent = true;

@@ -210,7 +210,8 @@ namespace SyriRen.WindowsMedia.Common
 
         public void Flush()
         {
-            if (m_file == null || !m_writable) throw new COMException("No file is open for writing.", WMFSDKFunctions.NS_E_FILE_OPEN_FAILED);
+            if (m_file == null) throw new COMException("No file is open.", WMFSDKFunctions.NS_E_FILE_OPEN_FAILED);
+            if (!m_writable) return;
             try
             {
                 m_file.SaveTrailer();

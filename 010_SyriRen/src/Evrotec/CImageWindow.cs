@@ -11,7 +11,7 @@ namespace SyriRen.Evrotec
 	/// <summary>
 	/// One video tile of a window layout. The video engine renders a camera's live or playback video into the
 	/// tile's window handle; the tile itself sizes and places itself (tiled, or filling the layout in full view),
-	/// and paints the camera's name and mode, or the empty panel when no camera is assigned.
+	/// paints the empty panel when no camera is assigned, and shows the camera's name and mode in its tool tip.
 	/// Left click toggles full view; right click opens the camera's menu.
 	/// </summary>
 	public class CImageWindow : UserControl
@@ -121,9 +121,15 @@ namespace SyriRen.Evrotec
 			UpdateOverlayInfo(true);
 		}
 
-		/// <summary>Recomputes the camera name and mode shown on the tile; repaints when redraw is set.</summary>
+		/// <summary>Recomputes the camera name and mode shown for the tile; repaints when redraw is set.</summary>
 		public void UpdateOverlayInfo(bool redraw)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new Action<bool>(UpdateOverlayInfo), redraw);
+				return;
+			}
+
 			CCamera camera = m_MyCamera;
 			string text = String.Empty;
 			if (camera != null)
@@ -141,13 +147,14 @@ namespace SyriRen.Evrotec
 				text = String.Format(CultureInfo.CurrentCulture, Resources.Window_CamNumAndName_C01_Format, camera.s8CameraNumber, name) + " - " + mode;
 			}
 
-			if (text != m_strOverlayText || redraw)
+			if (text != m_strOverlayText)
 			{
 				m_strOverlayText = text;
-				if (IsHandleCreated)
-				{
-					Invalidate();
-				}
+				m_ToolTip.SetToolTip(this, text.Length == 0 ? Resources.Window_Tooltip_ToggleFullView : text + Environment.NewLine + Resources.Window_Tooltip_ToggleFullView);
+			}
+			if (redraw && IsHandleCreated)
+			{
+				Invalidate();
 			}
 		}
 
@@ -186,10 +193,10 @@ namespace SyriRen.Evrotec
 					e.Graphics.Clear(BackColor);
 				}
 			}
-			else
+			else if (m_MyCamera != null && G.MainForm != null)
 			{
-				e.Graphics.Clear(BackColor);
-				TextRenderer.DrawText(e.Graphics, m_strOverlayText, Font, new Point(4, 4), ForeColor);
+				// the video engine draws the picture (with its overlay) into this window: ask it to redraw now
+				Interop.CDxCam.OnPaint(m_MyCamera.s8Index, G.MainForm.DvssMode);
 			}
 		}
 

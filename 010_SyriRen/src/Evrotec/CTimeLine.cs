@@ -1823,14 +1823,17 @@ namespace SyriRen.Evrotec
 
 			// The source is the screen and the destination is the bitmap, so overlapping source
 			// and destination columns do not disturb each other.
-			Gdi32.BitBlt(hBitMapTarget, DestX, DestY, BltWidth, BltHeight, TargetHdc, SrcX, SrcY, RasterOp);
+			bool bCopied = Gdi32.BitBlt(hBitMapTarget, DestX, DestY, BltWidth, BltHeight, TargetHdc, SrcX, SrcY, RasterOp);
 
             gTarget.ReleaseHdc(TargetHdc); 
 			g.ReleaseHdc(hBitMapTarget);
 
 		    // Both HDCs are released before GDI+ draws again, since a Graphics cannot draw while
 		    // its HDC is held.
-		    gTarget.DrawImageUnscaled(bmTemp, new Point(0, 0));
+		    if (bCopied)
+		    {
+		        gTarget.DrawImageUnscaled(bmTemp, new Point(0, 0));
+		    }
 
             gTarget.Dispose();
             g.Dispose();
@@ -1838,7 +1841,8 @@ namespace SyriRen.Evrotec
             // SetChartStartTime also discards the saved cursor column and m_s32Cursor_X, because
             // the pixels they describe have just moved.
             SetChartStartTime(s64NewChartStartTime);
-            Panel_TimeLines_RedrawRegion(RedrawRect);
+            // Where gdi32 can't copy screen pixels (not Windows), the whole panel is redrawn instead.
+            Panel_TimeLines_RedrawRegion(bCopied ? RedrawRect : new Rectangle(0, 0, m_Panel_TimeLines.Width, m_Panel_TimeLines.Height));
 		}
 
         /// <summary>
@@ -1878,10 +1882,16 @@ namespace SyriRen.Evrotec
 
                 // Copies from the screen's device context, so the saved pixels are whatever is
                 // visible in that column right now.
-                Gdi32.BitBlt(hTempBitmap, 0, 0, s32BltWidth, s32BltHeight, TargetHdc, s32Left, s32Top, Gdi32.RopCode.SRCCOPY);
+                bool bCopied = Gdi32.BitBlt(hTempBitmap, 0, 0, s32BltWidth, s32BltHeight, TargetHdc, s32Left, s32Top, Gdi32.RopCode.SRCCOPY);
 
                 gTarget.ReleaseHdc(TargetHdc);
                 gTempBitmap.ReleaseHdc(hTempBitmap);
+
+                if (!bCopied)
+                {
+                    // no gdi32 (not Windows): the column is copied from the screen by GDI+
+                    gTempBitmap.CopyFromScreen(m_Panel_TimeLines.PointToScreen(new Point(s32Left, s32Top)), Point.Empty, new Size(s32BltWidth, s32BltHeight));
+                }
 
                 gTarget.Dispose();
                 gTempBitmap.Dispose();

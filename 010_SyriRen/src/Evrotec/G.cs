@@ -707,6 +707,12 @@ namespace SyriRen.Evrotec
             return strMiniDumpDirectorySent;
         }
 
+        /// <summary>True on the thread that owns the PTZ controls: the main window's UI thread.</summary>
+        public static bool IsInPtzControlsOptionsThread()
+        {
+            return MainForm == null || !MainForm.InvokeRequired;
+        }
+
         private static string GetSettingsFolder(Environment.SpecialFolder specialFolder)
         {
             String strParentFolder = Path.Combine(Application.CompanyName,

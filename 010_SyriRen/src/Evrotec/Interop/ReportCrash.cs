@@ -1,3 +1,6 @@
+// Stand-in for the native crash reporter (ReportCrash; mini dumps need Windows' dbghelp): a "dump" here is a text
+// file with the process figures and the calling stack, written to the program's dump folder. TestCrash really
+// crashes, as the hot keys that call it intend.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -5,11 +8,6 @@ using System.IO;
 
 namespace SyriRen.Evrotec.Interop
 {
-	/// <summary>
-	/// Stand-in for the native crash reporter (mini dumps need Windows' dbghelp): a "dump" here is a text file with
-	/// the process figures and the calling stack, written to the program's dump folder. TestCrash really crashes, as the
-	/// hot keys that call it intend.
-	/// </summary>
 	public static class ReportCrash
 	{
 		[Flags]

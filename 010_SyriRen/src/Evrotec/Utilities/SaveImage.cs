@@ -1139,6 +1139,24 @@ namespace SyriRen.Evrotec.Utilities {
 			#region Public Methods
 
 			public DialogResult ShowDialog(Control dialogOwner) {
+				if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX) {
+					// No comdlg32 here: the plain save dialog, without the hooked-in quality and compression options.
+					using (SaveFileDialog sfd = new SaveFileDialog()) {
+						sfd.FileName = m_fileName;
+						sfd.InitialDirectory = m_initialDirectory;
+						sfd.Filter = m_filter;
+						sfd.FilterIndex = m_filterIndex;
+						sfd.DefaultExt = m_defaultExt;
+						sfd.OverwritePrompt = true;
+						if (sfd.ShowDialog(dialogOwner) != DialogResult.OK) {
+							return DialogResult.Cancel;
+						}
+						m_fileName = sfd.FileName;
+						m_filterIndex = sfd.FilterIndex;
+						return DialogResult.OK;
+					}
+				}
+
 				// Setup the struct that is used to pass in information to Win32 GetSaveFileName.
 				// Refer to Platform SDK for more information on this struct
 				OPENFILENAME ofn = new OPENFILENAME();

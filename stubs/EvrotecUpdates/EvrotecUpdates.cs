@@ -1,3 +1,5 @@
+// Stand-in for the company's software update service (EvrotecUpdates; its update server can't be had): it never
+// offers an update or a message, and keeps no state in the settings file.
 using System.IO;
 using System.Windows.Forms;
 
@@ -5,10 +7,6 @@ using SyriRen.Evrotec.Properties;
 
 namespace SyriRen.Evrotec
 {
-	/// <summary>
-	/// Stand-in for the company's software update service (its update server can't be had): it never offers an
-	/// update or a message, and keeps no state in the settings file.
-	/// </summary>
 	public static class EvrotecUpdates
 	{
 		/// <summary>The user asked for updates: tells them that there are none.</summary>
