@@ -37,11 +37,11 @@ namespace Xmpp013.Tests
 				Assert.Empty(r.RegisteredProducts);
 
 				RegisterCameraCollection cameras = new RegisterCameraCollection();
-				cameras.AddNew(new MacAddress("00:11:22:33:44:55")).Name = "Porch";
+				cameras.AddNew(new MacAddress("00:11:22:33:44:55")).Online = true;
 				Assert.Equal(ResponseType.Success, site.RegisterCameras(cameras).Result);
 				var record = _f.Gateway.FindSite(Coversant.SoapBox.Base.JabberID.EscapeNode(SiteFixture.SiteEmail) + "@localhost/CommandCenter/" + guid);
 				Assert.Equal("Home", record.Name);
-				Assert.Equal("Porch", record.Cameras[new MacAddress("00:11:22:33:44:55")].Name);
+				Assert.True(record.Cameras[new MacAddress("00:11:22:33:44:55")].Online);
 
 				site.Logout();
 				Assert.False(site.IsConnected);

@@ -195,6 +195,12 @@ namespace SyriRen.Evrotec
         public static Int32 s32_1MS_Per_Hour = s32_1MS_Per_Minute * 60;
         public static Int32 s32_1MS_Per_Day = s32_1MS_Per_Hour * 24;
         public static Int32 s32_1MS_Per_Year = s32_1MS_Per_Day * 365;
+        public const Int32 s32NumHoursInDay = 24;
+        public const Int32 s32NumMinutesInHour = 60;
+        /// <summary>
+        /// WaitHandle.WaitAny's result when the first handle in the list was signalled.
+        /// </summary>
+        public const Int32 s32_WaitObject_0 = 0;
 
         /// <summary>
         /// Binary size units, each 1024 times the one before, so one gigabyte here is 1,073,741,824

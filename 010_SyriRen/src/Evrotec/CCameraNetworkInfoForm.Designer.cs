@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SyriRen.Logging;
-using SyriRen.Evrotec.Render;
 using SyriRen.Evrotec.Interop;
 using System.Threading;
 using System.Security.Cryptography;
-using MindFusion.Common;
 namespace SyriRen.Evrotec
 {
 	public partial class CCameraNetworkInfoForm : Form

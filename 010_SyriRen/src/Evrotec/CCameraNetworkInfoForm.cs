@@ -12,12 +12,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using SyriRen.Logging;
-using SyriRen.Evrotec.Render;
 using SyriRen.Evrotec.Interop;
 using System.Threading;
 using System.Globalization;
 using System.Security.Cryptography;
-using MindFusion.Common;
 using Syriren.Core.Attributes;
 namespace SyriRen.Evrotec
 {

@@ -12,11 +12,7 @@ using SyriRen.Logging;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Zip;
 
-using CMN;
-using MindFusion.Common;
 
-using MyClass;
-using ImageConvertorClass;
 
 namespace SyriRen.Evrotec
 {

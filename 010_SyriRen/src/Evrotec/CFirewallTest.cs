@@ -567,7 +567,7 @@ namespace SyriRen.Evrotec
             Thread FwtThread2 = null;
             Thread FwtThread3 = null;
 
-            if (ConnectionType.Ethernet == G.MainForm.NetworkConnectionType)
+            if (CMainForm.NetworkConnectionTypes.SyriRenUSB == G.MainForm.NetworkConnectionType)
             {
                 m_bTestComplete_DhcpPort67 = false;
                 FwtThread2 = new Thread(FwTest_DhcpPort67_NewThread);

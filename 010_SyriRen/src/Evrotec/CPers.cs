@@ -80,6 +80,16 @@ namespace SyriRen.Evrotec
 			return param4 != null;
 		}
 
+		/// <summary>Reads the next "Obj:Inst:Sub:Value" line into the object, the value and the numbers of Inst and Sub (0 when not a number); true when it has all four fields.</summary>
+		public static bool GetParamsFromNextLine(StreamReader sr, out string obj, out string value, out int inst, out int sub)
+		{
+			string instText, subText;
+			bool complete = GetParamsFromNextLine(sr, out obj, out instText, out subText, out value);
+			int.TryParse(instText, out inst);
+			int.TryParse(subText, out sub);
+			return complete;
+		}
+
 		/// <summary>Reads the next "Name:Value" line (the value may hold ':'); true when it has both fields.</summary>
 		public static bool GetParamsFromNextLine(StreamReader sr, out string paramName, out string paramValue)
 		{

@@ -272,7 +272,7 @@ namespace SyriRen.Evrotec
             // Check the entries for send of a test message.
             //
             CMail.EmailSetupResult validateResult = G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true);
-            if (validateResult != CMail.EmailSetupResult.AllValid)
+            if (validateResult != CMail.EmailSetupResult.NoErrors)
             {
                 return;
             }
@@ -702,7 +702,7 @@ namespace SyriRen.Evrotec
                 CMail.EmailSetupResult result = G.Mail.ValidateEmailValues(m_TextBox_MyEmailAddress.Text, m_TextBox_EmailAccountName.Text,
                     m_TextBox_EmailAccountPassword.Text, m_TextBox_EmailServer.Text, recipientsCollection, true);
 
-                if (result != CMail.EmailSetupResult.AllValid)
+                if (result != CMail.EmailSetupResult.NoErrors)
                 {
                     bAllValid = false;
                     EmailSettings_ProvideHelp(result);
@@ -728,7 +728,7 @@ namespace SyriRen.Evrotec
                 // If the alert is set to None we change it to send video, like a convenient
                 // default.
                 //
-                if (m_SetupStatusOnEntry != CMail.EmailSetupResult.AllValid)
+                if (m_SetupStatusOnEntry != CMail.EmailSetupResult.NoErrors)
                 {
                     for (sbyte camIndex = 0;
                          camIndex < C.s8MaxSyriRenCams;
@@ -741,7 +741,7 @@ namespace SyriRen.Evrotec
                             // next index.
                             try
                             {
-                                if (cam.AlertAction_Manual == CCamera.AlertActions.None)
+                                if (cam.AlertAction_Manual == CCamera.AlertActions.DoNothing)
                                 {
                                     cam.AlertAction_Manual = CCamera.AlertActions.SendVideoFrame;
                                 }

@@ -1095,7 +1095,7 @@ namespace SyriRen.Evrotec.Alerts
                             }
                         }
                     }
-                    else if (camera.UPnPState == CCamera._UPnPState.Disabled)
+                    else if (camera.UPnPState == CCamera._UPnPState.NotDetected)
                     {
                         // We need to be careful about making the wrong assumption here, that is: something
                         // changed the Camera object fromthe DetectedButDisabled state to the Disabled state,

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MindFusion.Common;
-using SerialPTZ;
 using SyriRen.Evrotec.PanTiltZoom;
 using SyriRen.Evrotec.Properties;
 

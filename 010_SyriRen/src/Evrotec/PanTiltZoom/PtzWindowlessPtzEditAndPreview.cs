@@ -758,7 +758,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
             if (m_selectedPtzCameraButton != null)
             {
                 CCamera cameraToUse = m_selectedPtzCameraButton.Camera;
-                if ((cameraToUse != null) && (G.MainForm.DvssMode == DVSSMode.NONE))
+                if ((cameraToUse != null) && (G.MainForm.DvssMode == DvssModes.LiveView))
                 {
                     IntPtr hBitmapInt = CDxCam.VMR_GetCurrentImage_AsBitmap(cameraToUse.s8Index, G.MainForm.DvssMode);        // can return null if user not in live mode or camera has no video yet
                     if (hBitmapInt == IntPtr.Zero)

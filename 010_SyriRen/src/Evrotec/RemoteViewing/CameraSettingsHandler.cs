@@ -13,7 +13,6 @@ using Syriren.Core.Interfaces;
 using Syriren.Core.Attributes;
 using Syriren.Core.Types;
 
-using SyriRen.Evrotec.Email;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Evrotec.Scheduler;
 using SyriRen.Evrotec.XMPP;

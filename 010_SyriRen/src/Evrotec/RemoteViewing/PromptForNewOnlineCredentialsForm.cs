@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.XMPP;
-using SyriRen.Windows.Forms;
 using SyriRen.Evrotec.Properties;
 using SyriRen.Controls;
 using Syriren.Core;

@@ -21,7 +21,7 @@ namespace SyriRen.Evrotec.RemoteViewing
         uint _currentInterval;
 
         public RandomizedRetryInterval(uint minimum, uint maximum,
-            double growthRate, double percentRandomWindow, uint beginGrowingAfterNIntervals)
+            double growthRate = 2, double percentRandomWindow = 0, uint beginGrowingAfterNIntervals = 1)
         {
             _minimum = minimum;
             _maximum = maximum;

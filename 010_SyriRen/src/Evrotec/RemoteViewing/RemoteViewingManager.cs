@@ -25,7 +25,6 @@ using SyriRen.Evrotec.RemoteServices;
 using SyriRen.Evrotec.RemoteServices.UPnP;
 using SyriRen.Evrotec.RemoteServices.UPnPNATInterface;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.Utilities.SyriRenCamera;
 using SyriRen.Evrotec.XMPP;
 using HandlerDelegates = SyriRen.Evrotec.XMPP.HandlerDelegates;
 

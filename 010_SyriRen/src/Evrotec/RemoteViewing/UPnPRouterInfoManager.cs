@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
-using SyriRen.Rendezvous;
-using SyriRen.Evrotec.BufferManagement;
-using SyriRen.Evrotec.MediaServer;
-using SyriRen.Evrotec.EventLogManagement;
-using SyriRen.Evrotec.RemoteServices.EyeSee.Ahlasa;
 using SyriRen.Evrotec.RemoteServices.UPnP;
-using SyriRen.Evrotec.Settings;
 using SyriRen.Evrotec.Utilities;
 
 namespace SyriRen.Evrotec.RemoteViewing

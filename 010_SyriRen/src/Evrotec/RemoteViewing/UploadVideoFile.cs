@@ -16,7 +16,6 @@ using SyriRen.Interop;
 using SyriRen.Logging;
 using SyriRen.Evrotec.RecordedVideo;
 using SyriRen.Evrotec.Utilities;
-using SyriRen.Evrotec.Utilities.ScheduledTask;
 using SyriRen.WindowsMedia.Common;
 using SyriRen.WindowsMedia.MetaData;
 using SyriRen.WindowsMedia.Readers;

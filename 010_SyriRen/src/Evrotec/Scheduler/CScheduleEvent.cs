@@ -339,7 +339,7 @@ namespace SyriRen.Evrotec.Scheduler {
                         if (ScheduleEventType == ScheduleEvents.ArmAlerts ||
                             ScheduleEventType == ScheduleEvents.ReportNoMotion) {
 
-                            if (pcas.AlertAction != CCamera.AlertActions.NoneSelected) {
+                            if (pcas.AlertAction != CCamera.AlertActions.DoNothing) {
                                 Affects.AppendFormat(camNum.ToString(CultureInfo.CurrentCulture));
                                 Affects.Append(",");
                             }
@@ -432,7 +432,7 @@ namespace SyriRen.Evrotec.Scheduler {
                 if (ScheduleEventType == ScheduleEvents.ArmAlerts ||
                     ScheduleEventType == ScheduleEvents.ReportNoMotion) {
 
-                    if (pcas.AlertAction != CCamera.AlertActions.NoneSelected) {
+                    if (pcas.AlertAction != CCamera.AlertActions.DoNothing) {
                         return true;
                     }
                 }

@@ -1829,7 +1829,7 @@ namespace SyriRen.Evrotec.Scheduler
             {
                 if (m_Event_LocalCopy.bIsAlertsEvent)
                 {
-                    if (pcas.AlertAction != AlertActions.None)
+                    if (pcas.AlertAction != CCamera.AlertActions.DoNothing)
                     {
                         s32NumCamUsed++;
 
@@ -1928,17 +1928,17 @@ namespace SyriRen.Evrotec.Scheduler
                     {
                         PerCameraAlertSettings pcas;
                         m_Event_LocalCopy.PerCamAlertSettingsCollection.TryGetValue(camera, out pcas);
-                        if (pcas != null && pcas.AlertAction != AlertActions.None)
+                        if (pcas != null && pcas.AlertAction != CCamera.AlertActions.DoNothing)
                         {
                             Boolean bOkay = true;
                             m_sbWarningMsg.AppendFormat(SchedulerResources.EventProperties_WarningMsg_Cam0, camera.s8CameraNumber);
-                            CAlertsArmedStatus camAlertStatus = camera.AlertsArmedStatus;
+                            CCamera.AlertsArmed camAlertStatus = camera.AlertsArmedStatus;
                             if (!camera.bEnabled_Live)
                             {
                                 m_sbWarningMsg.Append(SchedulerResources.EventProperties_WarningMsg_CameraDisabled);
                                 bOkay = false;
                             }
-                            if ((int)G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) != (int)CMail.EmailValidation.Okay)
+                            if ((int)G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) != (int)CMail.EmailSetupResult.NoErrors)
                             {
                                 m_sbWarningMsg.Append(SchedulerResources.EventProperties_WarningMsg_EmailSetupIncomplete);
                                 bOkay = false;

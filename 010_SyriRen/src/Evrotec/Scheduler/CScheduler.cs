@@ -790,7 +790,7 @@ namespace SyriRen.Evrotec.Scheduler
 			// created again.
 			if ((NewEvent.ScheduleEventType == CScheduleEvent.ScheduleEvents.ArmAlerts) || (NewEvent.ScheduleEventType == CScheduleEvent.ScheduleEvents.ReportNoMotion))
 			{
-				if (G.Mail.ValidateEmailValues(G.Mail.EmailDestinations_AlertsList, true) != EmailConfiguration.ValidationError.No_Errors)
+				if (G.Mail.ValidateEmailValues(G.Mail.EmailDestinations_AlertsList, true) != CMail.EmailSetupResult.NoErrors)
 				{
 					string strMsg = SchedulerResources.Scheduler_Warning_MustSetupYourEmailAccount;
 					strMsg += Environment.NewLine + Environment.NewLine;

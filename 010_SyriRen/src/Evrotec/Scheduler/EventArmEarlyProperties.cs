@@ -247,7 +247,7 @@ namespace SyriRen.Evrotec.Scheduler
             bool rVal = false;
             SyriRen.Evrotec.CMail.EmailSetupResult setupResult = SyriRen.Evrotec.G.Mail.ValidateEmailValues(SyriRen.Evrotec.CMail.RecipientsType.AlertsRecipients, true);
                                 
-            if (setupResult != SyriRen.Evrotec.CMail.EmailSetupResult.Success)
+            if (setupResult != SyriRen.Evrotec.CMail.EmailSetupResult.NoErrors)
             {
                 if (m_Timer_WarningBlinker == null)
                 {

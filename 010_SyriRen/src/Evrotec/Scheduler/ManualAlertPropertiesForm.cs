@@ -268,7 +268,7 @@ namespace SyriRen.Evrotec.Scheduler {
 			Boolean bool_emailSetupIsComplete = false;
 
 			var emailRet = G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true);
-			if (emailRet != CMail.EmailSetupResult.Valid) {
+			if (emailRet != CMail.EmailSetupResult.NoErrors) {
 				if (m_Timer_WarningBlinker == null) {
 					m_Timer_WarningBlinker = new System.Timers.Timer();
 					m_Timer_WarningBlinker.Interval = 400;
@@ -545,7 +545,7 @@ namespace SyriRen.Evrotec.Scheduler {
 
 			foreach (PerCameraAlertSettings pcas in m_pcasCollection.Values) {
 				// Undefined counts as no action for the "at least one" check.
-				if (pcas != null && pcas.AlertAction != CAlertAction.Undefined) {
+				if (pcas != null && pcas.AlertAction != CCamera.AlertActions.DoNothing) {
 					bHasAtLeastOnePCAS = true;
 					if (pcas.Camera != null && pcas.Camera.s8NumMotDetRects < 1)
 						pcas.Camera.MD_SetFullScreenRect(); // ensure at least 1 rect
@@ -554,7 +554,7 @@ namespace SyriRen.Evrotec.Scheduler {
 
 			// Now -- the email must be valid!
 			var emailRet = G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true);
-			if (emailRet != CMail.EmailSetupResult.Valid) {
+			if (emailRet != CMail.EmailSetupResult.NoErrors) {
 				MessageBox.Show(this, SchedulerResources.ManualAlertPropertiesForm_CompleteEmailSetupBeforeTryingToArmAlerts,
 					SchedulerResources.ManualAlertPropertiesForm_EmailSetupIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 

@@ -390,7 +390,7 @@ namespace SyriRen.Evrotec.SetupWizard
             if ((e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.ExceptionsAllowed_EvrotecAuthorized) ||
                 (e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.ServiceNotRunning) ||
                 (e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.FirewallNotEnabled) ||
-                (e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.PassOnCommonOs))
+                (e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.NotPresent))
                 {
                 G.MsgToEventLog(string.Format(System.Globalization.CultureInfo.InvariantCulture, "FRW, Windows firewall tests passed, reason {0}", e.EventType), false);
                 m_bWindowsFirewallTestComplete = true;
@@ -406,7 +406,7 @@ namespace SyriRen.Evrotec.SetupWizard
                         {
                         if (m_fwt != null)
                             {
-                            CFirewallTest.FirewallTestResults Results = m_fwt.FwTestResults;
+                            CFirewallTest.TestResults Results = m_fwt.FwTestResults;
 
                             if (e.EventType == CFirewallTest.WindowsFirewallTestEventArgs.EventTypes.ExceptionsNotAllowed)
                                 {
@@ -480,7 +480,7 @@ namespace SyriRen.Evrotec.SetupWizard
                 m_fwt.OnNonWindowsFirewallTestEvent -= new CFirewallTest.NonWindowsFirewallTestEventHandler(this.OnInitialNonWindowsFirewallTestEvent);
                 }
 
-            if (e.EventType == CFirewallTest.NonWindowsFirewallTestEventArgs.EventTypes.Passed)
+            if (e.EventType == CFirewallTest.NonWindowsFirewallTestEventArgs.EventTypes.Success)
                 {
                 G.MsgToEventLog(string.Format(System.Globalization.CultureInfo.InvariantCulture, "FRW, Non-Windows firewall tests passed"), false);
                 m_bNonWindowsFirewallTestComplete = true;

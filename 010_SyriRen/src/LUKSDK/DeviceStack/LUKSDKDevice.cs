@@ -437,7 +437,7 @@ namespace SyriRen.LUKSDK.XMLData {
             cameraElement.SetAttribute("name", aCamera.strCamNameNotNullOrEmpty);
             cameraElement.SetAttribute("enabled", aCamera.bEnabled_Live ? "true" : "false");
             cameraElement.SetAttribute("number", aCamera.s8CameraNumber.ToString(CultureInfo.InvariantCulture));
-            cameraElement.SetAttribute("detected", aCamera.UPnPState != EnumToggleActivity.EN_TA_DETECTING_CAMERA ? "true" : "false");
+            cameraElement.SetAttribute("detected", aCamera.UPnPState == CCamera._UPnPState.DetectedAndReady ? "true" : "false");
             cameraElement.SetAttribute("recording", aCamera.bRecordingActive ? "true" : "false");
             cameraElement.SetAttribute("cameraMAC", aCamera.strMacAddress_Camera);
             cameraElement.SetAttribute("powerlineMAC", aCamera.strMacAddress_Intellon);
