@@ -91,8 +91,8 @@ namespace MindFusion.Scheduling
 		}
 
 		/// <summary>
-		/// Raises ItemReminderTriggered for each occurrence with a reminder whose reminder time has come and
-		/// that has not ended, and ItemEndTimeTriggered once such an occurrence has ended.
+		/// Raises ItemReminderTriggered once for each occurrence with a reminder whose reminder time has come
+		/// and that has not ended, and ItemEndTimeTriggered once such an occurrence has ended.
 		/// </summary>
 		public void CheckReminders(DateTime now)
 		{
@@ -109,8 +109,10 @@ namespace MindFusion.Scheduling
 				string key = occurrence.Id + "|" + occurrence.StartTime.Ticks.ToString(CultureInfo.InvariantCulture);
 				if (occurrence.StartTime - occurrence.Reminder.TimeInterval <= now && now < occurrence.EndTime)
 				{
-					m_Reminded.Add(key);
-					ItemReminderTriggered?.Invoke(this, new ItemEventArgs(occurrence));
+					if (m_Reminded.Add(key))
+					{
+						ItemReminderTriggered?.Invoke(this, new ItemEventArgs(occurrence));
+					}
 				}
 				else if (now >= occurrence.EndTime && m_Reminded.Remove(key))
 				{

@@ -322,7 +322,7 @@ namespace SyriRen.Evrotec
 			{
 				FinalAlertsArmedStatus = AlertsArmed.EmailSetupNotComplete;
 			}
-			else if(G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.Manual)
+			else if(G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
 			{
 				if (m_AlertAction_Manual == CCamera.AlertActions.DoNothing)
 				{
@@ -345,7 +345,7 @@ namespace SyriRen.Evrotec
 			}
 
 			// Now check mode and status.
-			if(G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.Manual)
+			if(G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
 			{
 				FinalAlertsArmedStatus = AlertsArmed.ArmedManually;
 			}

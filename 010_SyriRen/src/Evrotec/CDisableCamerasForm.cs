@@ -34,7 +34,7 @@ namespace SyriRen.Evrotec
 
         public CDisableCamerasForm()
         {
-            MainForm f = G.MainForm;
+            CMainForm f = G.MainForm;
             //
             // Required for Windows Form Designer support
             //

@@ -124,7 +124,7 @@ namespace SyriRen.Evrotec
                     tsmi.Enabled = false;
                     tsmi.Text = Properties.Resources.MainForm_Alerts_EarlyEventArmingCountdownActive;
                 }
-                else if (G.Scheduler.UserAssignedAlertsMode != UserAssignedAlertsMode.UsingManual)
+                else if (G.Scheduler.UserAssignedAlertsMode != UserAssignedAlertsMode.ManuallyArmed)
                 {
                     tsmi.Enabled = true;
                     tsmi.Text = Properties.Resources.MainForm_Alerts_ArmManualAlertsNow;
@@ -201,7 +201,7 @@ namespace SyriRen.Evrotec
                     txt = Properties.Resources.MainForm_Alerts_StopEarlyEventArmingCountdown;
                     tsmiDisarmAlerts.Tag = null;
                 }
-                else if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.UsingManual)
+                else if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
                 {
                     enabled = true;
                     txt = Properties.Resources.MainForm_Alerts_DisarmManualAlerts;
@@ -254,7 +254,7 @@ namespace SyriRen.Evrotec
 
                 ddmiStatus.Action = RemoteAction.DoNothing;
 
-                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.UsingManual)
+                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
                 {
                     ddmiStatus.Text = Properties.Resources.MainForm_Alerts_AlertsManuallyArmed;
 
@@ -446,7 +446,7 @@ namespace SyriRen.Evrotec
         {
             if (G.Scheduler != null)
             {
-                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.UsingManual)
+                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
                 {
                     // Just clear the manual alert mode, which might prevent some alerts from being sent
                     // if it happened to be recording an event when they clicked
@@ -596,7 +596,7 @@ namespace SyriRen.Evrotec
                             if (bAlertsArmed == true)
                             {
                                 m_ToolStripButton_AlertStatus.Image = (Image)MyBitmaps.AlertsMode_Armed_32;
-                                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.UsingManual)
+                                if (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed)
                                 {
                                     m_ToolStripButton_AlertStatus.Text = Properties.Resources.MainForm_Alerts_AlertsManuallyArmed;
                                 }
@@ -612,7 +612,7 @@ namespace SyriRen.Evrotec
                                 m_ToolStripButton_AlertStatus.Text = Properties.Resources.MainForm_Alerts_AlertsNotArmed;
                                 m_ToolTip.SetToolTip(m_ToolStrip_Alerts, Properties.Resources.MainForm_Alerts_NoAlertsWillBeSent);
 
-                                if ((G.Scheduler != null) && (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.UsingManual))
+                                if ((G.Scheduler != null) && (G.Scheduler.UserAssignedAlertsMode == UserAssignedAlertsMode.ManuallyArmed))
                                 {
                                     m_bCountdownToManualAlertArmingActive = false;
                                     G.Scheduler.UserAssignedAlertsMode = UserAssignedAlertsMode.UsingSchedule;

@@ -106,7 +106,6 @@ namespace SyriRen.Evrotec
             //
             // Required for Windows Form Designer support
             //
-            CSetupControls templateDlg = G.MainForm;
 
             InitializeComponent();
 

@@ -152,7 +152,8 @@ namespace SyriRen.Evrotec
         public enum IPFlags : byte
         {
             None = 0,
-            IsStaticIP = 1
+            IsStaticIP = 1,
+            StaticIpRetainedOnUpdate = 2
         };
 
         /// <summary>

@@ -17,6 +17,9 @@ using SyriRen.Logging;
 using SyriRen.Evrotec.Scheduler;
 using Syriren.Core.Attributes;
 using Syriren.Core.Types;
+using Syriren.Core.Types.Products;
+using Syriren.Core.Types.RemoteViewing;
+using SyriRen.Evrotec.XMPP;
 
 namespace SyriRen.Evrotec.Alerts
 {

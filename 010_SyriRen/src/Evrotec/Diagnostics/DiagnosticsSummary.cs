@@ -339,7 +339,7 @@ namespace SyriRen.Evrotec.Diagnostics
 
 							CreateCategory_DiskUsage(diagDoc);
 
-							if (G.MainForm.NetworkConnectionType == CMainForm.NetworkConnectionTypes.Intellon)
+							if (G.MainForm.NetworkConnectionType == CMainForm.NetworkConnectionTypes.SyriRenUSB)
 							{
 								CreateCategory_USBAdapter(diagDoc);
 							}
@@ -445,7 +445,7 @@ namespace SyriRen.Evrotec.Diagnostics
 				if (nMode != null)
 				{
 					string liveOrSearch = string.Empty;
-					if (G.MainForm.DvssMode == DvssOperatingModes.Live)
+					if (G.MainForm.DvssMode == DvssModes.Live)
 					{
 						liveOrSearch = DiagnosticsResources.DiagnosticsSummary_Application_CurrentMode_Live;
 					}
@@ -499,7 +499,7 @@ namespace SyriRen.Evrotec.Diagnostics
 
 			if (nErrorTests != null)
 			{
-				if (G.MainForm.NetworkConnectionType == CMainForm.NetworkConnectionTypes.Intellon)
+				if (G.MainForm.NetworkConnectionType == CMainForm.NetworkConnectionTypes.SyriRenUSB)
 				{
 					CreateCategory_ErrorTest(nErrorTests, DiagnosticsResources.DiagnosticsSummary_ErrorTests_USBAdapterConnection,				G.BkgdErrorChecker.Test_IntellonApi,										false);
 					CreateCategory_ErrorTest(nErrorTests, DiagnosticsResources.DiagnosticsSummary_ErrorTests_USBDataConnection,					G.BkgdErrorChecker.Test_UsbDataConnection,									false);

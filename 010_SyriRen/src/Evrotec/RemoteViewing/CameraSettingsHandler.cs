@@ -190,7 +190,7 @@ namespace SyriRen.Evrotec.RemoteViewing
 
                 //Get alerts settings if email is passing validation
                 cameraProperties.AlertsEnabled = null;
-                if (G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) == CMail.ValidateValuesResult.Succeeded)
+                if (G.Mail.ValidateEmailValues(CMail.RecipientsType.AlertsRecipients, true) == CMail.EmailSetupResult.NoErrors)
                 {
                     cameraProperties.AlertsEnabled = G.Scheduler.UserAssignedAlertsMode != UserAssignedAlertsMode.ManuallyDisabled;
                     cameraProperties.AlertAction = camera.AlertAction_Manual.ToString();

@@ -475,6 +475,8 @@ namespace SyriRen.Evrotec.Scheduler {
             if (!bEventHasMultipleRecurrenceDays) {
 
                 //Alert Schedule Caching: Optimization -- no day many - restrict events to one day per week
+                //Compare in the week of StartTime: same day of week and time of day
+                time = StartTime.Date.AddDays(((int)time.DayOfWeek - (int)StartTime.DayOfWeek + 7) % 7) + time.TimeOfDay;
 
                 if (time >= StartTime && time <= EndTime) {
                     return true;

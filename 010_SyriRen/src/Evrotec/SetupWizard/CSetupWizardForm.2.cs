@@ -377,6 +377,8 @@ namespace SyriRen.Evrotec.SetupWizard
         }
 
         public delegate void OnFirstRunWizardCloseEvent(object Sender, FrwCloseEventArgs e);
+        private OnFirstRunWizardCloseEvent af;
+        private EventHandler ag;
         /// <summary>
         /// The Synchronized attribute makes add and remove lock on the form, so subscribers on
         /// different threads do not overwrite each other.

@@ -21,8 +21,8 @@ namespace SyriRen.Evrotec.SetupWizard
 
             Boolean bRestoredSuccessfully = false;
 
-            Saved_Data SavedDataFromEvrotec = CSetupWizardForm.GetDataFromEvrotec();
-            Saved_Data SavedDataFromIniFile = CSetupWizardForm.GetDataFromIniFile();
+            Saved_Data SavedDataFromEvrotec = GetDataFromEvrotec();
+            Saved_Data SavedDataFromIniFile = GetDataFromIniFile();
 
             if (SavedDataFromEvrotec.s64Quota_Bytes != C.s64InitialDiskQuota_Bytes)
                 {

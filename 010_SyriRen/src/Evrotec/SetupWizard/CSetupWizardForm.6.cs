@@ -91,7 +91,7 @@ namespace SyriRen.Evrotec.SetupWizard
 
         private void m_Timer_Elapsed_FinalSearchUsingPrivatePassword(object sender, ElapsedEventArgs e)
         {
-            if (m_s32CurrentTest_CameraDiscovery != (int)CameraDiscoveryTest.Password_2_RestorePassword)
+            if (m_s32CurrentTest_CameraDiscovery != (int)SearchForCamerasTests.Test_Step_3_BackToOriginalPassword)
             {
                 return;
             }
@@ -116,7 +116,7 @@ namespace SyriRen.Evrotec.SetupWizard
 
         private void Test_SearchForCameras_AllTestsComplete()
         {
-            if (m_s32CurrentTest_CameraDiscovery != (int)CameraDiscoveryTest.DeviceInfo_3_AllTestsComplete)
+            if (m_s32CurrentTest_CameraDiscovery != (int)SearchForCamerasTests.Test_AllTestsComplete)
             {
                 return;
             }

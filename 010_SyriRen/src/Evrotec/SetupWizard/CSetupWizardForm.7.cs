@@ -694,7 +694,7 @@ namespace SyriRen.Evrotec.SetupWizard
 					m_Timer_WaitingForRvServicesResult = new System.Timers.Timer();
 
 					m_Timer_WaitingForRvServicesResult.Interval =
-						15 * C.u32_mSec_Per_Sec;
+						15 * C.s32_1MS_Per_Second;
 					m_Timer_WaitingForRvServicesResult.AutoReset = false;
 					m_Timer_WaitingForRvServicesResult.SynchronizingObject = this;
 				}

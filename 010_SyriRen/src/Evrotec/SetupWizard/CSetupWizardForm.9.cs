@@ -455,11 +455,6 @@ namespace SyriRen.Evrotec.SetupWizard
             public WizardPagesEnum PageToStartOn;
         }
 
-        public enum WizardPagesEnum
-        {
-            wpStartPage, wpSetupEvrotecVideoStorage, wpSetupRemoteViewing, wpRVCreateNewAccount, wpRVUseExistingAccount, wpFindMyCameras
-        }
-
         public enum PersSubObj
         {
             FRW_PageToStart,
@@ -632,7 +627,6 @@ namespace SyriRen.Evrotec.SetupWizard
             }
         }
 
-    	public delegate void OnFirstRunWizardCloseEvent(object sender, FrwCloseEventArgs e);
         #endregion
 
         #region Camera discovery Step 2 support
@@ -687,7 +681,7 @@ namespace SyriRen.Evrotec.SetupWizard
 		// Enums used for storing what phase of the camera config process we are currently in
 		enum CameraDiscoveryPhase
 		{
-			 FirstPass, Troubleshooting_1, Troubleshooting_2, Support
+			 None, FirstPass, Troubleshooting_1, Troubleshooting_2, Support
 		}
 
         private delegate void Delegate_CamUpdate(CameraAndThumbnail cat);

@@ -185,10 +185,10 @@ namespace SyriRen.Evrotec.SetupWizard
                 {
                     m_strChosenPath = value;
 
-                    if (OnChosenPathChanged != null)
+                    if (ag != null)
                     {
                         //Send the OnChosenPathChanged event.
-                        OnChosenPathChanged.Invoke(this, null);
+                        ag.Invoke(this, null);
                     }
                 }
             }
@@ -274,7 +274,6 @@ namespace SyriRen.Evrotec.SetupWizard
         }
 
         //-------------------------------------------------------------------------------------------------------------------------
-        delegate void Delegate_String ( String msg );
         private void SetText_Label_VideoSetupWarning_ThreadSafe(string msg)
         {
 

@@ -321,8 +321,6 @@ namespace SyriRen.Evrotec.SetupWizard
         private Label m_Label_MultipleHomePlugDevices_Index3;
         private Label m_Label_MultipleHomePlugDevices_Instructions_3;
 
-        public delegate void OnFirstRunWizardCloseEvent(bool bWizardCompletedSuccessfully);
-        public event OnFirstRunWizardCloseEvent OnFirstRunWizardClose;
 
         public event EventHandler OnForceRVAccountPageShow;
 
@@ -364,7 +362,6 @@ namespace SyriRen.Evrotec.SetupWizard
         private int m_s32CurrentTest_ComputerSetup;
         private bool m_bUsbSetupFailure_FirstWarningIssued = false;
 
-        private event FindCamerasTestResultEvent OnFindCamerasTestResult;
         private System.Timers.Timer m_Timer_FirewallTest;
         private int m_s32FirewallTest_TimeoutCounter = 0;
 
@@ -410,7 +407,6 @@ namespace SyriRen.Evrotec.SetupWizard
         private SyriRen.Evrotec.RemoteServices.RemoteAdapterWS m_RemoteAdaptorWS = null;
         private int m_RetryCount;
 
-        private delegate bool Delegate_BoolFunction();
         Delegate_BoolFunction CreateAccountEventCallback_AuthTicket;
         Delegate_BoolFunction CreateAccountEventCallback_AcctAvailability;
         Delegate_BoolFunction CreateAccountEventCallback_AcctCreation;

@@ -14,6 +14,21 @@ namespace SyriRen.Evrotec.SetupWizard
 {
     public partial class CSetupWizardForm : Form
     {
+        /// <summary>
+        /// The Computer Setup tests, in the order the test sequencer runs them (cases 0..7).
+        /// </summary>
+        enum Tests
+        {
+            Test_NetworkAdapterFound,
+            Test_NetworkAdapterEnabled,
+            Test_NetworkAdapterConfigured,
+            Test_IntellonApiInit,
+            Test_WindowsFirewallTests,
+            Test_NonWindowsFirewallTests,
+            Test_Conflicting169Adapters,
+            Test_AllTestsComplete
+        }
+
         //TEST 2 
 
         void Test_NetworkAdapterFound_Start()
