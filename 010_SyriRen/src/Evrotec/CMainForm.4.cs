@@ -121,9 +121,8 @@ namespace SyriRen.Evrotec
 			m_Panel_MainSkin.Location = new Point(0, 0);
 			m_Panel_MainSkin.Size = this.Size;
 
-			// create a new region for the main skin panel
-			m_Panel_MainSkin.Region = new Region();
-			m_Panel_MainSkin.Region.MakeInfinite();
+			// create a new region for the main skin panel (its own bounds: GDI+ on Mono cannot cut shapes out of an infinite region)
+			m_Panel_MainSkin.Region = new Region(new Rectangle(Point.Empty, m_Panel_MainSkin.Size));
 			#endregion
 
 			G.SetupControls.Hide();

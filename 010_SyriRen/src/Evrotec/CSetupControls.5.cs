@@ -10,6 +10,8 @@ using System.Windows.Forms;
 
 using Syriren.Core;
 using Syriren.Core.Types;
+using Syriren.Core.Types.RemoteViewing;
+using SyriRen.Controls.PieChart;
 
 using SyriRen.Controls;
 

@@ -191,11 +191,14 @@ namespace SyriRen.Evrotec.SetupWizard
             // Cancel waits until the private password is back (step 3).
             m_bPasswordCorrectForPageExit = false;
             EnableCancelButton_ThreadSafe(false);
-            bAllowAllDevicesWithDefaultPassword = true;
             G.Password.bSearchingForDefaultCams = true;
 
             G.Password.PasswordChanged += new CPassword.PasswordChangedEventHandler(FindCameras_SearchForCameras_SetToDefaultPasswordCompleteEvent);
             G.Password.SetUserPassword(null, false, SetPasswordModes.BeginDefaultPasswordDeviceSearch, true);
+
+            // The Begin search took one "allow all default-password devices" reference; the flag now stands for it,
+            // so that bAllowAllDevicesWithDefaultPassword = false gives it back when the search ends.
+            m_bAllowAllDefaultPasswordDevicesFlagSet = true;
         }
 
         private void FindCameras_SearchForCameras_SetToDefaultPasswordCompleteEvent(object sender, CPassword.PasswordChangedEventArgs e)

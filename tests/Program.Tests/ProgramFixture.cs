@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SyriRen.Evrotec;
+using Xunit;
+
+/// <summary>
+/// Starts the program once, through its Main (under Xvfb: DISPLAY must be set), on its own UI thread, with two
+/// simulated cameras from the device stand-in. Message boxes are answered with their default button and their
+/// texts kept in Messages, so that nothing waits on a person. The program's shutdown ends the process, so the
+/// tests leave it running; the test host ends with it.
+/// </summary>
+public class ProgramFixture
+{
+    public const string Cameras = "00-12-AB-00-10-01,Front Door,2.8,1,0;00-12-AB-00-10-02,Garage,2.8,2,1";
+    public readonly List<string> Messages = new List<string>();
+
+    public ProgramFixture()
+    {
+        Environment.SetEnvironmentVariable("SYRIREN_CAMERAS", Cameras);
+        // the program's own .config (log section, service URLs) instead of the test host's
+        ((AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(AppDomain.CurrentDomain, null)).ConfigurationFile = typeof(G).Assembly.Location + ".config";
+        typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+            Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        var ui = new Thread(() => MainStartup.Main(new string[0])) { IsBackground = true, Name = "Program UI" };
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        new Thread(AnswerMessageBoxes) { IsBackground = true }.Start();
+        Wait(() => G.MainForm != null && G.MainForm.IsHandleCreated && !G.bAppInitializing, 180, "the program's start");
+    }
+
+    /// <summary>Runs f on the program's UI thread.</summary>
+    public T Ui<T>(Func<T> f) { return (T)G.MainForm.Invoke(f); }
+    public void Ui(Action a) { G.MainForm.Invoke(a); }
+
+    public static void Wait(Func<bool> done, int seconds, string what)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done())
+        {
+            if (DateTime.UtcNow > end) throw new TimeoutException("waiting for " + what);
+            Thread.Sleep(100);
+        }
+    }
+
+    private void AnswerMessageBoxes()
+    {
+        while (true)
+        {
+            Thread.Sleep(200);
+            try
+            {
+                foreach (Form f in new List<Form>(EnumerateOpenForms()))
+                    if (f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated)
+                    {
+                        string text = null;
+                        foreach (Control c in f.Controls) text += c.Text + "\n";
+                        lock (Messages) Messages.Add(f.Text + ": " + text + GetMessageText(f));
+                        f.BeginInvoke(new Action(() => { var ok = f.AcceptButton as Button; if (ok != null) ok.PerformClick(); else f.Close(); }));
+                    }
+            }
+            catch (InvalidOperationException) { }
+        }
+    }
+
+    private static IEnumerable<Form> EnumerateOpenForms()
+    {
+        foreach (Form f in Application.OpenForms) yield return f;
+    }
+
+    private static string GetMessageText(Form f)
+    {
+        var field = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        return field == null ? "" : field.GetValue(f) as string;
+    }
+}
+
+[CollectionDefinition("Program")]
+public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
