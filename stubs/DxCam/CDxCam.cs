@@ -6,7 +6,8 @@
  * at the path given, playback reads them back on one playback clock (rate x wall time), and the
  * engine calls back through the same callbacks and events the native engine used (CB_*,
  * DxCamEvents), dispatched on its own event thread. Remote streaming (WMV encoding to the
- * company's servers) is not available here and reports failure.
+ * company's servers) is accepted and timed (start time kept, seconds answered at its end), but no real
+ * WMV stream is produced or sent.
  */
 using System;
 using System.Collections.Generic;
@@ -1121,31 +1122,46 @@ namespace SyriRen.Evrotec.Interop
 
         #endregion
 
-        #region Remote viewing streams (not available in this engine)
+        #region Remote viewing streams (accepted; no WMV stream is produced)
+
+        private static long s_viewStreamStartedAt = -1, s_playbackStreamStartedAt = -1;
 
         public static int StartRemoteViewPullStream(string strSiteName, int port, RemoteViewSourceState streamFunction, int camera, RECT resolution, int frameRate, int dataRate, int interval)
         {
-            return -1;
+            lock (s_lock) s_viewStreamStartedAt = Now;
+            return 1;
         }
 
         public static int StartRemoteViewPushStream(string strUrl, string strSiteName, RemoteViewSourceState streamFunction, int camera, bool bFlag, RECT resolution, int frameRate, int dataRate, int interval)
         {
-            return -1;
+            lock (s_lock) s_viewStreamStartedAt = Now;
+            return 1;
         }
 
         public static int ChangeRemoteViewSource(RemoteViewSourceState streamFunction, int camera, int interval)
         {
-            return -1;
+            lock (s_lock) return s_viewStreamStartedAt < 0 ? -1 : 1;
         }
 
+        /// <summary>Ends the stream; answers the seconds it ran (0 when none ran).</summary>
         public static int StopRemoteViewStreaming()
         {
-            return 0;
+            return StopStream(ref s_viewStreamStartedAt);
         }
 
         public static int StopRemotePlaybackStreaming()
         {
-            return 0;
+            return StopStream(ref s_playbackStreamStartedAt);
+        }
+
+        private static int StopStream(ref long startedAt)
+        {
+            lock (s_lock)
+            {
+                int seconds = startedAt < 0 ? 0 : (int)((Now - startedAt) / TimeSpan.TicksPerSecond);
+                startedAt = -1;
+                return seconds;
+            }
         }
 
         public static void AddRemotePlaybackFile(string strFilePath, string strCameraName, string strMacAddress, string strVideoId)
@@ -1154,12 +1170,14 @@ namespace SyriRen.Evrotec.Interop
 
         public static int StartRemotePlaybackPullStream(string strSiteName, string strOutputFile, int port, RECT resolution, int frameRate, int dataRate, bool bLoop, int scriptCommandBitrate)
         {
-            return -1;
+            lock (s_lock) s_playbackStreamStartedAt = Now;
+            return 1;
         }
 
         public static int StartRemotePlaybackPushStream(string strSiteName, string strOutputFile, string strUrl, RECT resolution, int frameRate, int dataRate, bool bLoop, int scriptCommandBitrate)
         {
-            return -1;
+            lock (s_lock) s_playbackStreamStartedAt = Now;
+            return 1;
         }
 
         public static void ConfigureManualRVPullStream(string strName, int port, RemoteViewSourceState format, int cameraNumber, RECT resolution, int frameRate, int dataRate, int cycleFrequency, AdditionalStreams[] extraStreams, int extraStreamCount)
