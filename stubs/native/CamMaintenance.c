@@ -425,6 +425,7 @@ int BwTestBandwidth(const char *ip, uint32_t ms, int32_t *kbps)
     gettimeofday(&start, NULL);
     while (elapsed < ms) {
         ssize_t n = recv(s, buf, sizeof buf, 0);
+        if (n < 0 && errno == EINTR) continue;  /* the runtime's signals interrupt a managed caller's wait */
         if (n <= 0) break;
         bytes += n;
         gettimeofday(&now, NULL);

@@ -6,7 +6,7 @@ namespace SyriRen.Evrotec
 {
 	/// <summary>
 	/// The settings (persistence) file: a version line, then "Obj:Inst:Sub:Value" lines, with a lone "/" line
-	/// ending each object's block. Readers check the file version to know which lines a file holds.
+	/// ending each object's block and "/ text" comment lines (both skipped by readers). Readers check the file version to know which lines a file holds.
 	/// </summary>
 	public static class CPers
 	{
@@ -107,7 +107,7 @@ namespace SyriRen.Evrotec
 			{
 				line = sr.ReadLine();
 			}
-			while (line != null && line.Trim() == BlockEndLine);
+			while (line != null && line.TrimStart().StartsWith(BlockEndLine, StringComparison.Ordinal));
 
 			if (line != null)
 			{

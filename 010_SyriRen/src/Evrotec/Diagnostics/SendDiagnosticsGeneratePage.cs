@@ -783,7 +783,7 @@ namespace SyriRen.Evrotec.Diagnostics
 			xmlWriter.Formatting = Formatting.Indented;
 			xmlWriter.WriteStartElement("InstalledPrograms");
 			foreach( 
-				string name in key.GetSubKeyNames() )
+				string name in (key != null ? key.GetSubKeyNames() : new string[0]) )
 			{
 				RegistryKey subKey = key.OpenSubKey(name);
 				xmlWriter.WriteStartElement("Program");

@@ -57,7 +57,7 @@ namespace SyriRen.Evrotec.RemoteViewing
         private int m_remoteViewingVideoPortManual = 20570;          // Registered IANA UDP Port
 
         private ProductCollection<RegisteredProduct> m_registeredProducts;
-        private Collection<VideoFile> m_storedVideos;
+        private Collection<VideoFile> m_storedVideos = new Collection<VideoFile>();
         private StorageSpace m_currentStorageSpace;
         private System.Threading.Timer m_cameraUpdateTimer;                                                               //.. Wait until cameras have stabilized
         private System.Threading.Timer m_cameraInitialRegistrationTimer;

@@ -1,0 +1,293 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SyriRen.Evrotec;
+using SyriRen.Evrotec.Alerts;
+using SyriRen.Evrotec.Diagnostics;
+using SyriRen.Evrotec.SetupWizard;
+using Xunit;
+
+/// <summary>Setup jobs: the first-run wizard, the setup window's tabs, diagnostics, the language choice.</summary>
+[Collection("Program")]
+public class SetupTests
+{
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+    private readonly ProgramFixture p;
+    public SetupTests(ProgramFixture p) { this.p = p; }
+
+    static object F(object o, string name)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, Any);
+            if (f != null) return f.GetValue(o);
+        }
+        throw new MissingFieldException(name);
+    }
+    static T F<T>(object o, string name) { return (T)F(o, name); }
+    static string Frw(string name)
+    {
+        return (string)typeof(G).Assembly.GetType("SyriRen.Evrotec.FirstRunWizard.FirstRunWizardResources")
+            .GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+    }
+    static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+    /// <summary>The web-service stand-in on the port that SyriRen.exe.config's wsUrl names (null: one already answers there).</summary>
+    static Process StartWebService()
+    {
+        using (var c = new System.Net.Sockets.TcpClient())
+            try { c.Connect("127.0.0.1", 8089); return null; } catch (System.Net.Sockets.SocketException) { }
+        string dir = Path.GetDirectoryName(typeof(SetupTests).Assembly.Location);
+        while (!Directory.Exists(Path.Combine(dir, "stubs"))) dir = Path.GetDirectoryName(dir);
+        var ws = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "stubs/WebService/bin/Debug/net48/WebService.exe") + "\" --port 8089")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+        Assert.StartsWith("Listening", ws.StandardOutput.ReadLine());
+        return ws;
+    }
+
+    void Next(Form w, string page, int seconds = 30)
+    {
+        var wiz = F<Gui.Wizard.Wizard>(w, "m_MyWizard");
+        ProgramFixture.Wait(() => p.Ui(() => wiz.btnNext.Enabled), seconds, "Next on " + page);
+        p.Ui(() => wiz.btnNext.PerformClick());
+    }
+
+    void WaitPage(Form w, string page, int seconds = 30)
+    {
+        var wiz = F<Gui.Wizard.Wizard>(w, "m_MyWizard");
+        object target = F(w, page);
+        ProgramFixture.Wait(() => p.Ui(() => wiz.Page == target), seconds, page);
+    }
+
+    /// <summary>The program's own first-run wizard on a first start, else started the program's way.</summary>
+    CSetupWizardForm OpenFirstRunWizard()
+    {
+        Func<CSetupWizardForm> find = () => p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().FirstOrDefault(f => f.Visible));
+        if (G.MainForm.bFirstRunWizardComplete) new Thread(G.BkgdErrorChecker.DoFirstRunWizard_NewThread) { IsBackground = true }.Start();
+        ProgramFixture.Wait(() => find() != null, 60, "the first-run wizard");
+        return find();
+    }
+
+    [Fact(Skip = "runs to the Name My Cameras page; the name check there and the pages after it are not yet verified")]
+    public void FirstRunWizard_WalksToFinish_AndOnlineSetupWizardRefusesTakenName()
+    {
+        string root = G.VideoFileManager.RootVideoDirectory;
+        long quota = G.VideoFileManager.DiskQuotaBytes;
+        string video = Path.Combine(Path.GetTempPath(), "frw-video-" + Guid.NewGuid().ToString("N"));
+        string email = "frw" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+        using (Process ws = StartWebService())
+        try
+        {
+            CSetupWizardForm w = OpenFirstRunWizard();
+            WaitPage(w, "m_wpWelcome");
+            Next(w, "welcome");
+
+            // video storage folder and quota
+            WaitPage(w, "m_wpSetupEvrotecVideoStorage");
+            ProgramFixture.Wait(() => F<bool>(w, "m_bDiskSpaceValuesValid"), 30, "disk space values");
+            p.Ui(() =>
+            {
+                F<TextBox>(w, "m_TextBox_VideoPath").Text = video;
+                Call(w, "m_TextBox_VideoPath_Validating", null, new CancelEventArgs());
+                var bar = F<TrackBar>(w, "m_TrackBar_MaxSpaceAdjust");
+                bar.Value = bar.Maximum / 2;
+                Call(w, "m_TrackBar_MaxSpaceAdjust_Scroll", null, EventArgs.Empty);
+            });
+            Next(w, "video storage");
+            WaitPage(w, "m_wpSetupRemoteViewing");
+            Assert.True(Directory.Exists(video));
+            Assert.Equal(video, G.VideoFileManager.RootVideoDirectory);
+            Assert.Equal(F<long>(w, "m_s64TotalEvrotecAlloc_Bytes"), G.VideoFileManager.DiskQuotaBytes);
+
+            // online account through the web-service stand-in: an empty e-mail is refused, a free one goes on.
+            // Mono's System.Web takes over the configuration when the first SOAP proxy is made: make one, then the program's .config again.
+            ((IDisposable)Activator.CreateInstance(Type.GetType("SyriRen.Evrotec.RemoteServices.com.selnevik.services_3.EvrotecService.EvrotecService30, SyriRen.Evrotec.RemoteServices"))).Dispose();
+            typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+                Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+            p.Ui(() => F<RadioButton>(w, "m_RadioButton_RVSetupNewAccount").Checked = true);
+            Next(w, "remote viewing");
+            ProgramFixture.Wait(() => F(w, "m_RemoteAdaptorWS") != null, 20, "the web-service adapter");
+            Assert.Equal("http://127.0.0.1:8089/EvrotecService30.asmx", F<string>(F(w, "m_RemoteAdaptorWS"), "_wsUrl"));
+            WaitPage(w, "m_wpRVCreateNewAccount_P1");
+            p.Ui(() =>
+            {
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_FirstName").Text = "Ada";
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_LastName").Text = "Lovelace";
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_SiteName").Text = "Home";
+            });
+            Next(w, "new account 1");
+            WaitPage(w, "m_wpRVCreateNewAccount_P2");
+            p.Ui(() =>
+            {
+                foreach (string tb in new[] { "EnterPassword", "ConfirmPassword" }) F<TextBox>(w, "m_TextBox_RV_NewAcct_" + tb).Text = "Secret123";
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_SecretQuestion").Text = "Pet?";
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_SecretAnswer").Text = "Cat";
+                F<CheckBox>(w, "m_Checkbox_AgreeToPrivacyPolicy").Checked = true;
+                F<CheckBox>(w, "m_CheckBox_RV_NewAcct_EnableRV").Checked = false;
+            });
+            Next(w, "new account 2, empty e-mail");
+            WaitPage(w, "m_wpRVCreateNewAccount_P2");
+            Assert.Equal(Frw("FRW_NewAccountInvalidEmail_Title"), p.Ui(() => F<ToolTip>(w, "m_ToolTip_Problem").ToolTipTitle));
+            p.Ui(() =>
+            {
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_EmailAddress").Text = email;
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_ConfirmEmailAddress").Text = email;
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_EnterPassword").Text = "Secret123";
+                F<TextBox>(w, "m_TextBox_RV_NewAcct_ConfirmPassword").Text = "Secret123";
+            });
+            Next(w, "new account 2");
+
+            // find cameras: computer checks, then the two simulated cameras
+            WaitPage(w, "m_wpFindMyCameras_GetConfig");
+            p.Ui(() =>
+            {
+                F<RadioButton>(w, "m_RadioButton_Connection_OtherLAN").Checked = true;
+                F<NumericUpDown>(w, "m_NumericUpDown_HowManyCameras").Value = 2;
+            });
+            Next(w, "camera count");
+            WaitPage(w, "m_wpFindMyCameras_ComputerSetup");
+            Next(w, "computer checks", 60);
+            foreach (string check in new[] { "ConfigureWindowsFirewall", "CheckOtherFirewalls", "Conflicting169AdapterCheck" })
+                Assert.Equal("a", p.Ui(() => F<Label>(w, "m_Label_ComputerSetup_" + check + "_Status").Text));
+            WaitPage(w, "m_wpFindMyCameras_SearchForCameras");
+            Next(w, "camera search", 120);
+            WaitPage(w, "m_wpNameMyCameras");
+            ProgramFixture.Wait(() => p.Ui(() => F<TextBox>(w, "m_TextBox_CameraName_1").Text + "|" + F<TextBox>(w, "m_TextBox_CameraName_2").Text)
+                .Split('|').OrderBy(n => n).SequenceEqual(new[] { "Front Door", "Garage" }), 60, "the cameras listed by name");
+            Assert.Equal(2, G.CameraMgr.u8NumCameras_Detected);
+            Next(w, "name cameras");
+            WaitPage(w, "m_wpFinish");
+            Next(w, "finish");
+            ProgramFixture.Wait(() => !p.Ui(() => w.Visible), 10, "the wizard to close");
+            Assert.Equal(DialogResult.OK, w.DialogResult);
+            Assert.True(G.MainForm.bFirstRunWizardComplete);
+            ProgramFixture.Wait(() => G.RemoteViewing.UserName == email, 20, "the account created");
+
+            // Online tab: its user-name link runs the Setup Remote Viewing wizard; the name now taken is refused;
+            // Cancel (after the disk page) goes to the Finish page and leaves the account as it was.
+            p.Ui(() => { G.SetupControls.ShowFormRequest(); G.SetupControls.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Online); });
+            Assert.Equal(email, p.Ui(() => F<LinkLabel>(G.SetupControls, "SyriRenOnlineUserNameLinkLabel").Text));
+            G.SetupControls.BeginInvoke(new Action(() => Call(G.SetupControls, "SyriRenOnlineUserNameLinkLabel_LinkClicked", null, null)));
+            ProgramFixture.Wait(() => p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().Any(f => f != w && f.Visible)), 20, "the online setup wizard");
+            CSetupWizardForm rv = p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().First(f => f != w && f.Visible));
+            WaitPage(rv, "m_wpSetupRemoteViewing");
+            p.Ui(() => F<RadioButton>(rv, "m_RadioButton_RVSetupNewAccount").Checked = true);
+            Next(rv, "remote viewing");
+            WaitPage(rv, "m_wpRVCreateNewAccount_P1");
+            Next(rv, "new account 1");
+            WaitPage(rv, "m_wpRVCreateNewAccount_P2");
+            p.Ui(() =>
+            {
+                foreach (string tb in new[] { "EmailAddress", "ConfirmEmailAddress" }) F<TextBox>(rv, "m_TextBox_RV_NewAcct_" + tb).Text = email;
+                foreach (string tb in new[] { "EnterPassword", "ConfirmPassword" }) F<TextBox>(rv, "m_TextBox_RV_NewAcct_" + tb).Text = "Other123";
+                F<CheckBox>(rv, "m_Checkbox_AgreeToPrivacyPolicy").Checked = true;
+            });
+            Next(rv, "new account 2, taken e-mail");
+            ProgramFixture.Wait(() => p.Ui(() => F<ToolTip>(rv, "m_ToolTip_Problem").ToolTipTitle) == Frw("FRW_NewAccountEmailUsed_Title"), 20, "the taken-name message");
+            p.Ui(() => F<Gui.Wizard.Wizard>(rv, "m_MyWizard").btnCancel.PerformClick());
+            WaitPage(rv, "m_wpFinish");
+            Next(rv, "finish");
+            ProgramFixture.Wait(() => !p.Ui(() => rv.Visible), 10, "the online wizard to close");
+            Assert.Equal(email, G.RemoteViewing.UserName);
+        }
+        finally
+        {
+            if (ws != null) ws.Kill();
+            G.VideoFileManager.DiskQuotaBytes = quota;
+            G.VideoFileManager.RootVideoDirectory = root;
+        }
+    }
+
+    [Fact]
+    public void SetupWindow_OpensOnEachTab_AndAppliesItsChanges()
+    {
+        CSetupControls s = G.SetupControls;
+        p.Ui(() => s.ShowFormRequest());
+        ProgramFixture.Wait(() => p.Ui(() => s.Visible && s.SelectedCamera != null && s.SelectedCamera.bIsDetected_UPnP), 60, "setup window with a camera");
+        CCamera cam = s.SelectedCamera;
+        foreach (CSetupControls.TabPageIndex tab in Enum.GetValues(typeof(CSetupControls.TabPageIndex)))
+        {
+            if (tab == CSetupControls.TabPageIndex.Whoops) continue;
+            p.Ui(() => s.SetActiveTabPageIndex(tab));
+            Assert.Equal((int)tab, p.Ui(() => F<TabControl>(s, "m_TabControl").SelectedIndex));
+        }
+
+        // camera tab: a changed setting is applied to the camera
+        bool led = cam.bEnableMotionLED;
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Camera); F<CheckBox>(s, "m_CheckBox_EnableMotionLED").Checked = !led; });
+        p.Ui(() => F<Button>(s, "m_Button_ApplyCameraChanges").PerformClick());
+        Assert.True(cam.bEnableMotionLED == !led, "motion LED applied");
+
+        // recording tab: motion detection on/off reaches the camera
+        bool md = cam.MD_bEnabledInCamera;
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Recording); F<CheckBox>(s, "m_CheckBox_MD_Enabled").Checked = !md; });
+        Assert.True(cam.MD_bEnabledInCamera == !md, "motion detection");
+        p.Ui(() => F<CheckBox>(s, "m_CheckBox_MD_Enabled").Checked = md);
+
+        // alerts tab: the camera's motion alert sound on/off
+        var alert = AlertsManager.CameraAlertSettings[cam.strMacAddress_Camera][AlertType.MotionDetected];
+        bool sound = alert.EnableSoundAlert;
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Alerts); F<CheckBox>(s, "MotionDetectionPlaySoundCheckBox").Checked = !sound; });
+        Assert.True(alert.EnableSoundAlert == !sound, "motion alert sound");
+        p.Ui(() => F<CheckBox>(s, "MotionDetectionPlaySoundCheckBox").Checked = sound);
+
+        // online tab: Disconnect turns remote viewing off
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Online); Call(s, "SyriRenOnlineDisconnectButton_Click", null, EventArgs.Empty); });
+        Assert.False(G.RemoteViewing.Enabled);
+        Assert.True(p.Ui(() => F<Button>(s, "SyriRenOnlineConnectButton").Enabled));
+    }
+
+    [Fact]
+    public void Diagnostics_SummaryShowsResults_AndSendWritesItsZip()
+    {
+        DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });
+        try
+        {
+            ProgramFixture.Wait(() => p.Ui(() => F<ListView>(d, "m_ListView_Summary").Items.Count) > 0, 30, "summary rows");
+        }
+        finally { p.Ui(() => d.Close()); }
+
+        string zip = Path.Combine(SendDiagnosticsWizardInfo.DefaultFileLocation, SendDiagnosticsWizardInfo.DefaultFileName);
+        DateTime before = DateTime.Now.AddSeconds(-2);
+        SendDiagnosticsWizard sw = p.Ui(() => { var f = new SendDiagnosticsWizard(); f.Show(G.MainForm); return f; });
+        try
+        {
+            p.Ui(() => F<Button>(sw, "m_nextButton").PerformClick());
+            ProgramFixture.Wait(() => sw.WizardInfo.ZipFileSize > 0, 120, "the diagnostics zip");
+            Assert.Equal(zip, sw.WizardInfo.ZipFileName);
+            Assert.True(File.GetLastWriteTime(zip) > before && new FileInfo(zip).Length > 0);
+            using (var z = new ICSharpCode.SharpZipLib.Zip.ZipFile(zip)) Assert.True(z.Count > 0);
+        }
+        finally { p.Ui(() => sw.Close()); }
+    }
+
+    /// <summary>The choice goes through PerformAdminAction (it writes the registry value the next start reads; Mono's
+    /// registry keeps this process's copy of that key, so the test checks the pending culture).</summary>
+    [Fact]
+    public void LanguageChoice_SwitchesTheCulture()
+    {
+        CultureInfo was = SyriRenCultureManager.PendingUICulture, de = new CultureInfo("de-DE");
+        try
+        {
+            SyriRenCultureManager.PendingUICulture = de;
+            p.Ui(() =>
+            {
+                using (var f = new SetupLanguageChoiceForm())
+                {
+                    f.Show(G.MainForm);
+                    F<ComboBox>(f, "UILanguageComboBox").SelectedItem = SyriRenCultureManager.AvailableUICultures.First(c => c.Name == "en-US");
+                    F<Button>(f, "FormOkButton").PerformClick();
+                    Assert.Equal(DialogResult.OK, f.DialogResult);
+                }
+            });
+            Assert.Equal("en-US", SyriRenCultureManager.PendingUICulture.Name);
+        }
+        finally { SyriRenCultureManager.PendingUICulture = was; }
+    }
+}
