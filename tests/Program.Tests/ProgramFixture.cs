@@ -24,13 +24,22 @@ public class ProgramFixture
         // the program's own .config (log section, service URLs) instead of the test host's
         ((AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(AppDomain.CurrentDomain, null)).ConfigurationFile = typeof(G).Assembly.Location + ".config";
-        typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-            Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        UseProgramConfig();
         var ui = new Thread(() => MainStartup.Main(new string[0])) { IsBackground = true, Name = "Program UI" };
         ui.SetApartmentState(ApartmentState.STA);
         ui.Start();
         new Thread(AnswerMessageBoxes) { IsBackground = true }.Start();
         Wait(() => G.MainForm != null && G.MainForm.IsHandleCreated && !G.bAppInitializing, 180, "the program's start");
+    }
+
+    /// <summary>
+    /// Reads the configuration (set to the program's .config above) afresh: Mono's web-service proxies replace the
+    /// configuration system, so tests that make one call this again afterwards.
+    /// </summary>
+    public static void UseProgramConfig()
+    {
+        typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+            Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
     }
 
     /// <summary>Runs f on the program's UI thread.</summary>

@@ -42,7 +42,7 @@ public sealed class RemoteSite : IDisposable
             p.WaitForExit();
         Gateway = new Syriren.Stubs.Gateway.Gateway("gateway.localhost", "127.0.0.1", 5347, Environment.GetEnvironmentVariable("SYRIREN_GATEWAY_SECRET") ?? "gateway-secret");
         Gateway.Start();
-        ProgramConfig();
+        ProgramFixture.UseProgramConfig();
         string here = Path.GetDirectoryName(typeof(RemoteSite).Assembly.Location), wsUrl = System.Configuration.ConfigurationManager.AppSettings["wsUrl"];
         int port = new Uri(wsUrl).Port;
         _web = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(here, "WebService.exe") + "\" --port " + port) { UseShellExecute = false, RedirectStandardOutput = true });
@@ -51,13 +51,6 @@ public sealed class RemoteSite : IDisposable
         Soap(wsUrl, "CreateUserAccount", "<ticket>" + Soap(wsUrl, "RequestAuthTicket", "") + "</ticket><username>" + Email + "</username><password>" + Password + "</password>");
         Viewer = Session.EndLogin(Session.BeginLogin(JabberID.EscapeNode(ViewerEmail), ViewerPassword, "viewer", true, new ConnectionOptions("localhost", 5222), null, null));
         AssemblyPacketScanner.BuildPriorityTrees(typeof(CameraGetSettingsPacket).Assembly, Viewer);
-    }
-
-    /// <summary>The program's .config again (as ProgramFixture sets it): Mono's web-service proxies replace the test host's configuration system.</summary>
-    public static void ProgramConfig()
-    {
-        typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-            Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
     }
 
     private static string Soap(string url, string method, string args)
@@ -313,7 +306,7 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
             ProgramFixture.Wait(() => G.RemoteViewing.IsPlatinum, 20, "the product from the gateway");
             MenuItem item = uploadItem();
             Assert.True(item.Enabled);
-            RemoteSite.ProgramConfig();
+            ProgramFixture.UseProgramConfig();
             p.Ui(() => item.PerformClick());
             RemoteVideoUploadProgressForm form = null;
             ProgramFixture.Wait(() => (form = p.Ui(() => Application.OpenForms.OfType<RemoteVideoUploadProgressForm>().FirstOrDefault())) != null, 10, "upload form");

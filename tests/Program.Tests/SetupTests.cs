@@ -108,8 +108,7 @@ public class SetupTests
             // online account through the web-service stand-in: an empty e-mail is refused, a free one goes on.
             // Mono's System.Web takes over the configuration when the first SOAP proxy is made: make one, then the program's .config again.
             ((IDisposable)Activator.CreateInstance(Type.GetType("SyriRen.Evrotec.RemoteServices.com.selnevik.services_3.EvrotecService.EvrotecService30, SyriRen.Evrotec.RemoteServices"))).Dispose();
-            typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-                Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+            ProgramFixture.UseProgramConfig();
             p.Ui(() => F<RadioButton>(w, "m_RadioButton_RVSetupNewAccount").Checked = true);
             Next(w, "remote viewing");
             ProgramFixture.Wait(() => F(w, "m_RemoteAdaptorWS") != null, 20, "the web-service adapter");
