@@ -113,7 +113,7 @@ public class MainWindowTests
         Assert.Equal(FormWindowState.Normal, p.Ui(() => G.MainForm.WindowState));
     }
 
-    [Fact(Skip = "passes alone; in the whole suite the paid state and schedule left by other tests break it (to be isolated)")]
+    [Fact]
     public void TrayMuteAndNotificationItemsFollowThePaidGate()
     {
         var items = Field<MenuItem[]>(G.SystemTray, "m_MenuItems");
@@ -155,6 +155,7 @@ public class MainWindowTests
         Point where = new Point(31, 27);
         TimeSpan delay = TimeSpan.FromMinutes(7);
         ImageLayoutStyle layout = G.WindowMgr.ActiveLayoutStyleEnum;
+        var numbers = new[] { "00-12-AB-00-10-01", "00-12-AB-00-10-02" }.Select(G.CameraMgr.MacAddress2Camera).ToDictionary(c => c, c => c.s8CameraNumber);
         p.Ui(() =>
         {
             G.MainForm.Location = where;
@@ -178,6 +179,12 @@ public class MainWindowTests
         Assert.Equal(delay, G.MainForm.AlertArmExitDelay);
         Assert.Equal(ImageLayoutStyle.SixImages, G.WindowMgr.ActiveLayoutStyleEnum);
         Assert.Equal(DvssModes.LiveView, p.Ui(() => G.MainForm.DvssMode));
-        p.Ui(() => G.MainForm.UpdateUserSelectedLayout(layout));
+        // read back into the running cameras, each camera's number collides with itself and a free one is taken
+        // (at start the cameras are new): the numbers are put back for the other tests
+        p.Ui(() =>
+        {
+            G.MainForm.UpdateUserSelectedLayout(layout);
+            foreach (var number in numbers) G.CameraMgr.ChangeCameraNumber(number.Key, number.Value);
+        });
     }
 }

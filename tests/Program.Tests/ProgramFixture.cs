@@ -30,7 +30,24 @@ public class ProgramFixture
         ui.Start();
         new Thread(AnswerMessageBoxes) { IsBackground = true }.Start();
         Wait(() => G.MainForm != null && G.MainForm.IsHandleCreated && !G.bAppInitializing, 180, "the program's start");
+        // On a first start the first-run wizard opens (its walk has its own test): the video folder is set as its
+        // storage page sets it, and it is closed as finished, not cancelled (which ends the program), so that it
+        // does not open later over another test's dialog.
+        Wait(() => Ui(() =>
+        {
+            foreach (Form f in new List<Form>(EnumerateOpenForms()))
+                if (f is SyriRen.Evrotec.SetupWizard.CSetupWizardForm && f.Visible)
+                {
+                    Directory.CreateDirectory(VideoFolder);
+                    G.VideoFileManager.RootVideoDirectory = VideoFolder;
+                    G.VideoFileManager.LoadAllSegmentsIndexes(null);
+                    f.DialogResult = DialogResult.OK;
+                }
+            return G.BkgdErrorChecker.bOneTimeTestsComplete;
+        }), 180, "the checks at start");
     }
+
+    public static readonly string VideoFolder = Path.Combine(Path.GetTempPath(), "SyriRenVideoTests");
 
     /// <summary>
     /// Reads the configuration (set to the program's .config above) afresh: Mono's web-service proxies replace the

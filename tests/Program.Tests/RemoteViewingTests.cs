@@ -276,7 +276,7 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
         }
     }
 
-    [Fact(Skip = "passes once the program has run before; fails on a first start with no settings folder (open)")]
+    [Fact]
     public void VideoUploadIsRefusedUnpaidAndPostedWithAProduct()
     {
         LogIn();

@@ -40,7 +40,7 @@ public class SchedulerTests
     }
 
     /// <summary>Points the mail settings at the sink: EmailServers.xml in the settings folder, re-read, then the account.</summary>
-    private static void UseMail(SmtpSink sink)
+    internal static void UseMail(SmtpSink sink)
     {
         File.WriteAllText(Path.Combine(G.GetSettingsPerApplicationFolder(), "EmailServers.xml"),
             "<EmailServers xmlns=\"urn:syriren-com:configuration:e-mail:servers\" revision=\"2\"><EmailServer defaultDomain=\"example.test\">" +
@@ -116,7 +116,7 @@ public class SchedulerTests
         });
     }
 
-    [Fact(Skip = "passes alone; in the whole suite the paid state and schedule left by other tests break it (to be isolated)")]
+    [Fact]
     public void BlocksStartAndEndRecordingAndAlertArmingAtTheirTime()
     {
         CCamera cam1 = Cam(1), cam2 = Cam(2);
@@ -168,7 +168,7 @@ public class SchedulerTests
         }
     }
 
-    [Fact(Skip = "passes alone; in the whole suite the paid state and schedule left by other tests break it (to be isolated)")]
+    [Fact]
     public void UnpaidKeepsScheduledAndDesktopAlertsOff()
     {
         Assert.False(G.RemoteViewing.IsPlatinum);
@@ -192,7 +192,7 @@ public class SchedulerTests
         public override void PlayAsync() { Played = true; base.PlayAsync(); }
     }
 
-    [Fact(Skip = "passes alone; in the whole suite the paid state and schedule left by other tests break it (to be isolated)")]
+    [Fact]
     public void PaidMotionAlertPopsUpSoundsRunsProgramAndMails()
     {
         CCamera cam = Cam(1);

@@ -65,11 +65,11 @@ public class SetupTests
         ProgramFixture.Wait(() => p.Ui(() => wiz.Page == target), seconds, page);
     }
 
-    /// <summary>The program's own first-run wizard on a first start, else started the program's way.</summary>
+    /// <summary>The program's own first-run wizard, started the program's way.</summary>
     CSetupWizardForm OpenFirstRunWizard()
     {
         Func<CSetupWizardForm> find = () => p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().FirstOrDefault(f => f.Visible));
-        if (G.MainForm.bFirstRunWizardComplete) new Thread(G.BkgdErrorChecker.DoFirstRunWizard_NewThread) { IsBackground = true }.Start();
+        new Thread(G.BkgdErrorChecker.DoFirstRunWizard_NewThread) { IsBackground = true }.Start();
         ProgramFixture.Wait(() => find() != null, 60, "the first-run wizard");
         return find();
     }

@@ -21,10 +21,7 @@ public class VideoTests : IDisposable
     // back to live view: the program ends badly when the test host closes it in playback mode
     public void Dispose() => Ui(() => G.MainForm.DvssMode = DvssModes.LiveView);
 
-    // Open: right after a switch to playback mode (DvssModes.Search) the main window gets a close message under the
-    // test host and the program shuts down, ending the test run; these jobs' tests wait until that is found.
-    private const string PlaybackCloses = "main window closes after the switch to playback mode (open)";
-    private static readonly string Root = Path.Combine(Path.GetTempPath(), "SyriRenVideoTests");
+    private static readonly string Root = ProgramFixture.VideoFolder;
     private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
     /// <summary>Runs on the program's UI thread; a failure there comes back here (and does not reach the program's crash handler).</summary>
@@ -44,7 +41,8 @@ public class VideoTests : IDisposable
     private CCamera Camera(string mac = "00-12-AB-00-10-01")
     {
         Directory.CreateDirectory(Root);
-        Ui(() => { if (G.VideoFileManager.RootVideoDirectory != Root) G.VideoFileManager.RootVideoDirectory = Root; });
+        // as the first-run wizard sets the folder
+        Ui(() => { if (G.VideoFileManager.RootVideoDirectory != Root) { G.VideoFileManager.RootVideoDirectory = Root; G.VideoFileManager.LoadAllSegmentsIndexes(null); } });
         CCamera cam = null;
         ProgramFixture.Wait(() => (cam = G.CameraMgr.MacAddress2Camera(mac)) != null && cam.UPnPState == CCamera._UPnPState.DetectedAndReady
             && cam.bStreamingActive && cam.bWLSF_DBPL_Active, 60, "camera " + mac + " detected");
@@ -86,14 +84,14 @@ public class VideoTests : IDisposable
                 if (f.GetType().Name == "DialogForm" && f.IsHandleCreated && f.Visible)
                 {
                     object fd = f.GetType().GetField("owner", Any).GetValue(f);
-                    var name = (ComboBox)Get(fd, "fileNameComboBox");
-                    var ok = (Button)Get(fd, "openSaveButton");
+                    var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd);
+                    var ok = (Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd);
                     f.BeginInvoke(new Action(() => { name.Text = path; ok.PerformClick(); }));
                     return;
                 }
     }) { IsBackground = true }.Start();
 
-    [Fact(Skip = "passes once the program has run before; fails on a first start with no settings folder (open)")]
+    [Fact]
     public void PanicRecordLeavesSegmentFileInDayFolderAndIndexEntry()
     {
         CCamera cam = Camera();
@@ -107,7 +105,7 @@ public class VideoTests : IDisposable
         Assert.Contains("start=\"" + s.StartFileTime + "\"", xml);
     }
 
-    [Fact(Skip = "passes alone; in the whole suite the paid state and schedule left by other tests break it (to be isolated)")]
+    [Fact]
     public void MotionStartsRecordingAndItsEndStopsIt()
     {
         CCamera cam = Camera("00-12-AB-00-10-02");
@@ -139,7 +137,7 @@ public class VideoTests : IDisposable
         Ui(() => cam.VideoSegments.Delete(found));
     }
 
-    [Fact(Skip = PlaybackCloses)]
+    [Fact]
     public void TimelineShowsSegmentsAndClickPlaysFromThatTime()
     {
         CCamera cam = Camera();
@@ -171,7 +169,7 @@ public class VideoTests : IDisposable
         Assert.InRange(CDxCam.GetCurrentPbTime(), s.StartFileTime, s.EndFileTime);
     }
 
-    [Fact(Skip = PlaybackCloses)]
+    [Fact]
     public void JogControlsMovePlayback()
     {
         CCamera cam = Camera();
@@ -207,7 +205,7 @@ public class VideoTests : IDisposable
         Assert.True(ran > 5000000 * 1.3, "rate " + ran);
     }
 
-    [Fact(Skip = PlaybackCloses)]
+    [Fact]
     public void CalendarBoldsDaysWithVideoAndJumpsToDate()
     {
         CCamera cam = Camera();
@@ -240,7 +238,7 @@ public class VideoTests : IDisposable
         Assert.Null(cam.VideoSegments.Find(s.StartTime));
     }
 
-    [Fact(Skip = PlaybackCloses)]
+    [Fact]
     public void SaveFrameWritesImageAndSaveSegmentCopiesFile()
     {
         CCamera cam = Camera();
@@ -283,7 +281,7 @@ public class VideoTests : IDisposable
         });
     }
 
-    [Fact(Skip = PlaybackCloses)]
+    [Fact]
     public void SendToRecipientQueuesMailWithStillOrSegment()
     {
         CCamera cam = Camera();
@@ -291,18 +289,7 @@ public class VideoTests : IDisposable
         PlayAt(cam, s.StartFileTime + s.Duration100ns / 2);
         using (var sink = new SmtpSink())
         {
-            Ui(() =>
-            {
-                File.WriteAllText(Path.Combine(G.GetSettingsPerApplicationFolder(), "EmailServers.xml"),
-                    "<EmailServers xmlns=\"urn:syriren-com:configuration:e-mail:servers\" revision=\"2\"><EmailServer defaultDomain=\"example.test\">" +
-                    "<Smtp serverAddress=\"127.0.0.1\" port=\"" + SmtpSink.Port + "\" useSsl=\"false\"/></EmailServer></EmailServers>");
-                ((XmlConfigurationFile)Get(G.Mail, "m_emailServersAutoConfig")).Load();
-                G.Mail.strEmailServer = "";
-                G.Mail.strEmailServer = "127.0.0.1";
-                G.Mail.strMyEmailAddress = "cc@example.test";
-                G.Mail.strEmailAccountName = "cc";
-                G.Mail.strEmailPassword = "s3cret";
-            });
+            Ui(() => SchedulerTests.UseMail(sink));
             foreach (string what in new[] { "SendStillFrameRadioButton", "SendEntireSegmentRadioButton" })
                 Ui(() =>
                 {
@@ -319,7 +306,7 @@ public class VideoTests : IDisposable
         }
     }
 
-    [Fact(Skip = "the camera's row with its segment count does not appear within 20 s (open)")]
+    [Fact]
     public void DiskUsageFormShowsCameraUseAndAppliesQuotaRebuildAndDelete()
     {
         CCamera cam = Camera();
@@ -338,7 +325,7 @@ public class VideoTests : IDisposable
         Ui(() => f.Hide());
     }
 
-    [Fact(Skip = "passes once the program has run before; fails on a first start with no settings folder (open)")]
+    [Fact]
     public void OldFormatFolderConvertsIntoDayFolderAndIndex()
     {
         CCamera cam = Camera();

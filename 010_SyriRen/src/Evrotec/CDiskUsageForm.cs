@@ -2088,10 +2088,10 @@ namespace SyriRen.Evrotec
 				m_ListView_DiskUsageDetails.Groups.Add(group);
 			}
 
-			var item = new ListViewItem("", group);
+			var item = new ListViewItem("");
 			item.Tag = camera;
 			group.Items.Add(item);
-			var subItems = new ListViewItem.ListViewSubItemCollection(item);
+			var subItems = item.SubItems;
 			subItems.AddRange(new[] { "", "", "", "", "" });
 
 			UpdateListViewItem(camera, item);
@@ -2179,9 +2179,8 @@ namespace SyriRen.Evrotec
 			if (m_TotalsListViewItem == null)
 			{
 				m_TotalsListViewItem = new ListViewItem();
-				m_TotalsListViewItem.Group = group;
 				m_TotalsListViewItem.Text = "";
-				var subItems = new ListViewItem.ListViewSubItemCollection(m_TotalsListViewItem);
+				var subItems = m_TotalsListViewItem.SubItems;
 				subItems.AddRange(new[] { "", "", "", "", "" });
 				group.Items.Add(m_TotalsListViewItem);
 				m_ListView_DiskUsageDetails.Items.Add(m_TotalsListViewItem);

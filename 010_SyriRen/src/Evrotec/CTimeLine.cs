@@ -1887,10 +1887,11 @@ namespace SyriRen.Evrotec
                 gTarget.ReleaseHdc(TargetHdc);
                 gTempBitmap.ReleaseHdc(hTempBitmap);
 
-                if (!bCopied)
+                Rectangle column = new Rectangle(m_Panel_TimeLines.PointToScreen(new Point(s32Left, s32Top)), new Size(s32BltWidth, s32BltHeight));
+                if (!bCopied && SystemInformation.VirtualScreen.Contains(column))
                 {
-                    // no gdi32 (not Windows): the column is copied from the screen by GDI+
-                    gTempBitmap.CopyFromScreen(m_Panel_TimeLines.PointToScreen(new Point(s32Left, s32Top)), Point.Empty, new Size(s32BltWidth, s32BltHeight));
+                    // no gdi32 (not Windows): the column is copied from the screen by GDI+, where it is on the screen
+                    gTempBitmap.CopyFromScreen(column.Location, Point.Empty, column.Size);
                 }
 
                 gTarget.Dispose();
