@@ -74,7 +74,7 @@ public class SetupTests
         return find();
     }
 
-    [Fact(Skip = "runs to the Name My Cameras page; the name check there and the pages after it are not yet verified")]
+    [Fact]
     public void FirstRunWizard_WalksToFinish_AndOnlineSetupWizardRefusesTakenName()
     {
         string root = G.VideoFileManager.RootVideoDirectory;
@@ -124,6 +124,7 @@ public class SetupTests
             WaitPage(w, "m_wpRVCreateNewAccount_P2");
             p.Ui(() =>
             {
+                foreach (string tb in new[] { "EmailAddress", "ConfirmEmailAddress" }) F<TextBox>(w, "m_TextBox_RV_NewAcct_" + tb).Text = "";
                 foreach (string tb in new[] { "EnterPassword", "ConfirmPassword" }) F<TextBox>(w, "m_TextBox_RV_NewAcct_" + tb).Text = "Secret123";
                 F<TextBox>(w, "m_TextBox_RV_NewAcct_SecretQuestion").Text = "Pet?";
                 F<TextBox>(w, "m_TextBox_RV_NewAcct_SecretAnswer").Text = "Cat";
@@ -156,16 +157,19 @@ public class SetupTests
                 Assert.Equal("a", p.Ui(() => F<Label>(w, "m_Label_ComputerSetup_" + check + "_Status").Text));
             WaitPage(w, "m_wpFindMyCameras_SearchForCameras");
             Next(w, "camera search", 120);
+            // name cameras: each camera's box opens with its picture and name, and takes a new name
             WaitPage(w, "m_wpNameMyCameras");
-            ProgramFixture.Wait(() => p.Ui(() => F<TextBox>(w, "m_TextBox_CameraName_1").Text + "|" + F<TextBox>(w, "m_TextBox_CameraName_2").Text)
-                .Split('|').OrderBy(n => n).SequenceEqual(new[] { "Front Door", "Garage" }), 60, "the cameras listed by name");
+            ProgramFixture.Wait(() => p.Ui(() => Enumerable.Range(1, 2).All(n => F<TextBox>(w, "m_TextBox_CameraName_" + n).Enabled
+                && F<TextBox>(w, "m_TextBox_CameraName_" + n).Text == G.CameraMgr.CameraNumber2Camera((sbyte)n).strCamNameNotNullOrEmpty)), 60, "the cameras' pictures and names");
             Assert.Equal(2, G.CameraMgr.u8NumCameras_Detected);
+            p.Ui(() => { F<TextBox>(w, "m_TextBox_CameraName_1").Text = "Porch"; F<TextBox>(w, "m_TextBox_CameraName_2").Text = "Yard"; });
             Next(w, "name cameras");
             WaitPage(w, "m_wpFinish");
             Next(w, "finish");
             ProgramFixture.Wait(() => !p.Ui(() => w.Visible), 10, "the wizard to close");
             Assert.Equal(DialogResult.OK, w.DialogResult);
             Assert.True(G.MainForm.bFirstRunWizardComplete);
+            Assert.Equal("Yard", G.CameraMgr.CameraNumber2Camera(2).strAssignedName);
             ProgramFixture.Wait(() => G.RemoteViewing.UserName == email, 20, "the account created");
 
             // Online tab: its user-name link runs the Setup Remote Viewing wizard; the name now taken is refused;
@@ -185,6 +189,8 @@ public class SetupTests
             {
                 foreach (string tb in new[] { "EmailAddress", "ConfirmEmailAddress" }) F<TextBox>(rv, "m_TextBox_RV_NewAcct_" + tb).Text = email;
                 foreach (string tb in new[] { "EnterPassword", "ConfirmPassword" }) F<TextBox>(rv, "m_TextBox_RV_NewAcct_" + tb).Text = "Other123";
+                F<TextBox>(rv, "m_TextBox_RV_NewAcct_SecretQuestion").Text = "Pet?";
+                F<TextBox>(rv, "m_TextBox_RV_NewAcct_SecretAnswer").Text = "Dog";
                 F<CheckBox>(rv, "m_Checkbox_AgreeToPrivacyPolicy").Checked = true;
             });
             Next(rv, "new account 2, taken e-mail");
@@ -198,6 +204,7 @@ public class SetupTests
         finally
         {
             if (ws != null) ws.Kill();
+            for (sbyte n = 1; n <= 2; n++) G.CameraMgr.CameraNumber2Camera(n).strAssignedName = "";
             G.VideoFileManager.DiskQuotaBytes = quota;
             G.VideoFileManager.RootVideoDirectory = root;
         }
