@@ -20,6 +20,14 @@ public class ProgramFixture
 
     public ProgramFixture()
     {
+        // each run is a first start: the settings the program keeps for the test host (its own folders, not the
+        // program's) and the tests' video folder go
+        foreach (var folder in new[] { Environment.SpecialFolder.CommonApplicationData, Environment.SpecialFolder.ApplicationData, Environment.SpecialFolder.LocalApplicationData })
+        {
+            string settings = Path.Combine(Environment.GetFolderPath(folder), Application.CompanyName, Application.ProductName);
+            if (Directory.Exists(settings)) Directory.Delete(settings, true);
+        }
+        if (Directory.Exists(VideoFolder)) Directory.Delete(VideoFolder, true);
         Environment.SetEnvironmentVariable("SYRIREN_CAMERAS", Cameras);
         // the program's own .config (log section, service URLs) instead of the test host's
         ((AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.NonPublic | BindingFlags.Instance)
