@@ -155,7 +155,7 @@ public class MainWindowTests
         Point where = new Point(31, 27);
         TimeSpan delay = TimeSpan.FromMinutes(7);
         ImageLayoutStyle layout = G.WindowMgr.ActiveLayoutStyleEnum;
-        var numbers = new[] { "00-12-AB-00-10-01", "00-12-AB-00-10-02" }.Select(G.CameraMgr.MacAddress2Camera).ToDictionary(c => c, c => c.s8CameraNumber);
+        var numbers = new[] { HardwareTests.FrontDoor, HardwareTests.Garage }.Select(G.CameraMgr.MacAddress2Camera).ToDictionary(c => c, c => c.s8CameraNumber);
         p.Ui(() =>
         {
             G.MainForm.Location = where;

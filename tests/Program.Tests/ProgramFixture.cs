@@ -46,9 +46,7 @@ public class ProgramFixture
             foreach (Form f in new List<Form>(EnumerateOpenForms()))
                 if (f is SyriRen.Evrotec.SetupWizard.CSetupWizardForm && f.Visible)
                 {
-                    Directory.CreateDirectory(VideoFolder);
-                    G.VideoFileManager.RootVideoDirectory = VideoFolder;
-                    G.VideoFileManager.LoadAllSegmentsIndexes(null);
+                    UseVideoFolder();
                     f.DialogResult = DialogResult.OK;
                 }
             return G.BkgdErrorChecker.bOneTimeTestsComplete;
@@ -56,6 +54,15 @@ public class ProgramFixture
     }
 
     public static readonly string VideoFolder = Path.Combine(Path.GetTempPath(), "SyriRenVideoTests");
+
+    /// <summary>On the UI thread: the program records into VideoFolder, set as the first-run wizard's storage page sets it.</summary>
+    public static void UseVideoFolder()
+    {
+        Directory.CreateDirectory(VideoFolder);
+        if (G.VideoFileManager.RootVideoDirectory == VideoFolder) return;
+        G.VideoFileManager.RootVideoDirectory = VideoFolder;
+        G.VideoFileManager.LoadAllSegmentsIndexes(null);
+    }
 
     /// <summary>
     /// Reads the configuration (set to the program's .config above) afresh: Mono's web-service proxies replace the

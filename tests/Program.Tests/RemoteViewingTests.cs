@@ -83,7 +83,7 @@ public sealed class RemoteSite : IDisposable
 [Collection("Program")]
 public class RemoteViewingTests : IClassFixture<RemoteSite>
 {
-    private const string FrontDoor = "00-12-AB-00-10-01";
+    private const string FrontDoor = HardwareTests.FrontDoor;
     private readonly ProgramFixture p;
     private readonly RemoteSite s;
     public RemoteViewingTests(ProgramFixture p, RemoteSite s) { this.p = p; this.s = s; }
@@ -183,7 +183,7 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
     public void ViewerSearchesTheSitesCameras()
     {
         VideoSearchCamerasResultPacket found = Ask<VideoSearchCamerasResultPacket>(new VideoSearchCamerasGetPacket { LatestVideoRequestCount = 1 });
-        Assert.Equal(new[] { FrontDoor, "00-12-AB-00-10-02" }.Select(m => G.CameraMgr.MacAddress2Camera(m).strCamNameNotNullOrEmpty).OrderBy(n => n),
+        Assert.Equal(new[] { FrontDoor, HardwareTests.Garage }.Select(m => G.CameraMgr.MacAddress2Camera(m).strCamNameNotNullOrEmpty).OrderBy(n => n),
             found.Cameras.Select(c => c.Name).OrderBy(n => n));
     }
 

@@ -38,11 +38,9 @@ public class VideoTests : IDisposable
     private static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, Any).Invoke(o, args);
 
     /// <summary>The camera with this MAC, once detected and streaming, with the video folder set to the tests' folder.</summary>
-    private CCamera Camera(string mac = "00-12-AB-00-10-01")
+    private CCamera Camera(string mac = HardwareTests.FrontDoor)
     {
-        Directory.CreateDirectory(Root);
-        // as the first-run wizard sets the folder
-        Ui(() => { if (G.VideoFileManager.RootVideoDirectory != Root) { G.VideoFileManager.RootVideoDirectory = Root; G.VideoFileManager.LoadAllSegmentsIndexes(null); } });
+        Ui(ProgramFixture.UseVideoFolder);
         CCamera cam = null;
         ProgramFixture.Wait(() => (cam = G.CameraMgr.MacAddress2Camera(mac)) != null && cam.UPnPState == CCamera._UPnPState.DetectedAndReady
             && cam.bStreamingActive && cam.bWLSF_DBPL_Active, 60, "camera " + mac + " detected");
@@ -108,7 +106,7 @@ public class VideoTests : IDisposable
     [Fact]
     public void MotionStartsRecordingAndItsEndStopsIt()
     {
-        CCamera cam = Camera("00-12-AB-00-10-02");
+        CCamera cam = Camera(HardwareTests.Garage);
         Ui(() => G.MainForm.DvssMode = DvssModes.LiveView);
         int before = cam.VideoSegments.Count;
         for (int i = 0; i < 3; i++) { cam.QueueMotionZoneStatusChange(1); Thread.Sleep(300); }
