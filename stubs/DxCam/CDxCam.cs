@@ -868,7 +868,7 @@ namespace SyriRen.Evrotec.Interop
             return Decode(s.Playback, Math.Max(0, s.Playback.FrameIndexAt(rel100ns)));
         }
 
-        /// <summary>The simulated camera's picture: its name, number and the time, over a moving bar.</summary>
+        /// <summary>The simulated camera's picture: a moving bar that marks the time (its caption is drawn on the UI thread, by Show).</summary>
         private static Bitmap LiveFrame(Slot s, DateTime time)
         {
             Bitmap b = new Bitmap(FrameWidth, FrameHeight, PixelFormat.Format24bppRgb);
@@ -877,6 +877,17 @@ namespace SyriRen.Evrotec.Interop
                 g.Clear(Color.FromArgb(40, 60, 90));
                 int x = (int)(time.Ticks / 250000 % (FrameWidth + 40)) - 40;
                 g.FillRectangle(Brushes.SteelBlue, x, 40, 40, FrameHeight - 80);
+            }
+            return b;
+        }
+
+        /// <summary>
+        /// The camera's name, number and the time on its picture. Only on the UI thread: libgdiplus's text drawing
+        /// (pango) corrupts the heap when two threads draw text at once, and the windows draw theirs on that thread.
+        /// </summary>
+        private static void DrawCaption(Slot s, Bitmap b, DateTime time)
+        {
+            using (Graphics g = Graphics.FromImage(b))
                 try
                 {
                     using (Font big = new Font(FontFamily.GenericSansSerif, 14f, FontStyle.Bold))
@@ -890,8 +901,6 @@ namespace SyriRen.Evrotec.Interop
                 {
                     // no fonts on this machine: the picture stays without text
                 }
-            }
-            return b;
         }
 
         private static void DrawZones(Slot s, Bitmap b)
@@ -912,8 +921,8 @@ namespace SyriRen.Evrotec.Interop
             }
         }
 
-        /// <summary>Draws a picture into the camera's target window on that window's thread.</summary>
-        private static void Show(Slot s, Bitmap b)
+        /// <summary>Draws a picture, with its caption at the given time, into the camera's target window on that window's thread.</summary>
+        private static void Show(Slot s, Bitmap b, DateTime time)
         {
             IntPtr hWnd = s.TargetWindow != IntPtr.Zero ? s.TargetWindow : (s_getTargetWindow != null ? s_getTargetWindow(s.Index) : IntPtr.Zero);
             Control c = hWnd == IntPtr.Zero ? null : Control.FromHandle(hWnd);
@@ -931,6 +940,7 @@ namespace SyriRen.Evrotec.Interop
                     {
                         if (!c.IsDisposed && c.Visible)
                         {
+                            DrawCaption(s, b, time);
                             using (Graphics g = c.CreateGraphics())
                             {
                                 g.InterpolationMode = InterpolationMode.Bilinear;
@@ -1001,7 +1011,8 @@ namespace SyriRen.Evrotec.Interop
                 if (s.Live == GraphState.GS_Running && s.Base == GraphState.GS_Running && now >= s.NextLiveShowAt)
                 {
                     s.NextLiveShowAt = now + 5000000;
-                    Show(s, LiveFrame(s, DateTime.Now));
+                    DateTime at = DateTime.Now;
+                    Show(s, LiveFrame(s, at), at);
                 }
                 return;
             }
@@ -1030,7 +1041,7 @@ namespace SyriRen.Evrotec.Interop
                 s.PlaybackFrame = index;
                 try
                 {
-                    Show(s, Decode(s.Playback, index));
+                    Show(s, Decode(s.Playback, index), DateTime.FromFileTime(s.PlaybackStart + rel));
                 }
                 catch (Exception e)
                 {

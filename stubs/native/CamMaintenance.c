@@ -1,8 +1,9 @@
 /*
  * Stand-in for CamMaintenance.dll: the local HomePlug (Intellon) adapter, the USB adapter's DHCP server, the
- * firewall probes, the bandwidth test and network facts. This machine has no USB powerline adapter, so the USB
- * path reports none. A HomePlug Ethernet bridge exists only when the setting SYRIREN_PLC_ADAPTER names it
- * ("NicMAC,PowerlineMAC"); it holds a network key, the HomePlug factory key until one is set. The firewall
+ * firewall probes, the bandwidth test and network facts. A local HomePlug adapter exists only when the setting
+ * SYRIREN_PLC_ADAPTER names it ("NicMAC,PowerlineMAC", an Ethernet bridge; "NicMAC,PowerlineMAC,usb", a USB
+ * adapter, which has no network interface or DHCP pool here); it is looked for again at each IntellonApi_Init
+ * (plugged in or out) and holds a network key, the HomePlug factory key until one is set. The firewall
  * probes really send TCP / UDP / broadcast / multicast / DHCP-port traffic over this machine's loopback (XMPP:
  * a TCP connection to the test server's port 5222) and return true when it is blocked. The bandwidth test reads
  * from the camera's test stream (WiUPnP.c) and measures it. Network facts come from getifaddrs and /proc/net/arp.
@@ -11,6 +12,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <stdint.h>
 #include <ctype.h>
 #include <errno.h>
@@ -32,7 +34,7 @@ void sim_default_network_key(unsigned char *key);
 static info_cb info;
 static fwlog_cb fw_log;
 static char test_server[256];
-static int dhcp_running, adapter_read, has_adapter;
+static int dhcp_running, adapter_read, has_adapter, adapter_usb;
 static unsigned char nic_mac[6], pl_mac[6], local_key[8];
 
 static uint16_t *bstr(const char *s)
@@ -68,6 +70,7 @@ static int adapter(void)
         const char *comma = v ? strchr(v, ',') : NULL;
         adapter_read = 1;
         has_adapter = comma && parse_mac(v, nic_mac) && parse_mac(comma + 1, pl_mac);
+        adapter_usb = has_adapter && strchr(comma + 1, ',') && strcasecmp(strchr(comma + 1, ',') + 1, "usb") == 0;
         sim_default_network_key(local_key);
     }
     return has_adapter;
@@ -94,14 +97,15 @@ int StopFirmwareLog(const char *mac, const char *ip) { (void)mac; (void)ip; retu
 
 int IntellonApi_Init(int32_t *usb, int32_t *eth)
 {
-    *usb = 0;
-    *eth = adapter();
-    return *eth;
+    adapter_read = 0;
+    *usb = adapter() && adapter_usb;
+    *eth = adapter() && !adapter_usb;
+    return *usb + *eth;
 }
 
 void IntellonApi_Close(void) {}
 int GetNumPlcDevices(void) { return adapter(); }
-void GetPlcDeviceNum(int32_t *usb, int32_t *bridge) { *usb = 0; *bridge = adapter(); }
+void GetPlcDeviceNum(int32_t *usb, int32_t *bridge) { *usb = adapter() && adapter_usb; *bridge = adapter() && !adapter_usb; }
 void SetActivateLocalByNo(int n) { (void)n; }
 void SetActivateLocalByType(int t) { (void)t; }
 int IsActiveLocalDeviceTurbo(void) { return 0; }

@@ -236,16 +236,7 @@ public class HardwarePtzTests : IClassFixture<RemoteSite>
     public void PtzWithASubscriptionPansZoomsAndKeepsPresets()
     {
         CCamera c = HardwareTests.Ready(HardwareTests.Garage);
-        if (G.RemoteViewing.LoginStatus != LoginStatus.LoggedIn || G.RemoteViewing.Password != RemoteSite.Password)
-            p.Ui(() =>
-            {
-                RemoteViewingTests.Call(G.SetupControls, "SyriRenOnlineDisconnectButton_Click", null, EventArgs.Empty);
-                G.RemoteViewing.SiteName = "Home";
-                G.RemoteViewing.UserName = RemoteSite.Email;
-                G.RemoteViewing.Password = RemoteSite.Password;
-                RemoteViewingTests.Call(G.SetupControls, "SyriRenOnlineConnectButton_Click", null, EventArgs.Empty);
-            });
-        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn, 60, "remote viewing logged in");
+        RemoteSite.LogIn(p);
         ProgramFixture.Wait(() => !G.RemoteViewing.IsPlatinum, 20, "no product yet");
         var ptz = p.Ui(() => (PtzControls)HardwareTests.F(G.MainForm, "PanTiltZoomControls"));
         var preview = ptz.PtzEditAndPreviewControl;

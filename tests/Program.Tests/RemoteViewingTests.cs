@@ -53,6 +53,22 @@ public sealed class RemoteSite : IDisposable
         AssemblyPacketScanner.BuildPriorityTrees(typeof(CameraGetSettingsPacket).Assembly, Viewer);
     }
 
+    /// <summary>Logs the site in as the user does: credentials as the wizard stores them, then Connect on the Online settings tab.</summary>
+    public static void LogIn(ProgramFixture p, string password = Password)
+    {
+        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus != LoginStatus.LoginInProgress, 60, "a login in progress");
+        if (G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn && G.RemoteViewing.Password == password) return;
+        p.Ui(() =>
+        {
+            RemoteViewingTests.Call(G.SetupControls, "SyriRenOnlineDisconnectButton_Click", null, EventArgs.Empty);
+            G.RemoteViewing.SiteName = "Home";
+            G.RemoteViewing.UserName = Email;
+            G.RemoteViewing.Password = password;
+            RemoteViewingTests.Call(G.SetupControls, "SyriRenOnlineConnectButton_Click", null, EventArgs.Empty);
+        });
+        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn, 60, "remote viewing logged in");
+    }
+
     private static string Soap(string url, string method, string args)
     {
         using (WebClient c = new WebClient())
@@ -98,21 +114,7 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
         return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
     }
 
-    /// <summary>Logs the site in as the user does: credentials as the wizard stores them, then Connect on the Online settings tab.</summary>
-    private void LogIn(string password = RemoteSite.Password)
-    {
-        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus != LoginStatus.LoginInProgress, 60, "a login in progress");
-        if (G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn && G.RemoteViewing.Password == password) return;
-        p.Ui(() =>
-        {
-            Call(G.SetupControls, "SyriRenOnlineDisconnectButton_Click", null, EventArgs.Empty);
-            G.RemoteViewing.SiteName = "Home";
-            G.RemoteViewing.UserName = RemoteSite.Email;
-            G.RemoteViewing.Password = password;
-            Call(G.SetupControls, "SyriRenOnlineConnectButton_Click", null, EventArgs.Empty);
-        });
-        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn, 60, "remote viewing logged in");
-    }
+    private void LogIn(string password = RemoteSite.Password) { RemoteSite.LogIn(p, password); }
 
     private T Ask<T>(IQPacket request) where T : Packet
     {

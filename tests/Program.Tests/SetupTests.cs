@@ -11,6 +11,7 @@ using SyriRen.Evrotec;
 using SyriRen.Evrotec.Alerts;
 using SyriRen.Evrotec.Diagnostics;
 using SyriRen.Evrotec.SetupWizard;
+using Syriren.Core.Types.Products;
 using Xunit;
 
 /// <summary>Setup jobs: the first-run wizard, the setup window's tabs, diagnostics, the language choice.</summary>
@@ -295,5 +296,104 @@ public class SetupTests
             Assert.Equal("en-US", SyriRenCultureManager.PendingUICulture.Name);
         }
         finally { SyriRenCultureManager.PendingUICulture = was; }
+    }
+}
+
+/// <summary>The setup window's password protection (its paid part needs a product from the online service).</summary>
+[Collection("Program")]
+public class SetupPasswordTests : IClassFixture<RemoteSite>
+{
+    private readonly ProgramFixture p;
+    private readonly RemoteSite s;
+    public SetupPasswordTests(ProgramFixture p, RemoteSite s) { this.p = p; this.s = s; }
+
+    static T F<T>(object o, string name) { return (T)HardwareTests.F(o, name); }
+
+    /// <summary>The shown dialog of the given type (a modal one runs its own loop on the program's UI thread).</summary>
+    internal static Form Shown(ProgramFixture p, string typeName)
+    {
+        Form f = null;
+        ProgramFixture.Wait(() => (f = p.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible))) != null, 30, typeName);
+        return f;
+    }
+
+    /// <summary>Change Password on the setup window, the boxes filled in, Accept once it is enabled.</summary>
+    internal static void ChangePassword(ProgramFixture p, string oldPassword, string newPassword, Action<Form> more = null)
+    {
+        G.MainForm.BeginInvoke(new Action(() =>
+        {
+            G.SetupControls.ShowFormRequest();
+            G.SetupControls.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Advanced);
+            F<Button>(G.SetupControls, "m_Button_ChangePassword").PerformClick();
+        }));
+        Form d = Shown(p, "CPasswordEntryForm");
+        p.Ui(() =>
+        {
+            if (oldPassword != null) F<TextBox>(d, "m_TextBox_OldPassword").Text = oldPassword;
+            F<TextBox>(d, "m_TextBox_NewPassword").Text = F<TextBox>(d, "m_TextBox_NewPasswordConfirm").Text = newPassword;
+            if (more != null) more(d);
+        });
+        ProgramFixture.Wait(() => p.Ui(() => F<Button>(d, "m_Button_Accept").Enabled), 10, "Accept enabled");
+        G.MainForm.BeginInvoke(new Action(() => F<Button>(d, "m_Button_Accept").PerformClick()));
+        ProgramFixture.Wait(() => p.Ui(() => !d.Visible), 30, "the password form closed");
+    }
+
+    /// <summary>Whether a camera takes the given password in the UPnP challenge-response.</summary>
+    static bool CameraTakes(CCamera c, string password)
+    {
+        var client = new SyriRen.UPnP.Authentication.ClientAuthentication();
+        client.StorePassword(password);
+        string challenge; int status;
+        Assert.True(SyriRen.Evrotec.Interop.WiUPnPInterface.WiUPnPCPGetChallenge(c.DeviceUDN, out challenge, out status));
+        Assert.True(SyriRen.Evrotec.Interop.WiUPnPInterface.WiUPnPCPSetClientEnable(c.DeviceUDN, client.GenerateAuthenticationCodeString(challenge), out status));
+        return status == 0;
+    }
+
+    [Fact]
+    public void PasswordProtection_SetsTheCamerasPassword_GuardsSetupWhenPaid_AndResets()
+    {
+        HardwareTests.Ready(HardwareTests.FrontDoor);
+        HardwareTests.Ready(HardwareTests.Garage);
+        RemoteSite.LogIn(p);
+        ProgramFixture.Wait(() => !G.RemoteViewing.IsPlatinum, 20, "no product yet");
+        // cameras on the LAN, as the wizard's connection page sets it (no powerline adapter here)
+        var connection = G.MainForm.NetworkConnectionType;
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.NonHomePlug);
+        const string secret = "Secret12";
+        try
+        {
+            // unpaid: the protections stay off, the new password reaches the cameras
+            bool protectionsOffered = true;
+            ChangePassword(p, null, secret, d => protectionsOffered = F<CheckBox>(d, "m_CheckBox_SetupOptions").Enabled);
+            Assert.False(protectionsOffered);
+            ProgramFixture.Wait(() => G.Password.bUsingPrivatePassword, 30, "the private password");
+            ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), secret), 90, "the camera on the new password");
+            Assert.False(CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), "SelneVik"));
+
+            // paid: setup options protected; showing the setup window asks for the password
+            s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct> { new RegisteredProduct { ProductId = Guid.NewGuid(), Name = "Platinum", DateExpires = DateTime.Now.AddDays(30) } });
+            ProgramFixture.Wait(() => G.RemoteViewing.IsPlatinum, 20, "the product");
+            ChangePassword(p, secret, secret, d => F<CheckBox>(d, "m_CheckBox_SetupOptions").Checked = true);
+            Assert.True(G.Password.AccessControlObject.ProtectSetupOptions);
+            p.Ui(() => G.SetupControls.Hide());
+            G.Password.AccessControlObject.AutoAuthenticateTimer_Stop();
+            G.MainForm.BeginInvoke(new Action(() => G.SetupControls.ShowFormRequest()));
+            Form ask = Shown(p, "CTextEntryDialog");
+            p.Ui(() => { ((CTextEntryDialog)ask).SetText(secret); F<Button>(ask, "m_Button2").PerformClick(); });
+            ProgramFixture.Wait(() => p.Ui(() => G.SetupControls.Visible), 30, "the setup window after the password");
+
+            // unpaid again: the protections go back to the free settings
+            s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct>());
+            ProgramFixture.Wait(() => !G.Password.AccessControlObject.ProtectSetupOptions, 20, "the free settings");
+        }
+        finally
+        {
+            if (G.RemoteViewing.IsPlatinum) s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct>());
+            // reset: the old password and empty new ones bring back the default (its warning is answered OK)
+            if (G.Password.bUsingPrivatePassword) ChangePassword(p, secret, "");
+            ProgramFixture.Wait(() => G.Password.bPasswordIsDefault, 30, "the default password");
+            ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), "SelneVik"), 90, "the camera on the default password");
+            p.Ui(() => { G.SetupControls.Hide(); G.MainForm.NetworkConnectionType = connection; });
+        }
     }
 }
