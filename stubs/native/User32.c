@@ -3,7 +3,6 @@
  * (mapped by App.config's dllmap line, Mono). Windows under X here have no system menu: GetSystemMenu finds none,
  * GetMenuItemCount fails on it (-1) as Windows does on a missing menu, and RemoveMenu removes nothing.
  */
-#include <stdint.h>
 
 void *GetSystemMenu(void *hwnd, int revert) { (void)hwnd; (void)revert; return 0; }
 int GetMenuItemCount(void *menu) { return menu ? 0 : -1; }

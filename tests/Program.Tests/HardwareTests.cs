@@ -139,15 +139,19 @@ public class HardwareTests
     public void UPnPAuthenticationRefusesAWrongPasswordAndTakesTheProgramsOwn()
     {
         CCamera c = Ready(FrontDoor);
-        string challenge; int status;
         var wrong = new ClientAuthentication();
         wrong.StorePassword("NotThePassword");
+        Assert.Equal(0x78B, AuthenticationStatus(c, wrong.GenerateAuthenticationCodeString));
+        Assert.Equal(0, AuthenticationStatus(c, G.Password.GenerateAuthenticationCodeString));
+    }
+
+    /// <summary>The camera's answer (0: taken) to the code that <paramref name="answer"/> makes from its challenge.</summary>
+    internal static int AuthenticationStatus(CCamera c, Func<string, string> answer)
+    {
+        string challenge; int status;
         Assert.True(WiUPnPInterface.WiUPnPCPGetChallenge(c.DeviceUDN, out challenge, out status));
-        Assert.True(WiUPnPInterface.WiUPnPCPSetClientEnable(c.DeviceUDN, wrong.GenerateAuthenticationCodeString(challenge), out status));
-        Assert.Equal(0x78B, status);
-        Assert.True(WiUPnPInterface.WiUPnPCPGetChallenge(c.DeviceUDN, out challenge, out status));
-        Assert.True(WiUPnPInterface.WiUPnPCPSetClientEnable(c.DeviceUDN, G.Password.GenerateAuthenticationCodeString(challenge), out status));
-        Assert.Equal(0, status);
+        Assert.True(WiUPnPInterface.WiUPnPCPSetClientEnable(c.DeviceUDN, answer(challenge), out status));
+        return status;
     }
 
     [Fact]

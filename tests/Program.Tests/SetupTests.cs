@@ -310,7 +310,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
     static T F<T>(object o, string name) { return (T)HardwareTests.F(o, name); }
 
     /// <summary>The shown dialog of the given type (a modal one runs its own loop on the program's UI thread).</summary>
-    internal static Form Shown(ProgramFixture p, string typeName)
+    Form Shown(string typeName)
     {
         Form f = null;
         ProgramFixture.Wait(() => (f = p.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == typeName && x.Visible))) != null, 30, typeName);
@@ -318,7 +318,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
     }
 
     /// <summary>Change Password on the setup window, the boxes filled in, Accept once it is enabled.</summary>
-    internal static void ChangePassword(ProgramFixture p, string oldPassword, string newPassword, Action<Form> more = null)
+    void ChangePassword(string oldPassword, string newPassword, Action<Form> more = null)
     {
         G.MainForm.BeginInvoke(new Action(() =>
         {
@@ -326,7 +326,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             G.SetupControls.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Advanced);
             F<Button>(G.SetupControls, "m_Button_ChangePassword").PerformClick();
         }));
-        Form d = Shown(p, "CPasswordEntryForm");
+        Form d = Shown("CPasswordEntryForm");
         p.Ui(() =>
         {
             if (oldPassword != null) F<TextBox>(d, "m_TextBox_OldPassword").Text = oldPassword;
@@ -343,10 +343,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
     {
         var client = new SyriRen.UPnP.Authentication.ClientAuthentication();
         client.StorePassword(password);
-        string challenge; int status;
-        Assert.True(SyriRen.Evrotec.Interop.WiUPnPInterface.WiUPnPCPGetChallenge(c.DeviceUDN, out challenge, out status));
-        Assert.True(SyriRen.Evrotec.Interop.WiUPnPInterface.WiUPnPCPSetClientEnable(c.DeviceUDN, client.GenerateAuthenticationCodeString(challenge), out status));
-        return status == 0;
+        return HardwareTests.AuthenticationStatus(c, client.GenerateAuthenticationCodeString) == 0;
     }
 
     [Fact]
@@ -364,7 +361,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         {
             // unpaid: the protections stay off, the new password reaches the cameras
             bool protectionsOffered = true;
-            ChangePassword(p, null, secret, d => protectionsOffered = F<CheckBox>(d, "m_CheckBox_SetupOptions").Enabled);
+            ChangePassword(null, secret, d => protectionsOffered = F<CheckBox>(d, "m_CheckBox_SetupOptions").Enabled);
             Assert.False(protectionsOffered);
             ProgramFixture.Wait(() => G.Password.bUsingPrivatePassword, 30, "the private password");
             ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), secret), 90, "the camera on the new password");
@@ -373,12 +370,12 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             // paid: setup options protected; showing the setup window asks for the password
             s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct> { new RegisteredProduct { ProductId = Guid.NewGuid(), Name = "Platinum", DateExpires = DateTime.Now.AddDays(30) } });
             ProgramFixture.Wait(() => G.RemoteViewing.IsPlatinum, 20, "the product");
-            ChangePassword(p, secret, secret, d => F<CheckBox>(d, "m_CheckBox_SetupOptions").Checked = true);
+            ChangePassword(secret, secret, d => F<CheckBox>(d, "m_CheckBox_SetupOptions").Checked = true);
             Assert.True(G.Password.AccessControlObject.ProtectSetupOptions);
             p.Ui(() => G.SetupControls.Hide());
             G.Password.AccessControlObject.AutoAuthenticateTimer_Stop();
             G.MainForm.BeginInvoke(new Action(() => G.SetupControls.ShowFormRequest()));
-            Form ask = Shown(p, "CTextEntryDialog");
+            Form ask = Shown("CTextEntryDialog");
             p.Ui(() => { ((CTextEntryDialog)ask).SetText(secret); F<Button>(ask, "m_Button2").PerformClick(); });
             ProgramFixture.Wait(() => p.Ui(() => G.SetupControls.Visible), 30, "the setup window after the password");
 
@@ -390,7 +387,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         {
             if (G.RemoteViewing.IsPlatinum) s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct>());
             // reset: the old password and empty new ones bring back the default (its warning is answered OK)
-            if (G.Password.bUsingPrivatePassword) ChangePassword(p, secret, "");
+            if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
             ProgramFixture.Wait(() => G.Password.bPasswordIsDefault, 30, "the default password");
             ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), "SelneVik"), 90, "the camera on the default password");
             p.Ui(() => { G.SetupControls.Hide(); G.MainForm.NetworkConnectionType = connection; });
