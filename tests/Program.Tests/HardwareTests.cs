@@ -18,7 +18,7 @@ using Xunit;
 [Collection("Program")]
 public class HardwareTests
 {
-    internal const string FrontDoor = "00-12-AB-00-10-01", Garage = "00-12-AB-00-10-02"; // Garage has PTZ
+    internal const string FrontDoor = "00-12-AB-00-10-01", Garage = "00-12-AB-00-10-02", GaragePowerline = "00-12-AB-10-10-02"; // Garage has PTZ and a powerline adapter
     private readonly ProgramFixture p;
     public HardwareTests(ProgramFixture p) { this.p = p; }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SyriRen.Evrotec;
+using SyriRen.Evrotec.Alerts;
 using Xunit;
 
 /// <summary>
@@ -15,7 +16,7 @@ using Xunit;
 /// </summary>
 public class ProgramFixture
 {
-    public const string Cameras = "00-12-AB-00-10-01,Front Door,2.8,1,0;00-12-AB-00-10-02,Garage,2.8,2,1";
+    public const string Cameras = "00-12-AB-00-10-01,Front Door,2.8,1,0;00-12-AB-00-10-02,Garage,2.8,2,1,127.0.0.12,00-12-AB-10-10-02";
     public readonly List<string> Messages = new List<string>();
 
     public ProgramFixture()
@@ -51,6 +52,14 @@ public class ProgramFixture
                 }
             return G.BkgdErrorChecker.bOneTimeTestsComplete;
         }), 180, "the checks at start");
+        // Alert pop-ups are off, as the setup window's notification boxes set it, but in the test that looks at them:
+        // each runs on its own UI thread, and libgdiplus (pango) drawing text on two threads at once corrupts the heap.
+        Ui(() =>
+        {
+            var all = new List<Dictionary<AlertType, AlertTypeSettings>>(AlertsManager.CameraAlertSettings.Values) { AlertsManager.SiteAlertSettings };
+            foreach (var settings in all)
+                foreach (AlertTypeSettings s in settings.Values) s.EnableNotificationAlert = false;
+        });
     }
 
     public static readonly string VideoFolder = Path.Combine(Path.GetTempPath(), "SyriRenVideoTests");

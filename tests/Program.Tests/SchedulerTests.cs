@@ -228,9 +228,14 @@ public class SchedulerTests
                         G.Scheduler.UserAssignedAlertsMode = UserAssignedAlertsMode.ManuallyArmed;
                     });
                     ProgramFixture.Wait(() => cam.bAlertsAreArmed, 10, "arming");
-                    for (int i = 0; i < 60; i++) { cam.QueueMotionZoneStatusChange(1); Thread.Sleep(20); }
-                    cam.QueueMotionZoneStatusChange(0);
-                    OpenForm("NotificationWindow");
+                    // the program's UI thread waits while the pop-up shows on its own UI thread: only one draws text (see ProgramFixture)
+                    p.Ui(() =>
+                    {
+                        for (int i = 0; i < 60; i++) { cam.QueueMotionZoneStatusChange(1); Thread.Sleep(20); }
+                        cam.QueueMotionZoneStatusChange(0);
+                        Form popUp = OpenForm("NotificationWindow");
+                        popUp.Invoke(new Action(popUp.Close));
+                    });
                     ProgramFixture.Wait(() => sound.Played && File.Exists(marker), 20, "the sound and the program");
                     Assert.Equal(cam.strCamNameNotNullOrEmpty, File.ReadAllText(marker).Trim());
                     ProgramFixture.Wait(() => sink.Has("Motion Detected"), 60, "the motion mail");

@@ -5,6 +5,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using SyriRen.Evrotec;
@@ -344,6 +346,51 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         var client = new SyriRen.UPnP.Authentication.ClientAuthentication();
         client.StorePassword(password);
         return HardwareTests.AuthenticationStatus(c, client.GenerateAuthenticationCodeString) == 0;
+    }
+
+    [DllImport("libWiUPnP.so")] static extern bool sim_network_key(string mac, StringBuilder hex);
+
+    /// <summary>The powerline network key the simulated camera holds and the one the local adapter holds, as hex.</summary>
+    static string[] NetworkKeys()
+    {
+        var camera = new StringBuilder(17);
+        Assert.True(sim_network_key(HardwareTests.GaragePowerline, camera));
+        byte[] adapter = new byte[8];
+        Assert.True(CIntellonUtils.GetCurrentNEK(true, ref adapter));
+        return new[] { camera.ToString(), BitConverter.ToString(adapter).Replace("-", "") };
+    }
+
+    static string Hex(byte[] key) { return BitConverter.ToString(key).Replace("-", ""); }
+
+    [Fact]
+    public void PowerlinePassword_ItsKeyReachesTheCameraAndTheUsbAdapter_AndResets()
+    {
+        HardwareTests.Ready(HardwareTests.Garage);
+        var connection = G.MainForm.NetworkConnectionType;
+        // a USB powerline adapter is plugged in (the HomePlug stand-in looks for it at each library start)
+        Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", "02-00-00-00-00-01,00-12-AB-20-00-01,usb");
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.NonHomePlug);
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.SyriRenUSB);
+        const string secret = "Powerline1";
+        byte[] key = new byte[8];
+        CIntellonUtils.GenerateIntellonNEK(secret, ref key);
+        try
+        {
+            ProgramFixture.Wait(() => CIntellonUtils.bWiUsbIntellonDevice && CIntellonUtils.bIntellonApiReady, 30, "the USB adapter");
+            ChangePassword(null, secret);
+            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the new key on the camera and the adapter");
+        }
+        finally
+        {
+            // the camera, booted out by the switch, is found again before the reset to the default password's key
+            HardwareTests.Ready(HardwareTests.FrontDoor);
+            HardwareTests.Ready(HardwareTests.Garage);
+            if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
+            CIntellonUtils.GenerateIntellonNEK("SelneVik", ref key);
+            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
+            p.Ui(() => G.MainForm.NetworkConnectionType = connection);
+            Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
+        }
     }
 
     [Fact]

@@ -22,5 +22,17 @@ namespace SyriRen.Evrotec
                      | System.Windows.Forms.ControlStyles.DoubleBuffer
                      , true);
         }
+
+        /// <summary>
+        /// Invalidated from worker threads too: the back buffer's invalid region is updated on the UI thread (see
+        /// Controls.DoubleBufferedPanel).
+        /// </summary>
+        protected override void OnInvalidated(System.Windows.Forms.InvalidateEventArgs e)
+        {
+            if (InvokeRequired)
+                BeginInvoke(new System.Action<System.Windows.Forms.InvalidateEventArgs>(base.OnInvalidated), e);
+            else
+                base.OnInvalidated(e);
+        }
     }
 }

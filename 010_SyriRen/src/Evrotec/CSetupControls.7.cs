@@ -764,9 +764,10 @@ namespace SyriRen.Evrotec
 
 		private void UpdateValues_NonCamera_TabPage_Online()
 		{
-			if (InvokeRequired)
+			// the remote-viewing events come on other threads, also before this window has a handle: the main form's thread it is
+			if (G.MainForm.InvokeRequired)
 			{
-				BeginInvoke(new NullParameterDelegate(UpdateValues_NonCamera_TabPage_Online));
+				G.MainForm.BeginInvoke(new NullParameterDelegate(UpdateValues_NonCamera_TabPage_Online));
 				return;
 			}
 			if (G.RemoteViewing == null)
