@@ -16,7 +16,7 @@ using Xunit;
 /// </summary>
 public class ProgramFixture
 {
-    public const string Cameras = "00-12-AB-00-10-01,Front Door,2.8,1,0;00-12-AB-00-10-02,Garage,2.8,2,1,127.0.0.12,00-12-AB-10-10-02";
+    public const string Cameras = HardwareTests.FrontDoor + ",Front Door,2.8,1,0;" + HardwareTests.Garage + ",Garage,2.8,2,1,127.0.0.12," + HardwareTests.GaragePowerline;
     public readonly List<string> Messages = new List<string>();
 
     public ProgramFixture()

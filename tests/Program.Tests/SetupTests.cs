@@ -309,6 +309,8 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
     private readonly RemoteSite s;
     public SetupPasswordTests(ProgramFixture p, RemoteSite s) { this.p = p; this.s = s; }
 
+    const string DefaultPassword = "SelneVik"; // the program's own default (CPassword)
+
     static T F<T>(object o, string name) { return (T)HardwareTests.F(o, name); }
 
     /// <summary>The shown dialog of the given type (a modal one runs its own loop on the program's UI thread).</summary>
@@ -357,7 +359,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         Assert.True(sim_network_key(HardwareTests.GaragePowerline, camera));
         byte[] adapter = new byte[8];
         Assert.True(CIntellonUtils.GetCurrentNEK(true, ref adapter));
-        return new[] { camera.ToString(), BitConverter.ToString(adapter).Replace("-", "") };
+        return new[] { camera.ToString(), Hex(adapter) };
     }
 
     static string Hex(byte[] key) { return BitConverter.ToString(key).Replace("-", ""); }
@@ -386,7 +388,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             HardwareTests.Ready(HardwareTests.FrontDoor);
             HardwareTests.Ready(HardwareTests.Garage);
             if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
-            CIntellonUtils.GenerateIntellonNEK("SelneVik", ref key);
+            CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
             ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
             p.Ui(() => G.MainForm.NetworkConnectionType = connection);
             Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
@@ -412,7 +414,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             Assert.False(protectionsOffered);
             ProgramFixture.Wait(() => G.Password.bUsingPrivatePassword, 30, "the private password");
             ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), secret), 90, "the camera on the new password");
-            Assert.False(CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), "SelneVik"));
+            Assert.False(CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), DefaultPassword));
 
             // paid: setup options protected; showing the setup window asks for the password
             s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct> { new RegisteredProduct { ProductId = Guid.NewGuid(), Name = "Platinum", DateExpires = DateTime.Now.AddDays(30) } });
@@ -436,7 +438,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             // reset: the old password and empty new ones bring back the default (its warning is answered OK)
             if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
             ProgramFixture.Wait(() => G.Password.bPasswordIsDefault, 30, "the default password");
-            ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), "SelneVik"), 90, "the camera on the default password");
+            ProgramFixture.Wait(() => CameraTakes(HardwareTests.Ready(HardwareTests.FrontDoor), DefaultPassword), 90, "the camera on the default password");
             p.Ui(() => { G.SetupControls.Hide(); G.MainForm.NetworkConnectionType = connection; });
         }
     }
