@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,5 +19,48 @@ public class StartTests
         Assert.True(p.Ui(() => G.MainForm.Visible), "main window shown");
         Assert.Equal(DvssModes.LiveView, p.Ui(() => G.MainForm.DvssMode));
         Assert.True(File.Exists(Path.Combine(G.GetSettingsPerApplicationFolder(), "SyriRen Event Log.txt")), "log " + System.Configuration.ConfigurationManager.AppSettings["wsUrl"]);
+    }
+}
+
+/// <summary>
+/// The jobs that end the program, each run in a process of its own with no cameras (tests/ProgramProcess: it acts as
+/// the user and prints what it saw), under its own settings folder.
+/// </summary>
+public class ProcessEndTests
+{
+    private static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SyriRen", "ProgramProcess");
+
+    private static string[] Run(string job)
+    {
+        var start = new ProcessStartInfo("mono", "\"" + typeof(ProgramProcess).Assembly.Location + "\" " + job)
+            { UseShellExecute = false, RedirectStandardOutput = true };
+        start.EnvironmentVariables.Remove("SYRIREN_CAMERAS");
+        using (var program = Process.Start(start))
+        {
+            var output = program.StandardOutput.ReadToEndAsync();
+            if (!program.WaitForExit(180000)) program.Kill();
+            Assert.True(program.HasExited && output.Wait(10000), job + ": the process ended");
+            return output.Result.Split('\n').Where(line => line.StartsWith("restored:") || line.StartsWith("asked:")).ToArray();
+        }
+    }
+
+    [Fact]
+    public void FirstRunCancelAsksThenEndsTheProgram()
+    {
+        if (Directory.Exists(Settings)) Directory.Delete(Settings, true);
+        Assert.Equal(new[] { "asked: " + SyriRen.Evrotec.Properties.Resources.SyrirenSetupWizard }, Run("cancel"));
+        Assert.Contains("Command Center Termination Started", File.ReadAllText(Path.Combine(Settings, "SyriRen Event Log.txt")));
+    }
+
+    [Fact]
+    public void TrayExitAsksSavesAndEndsTheProcess_AndTheNextStartRestoresItsState()
+    {
+        if (Directory.Exists(Settings)) Directory.Delete(Settings, true);
+        string[] first = Run("exit");
+        Assert.Equal("asked: " + SyriRen.Evrotec.Properties.Resources.CommandCenterExitWarningTitle, first.Last());
+        // the window was moved and "do not show again" ticked in the prompt: both come back, and Exit no longer asks
+        Assert.Equal(new[] { "restored: " + ProgramProcess.Moved + " False" }, Run("exit"));
+        // the shutdown ran to its end (the message window let go of its handle under Mono)
+        Assert.DoesNotContain("exception while shutting down", File.ReadAllText(Path.Combine(Settings, "SyriRen Event Log.txt")));
     }
 }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
@@ -191,7 +191,15 @@ namespace SyriRen.Evrotec
                 if (Handle != IntPtr.Zero)
                 {
                     // we have to do our cleanup when the handle is being destroyed.
-                    DestroyHandle();
+                    try
+                    {
+                        DestroyHandle();
+                    }
+                    catch (InvalidCastException)
+                    {
+                        // Mono's X11 driver destroys only the windows of controls (a cast in its DestroyWindow): there the handle is let go
+                        ReleaseHandle();
+                    }
                 }
 
                 if (m_sensLogon != null)
