@@ -30,11 +30,12 @@ public class ProcessEndTests
 {
     private static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SyriRen", "ProgramProcess");
 
-    private static string[] Run(string job)
+    private static string[] Run(string job, string helpViewer = null)
     {
         var start = new ProcessStartInfo("mono", "\"" + typeof(ProgramProcess).Assembly.Location + "\" " + job)
             { UseShellExecute = false, RedirectStandardOutput = true };
         start.EnvironmentVariables.Remove("SYRIREN_CAMERAS");
+        if (helpViewer != null) start.EnvironmentVariables["MONO_HELP_VIEWER"] = helpViewer;
         using (var program = Process.Start(start))
         {
             var output = program.StandardOutput.ReadToEndAsync();
@@ -62,5 +63,15 @@ public class ProcessEndTests
         Assert.Equal(new[] { "restored: " + ProgramProcess.Moved + " False" }, Run("exit"));
         // the shutdown ran to its end (the message window let go of its handle under Mono)
         Assert.DoesNotContain("exception while shutting down", File.ReadAllText(Path.Combine(Settings, "SyriRen Event Log.txt")));
+    }
+
+    [Fact]
+    public void InfoButtonOpensTheHelpFileInTheViewer()
+    {
+        // the viewer is touch: it marks the file it is handed
+        string help = Path.Combine(Path.GetDirectoryName(typeof(ProgramProcess).Assembly.Location), "en-US", "CommandCenter.chm");
+        File.SetLastWriteTimeUtc(help, new DateTime(2001, 1, 1));
+        Run("help", "touch");
+        Assert.True(File.GetLastWriteTimeUtc(help).Year > 2001, "the help viewer was started with the help file");
     }
 }

@@ -11,7 +11,7 @@ using SyriRen.Evrotec;
 /// this thread and a background thread acts as the user. "cancel": Cancel in the first-run wizard, answered Yes.
 /// "exit": the wizard closed as finished, the state the start restored printed ("restored: location, exit
 /// prompt on"), the window moved, then Exit from the tray menu, its prompt (if on) printed ("asked: ...") and
-/// answered OK with "do not show again" ticked.
+/// answered OK with "do not show again" ticked. "help": as "exit", after a click on the Info button.
 /// Message boxes are answered with their default button. The process ends only when the program ends it.
 /// </summary>
 public static class ProgramProcess
@@ -42,6 +42,9 @@ public static class ProgramProcess
         }
         G.MainForm.Invoke(new Action(() => wizard.DialogResult = DialogResult.OK));
         while (G.bAppInitializing) Thread.Sleep(100);
+        if (job == "help")
+            G.MainForm.Invoke(new Action(() => G.MainForm.GetType().GetMethod("m_Button_InfoButton_MouseDown", Any)
+                .Invoke(G.MainForm, new object[] { G.MainForm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) })));
         bool ask = G.MainForm.bShowUserExitWarning;
         G.MainForm.Invoke(new Action(() =>
         {
