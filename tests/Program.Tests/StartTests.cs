@@ -29,6 +29,7 @@ public class StartTests
 public class ProcessEndTests
 {
     private static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SyriRen", "ProgramProcess");
+    private static readonly string Log = Path.Combine(Settings, "SyriRen Event Log.txt");
 
     private static string[] Run(string job, string helpViewer = null)
     {
@@ -50,7 +51,7 @@ public class ProcessEndTests
     {
         if (Directory.Exists(Settings)) Directory.Delete(Settings, true);
         Assert.Equal(new[] { "asked: " + SyriRen.Evrotec.Properties.Resources.SyrirenSetupWizard }, Run("cancel"));
-        Assert.Contains("Command Center Termination Started", File.ReadAllText(Path.Combine(Settings, "SyriRen Event Log.txt")));
+        Assert.Contains("Command Center Termination Started", File.ReadAllText(Log));
     }
 
     [Fact]
@@ -62,7 +63,7 @@ public class ProcessEndTests
         // the window was moved and "do not show again" ticked in the prompt: both come back, and Exit no longer asks
         Assert.Equal(new[] { "restored: " + ProgramProcess.Moved + " False" }, Run("exit"));
         // the shutdown ran to its end (the message window let go of its handle under Mono)
-        Assert.DoesNotContain("exception while shutting down", File.ReadAllText(Path.Combine(Settings, "SyriRen Event Log.txt")));
+        Assert.DoesNotContain("exception while shutting down", File.ReadAllText(Log));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-﻿using System;
+using System;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
