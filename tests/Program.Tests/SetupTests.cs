@@ -253,6 +253,17 @@ public class SetupTests
     }
 
     [Fact]
+    public void SetupWindow_AlertsTab_MuteAllSoundsStaysOnUnpaid()
+    {
+        // unpaid, sounds stay muted: the box is disabled like the notification-window box beside it (a click threw)
+        CSetupControls s = G.SetupControls;
+        Assert.False(G.RemoteViewing.IsPlatinum);
+        p.Ui(() => { s.ShowFormRequest(); s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Alerts); });
+        ProgramFixture.Wait(() => p.Ui(() => !F<CheckBox>(s, "MuteAllSoundsCheckBox").Enabled), 10, "the mute box disabled");
+        Assert.True(p.Ui(() => F<CheckBox>(s, "MuteAllSoundsCheckBox").Checked));
+    }
+
+    [Fact]
     public void Diagnostics_SummaryShowsResults_AndSendWritesItsZip()
     {
         DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });

@@ -583,6 +583,7 @@ namespace SyriRen.Evrotec
 			DisableAllNotificationWindowsCheckBox.Checked = AlertsManager.DisableAllNotificationWindows;
 			DisableAllNotificationWindowsCheckBox.Enabled = G.RemoteViewing != null && G.RemoteViewing.IsPlatinum;
 			MuteAllSoundsCheckBox.Checked = AlertsManager.MuteAllSounds;
+			MuteAllSoundsCheckBox.Enabled = DisableAllNotificationWindowsCheckBox.Enabled;
 			m_bUpdatingAlertsTab = false;
 			UpdateEmailSetupStatus();
 		}
