@@ -203,6 +203,18 @@ public class HardwareTests
     }
 
     [Fact]
+    public void FirewallScanOfProcessesPassesWhileSomeEnd()
+    {
+        // Mono reads a process's name only when asked for it: processes that end during the scan have none
+        var test = new CFirewallTest();
+        bool done = false;
+        var churn = new Thread(() => { while (!Volatile.Read(ref done)) using (var q = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("true") { UseShellExecute = false })) q.WaitForExit(); });
+        churn.Start();
+        try { for (int i = 0; i < 30; i++) test.ScanForDetectedBlockers(); }
+        finally { Volatile.Write(ref done, true); churn.Join(); }
+    }
+
+    [Fact]
     public void FirmwareUpdateShowsProgressAndTheCameraComesBackWithTheNewVersion()
     {
         CCamera c = Ready(FrontDoor);

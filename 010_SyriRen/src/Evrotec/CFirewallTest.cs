@@ -1650,7 +1650,9 @@ namespace SyriRen.Evrotec
             Process[] ProcessArray = Process.GetProcesses();
             foreach (Process proc in ProcessArray)
             {
-                CheckProcessAgainstFirewallList(proc.ProcessName);
+                // under Mono the name is read when asked for, and a process that has ended since has none
+                try { CheckProcessAgainstFirewallList(proc.ProcessName); }
+                catch (InvalidOperationException) { }
             }
 
             // forced failure tests
