@@ -138,7 +138,9 @@ class Program
             foreach (char c in user.ToLowerInvariant())
                 node.Append(" \"&'/:<>@\\".IndexOf(c) >= 0 ? "\\" + ((int)c).ToString("x2") : c.ToString());
             ProcessStartInfo psi = new ProcessStartInfo("prosodyctl") { UseShellExecute = false };
-            psi.Arguments = "register \"" + node + "\" " + prosodyHost + " \"" + password.Replace("\"", "\\\"") + "\"";
+            // the running server's config (stubs/prosody, beside this program's build folder), so the account goes into its data
+            string config = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../prosody/prosody.cfg.lua"));
+            psi.Arguments = "--config \"" + config + "\" register \"" + node + "\" " + prosodyHost + " \"" + password.Replace("\"", "\\\"") + "\"";
             using (Process p = Process.Start(psi)) p.WaitForExit();
         }
         return "SUCCESS";
