@@ -105,10 +105,11 @@ namespace Admin.Tests
         public void RunAtLoginIsAddedCheckedAndDeleted()
         {
             const string keyPath = @"Software\Microsoft\Windows\CurrentVersion\Run";
-            Registry.LocalMachine.CreateSubKey(keyPath).Close(); // present on every Windows
-            object before = Registry.LocalMachine.OpenSubKey(keyPath).GetValue("SyriRen Command Center");
+            object before = Registry.LocalMachine.OpenSubKey(keyPath)?.GetValue("SyriRen Command Center");
+            Registry.LocalMachine.DeleteSubKeyTree(keyPath, false); // as in Mono's registry at first
             try
             {
+                Assert.Equal(ExitCodes.RunAtLoginFalse, Run(AdminActions.GetStartAtLogin.ToString()));
                 Assert.Equal(ExitCodes.Success, Run(AdminActions.CreateStartAtLogin + "$/opt/syriren/SyriRen.exe"));
                 Assert.Equal("\"/opt/syriren/SyriRen.exe\" /logon", Registry.LocalMachine.OpenSubKey(keyPath).GetValue("SyriRen Command Center"));
                 Assert.Equal(ExitCodes.RunAtLoginTrue, Run(AdminActions.GetStartAtLogin.ToString()));

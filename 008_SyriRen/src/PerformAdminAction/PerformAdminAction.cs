@@ -30,6 +30,7 @@ class PerformAdminAction
     const string _registryValueNameActiveLanguage = "Active Language";
     const string _autoUpdateLanguageIDName = "LanguageID";
     
+    // Windows always has this key; Mono's registry starts without it, so its actions open it with CreateSubKey
     const string _registryKeyPathRunAtLogin = @"Software\Microsoft\Windows\CurrentVersion\Run";
     const string _registryValueNameRunAtLogin = "SyriRen Command Center";
 
@@ -886,7 +887,7 @@ static ExitCodes EnableUSB(string strEnableUSB)
         ExitCodes ret = ExitCodes.Error_UnspecifiedError;
         try
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey( 
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey( 
                                                             _registryKeyPathRunAtLogin,
                                                             RegistryKeyPermissionCheck.ReadWriteSubTree))
             {
@@ -944,7 +945,7 @@ static ExitCodes EnableUSB(string strEnableUSB)
 
         try
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(_registryKeyPathRunAtLogin))
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(_registryKeyPathRunAtLogin))
             {
                 if (key != null)
                 {
@@ -1000,7 +1001,7 @@ static ExitCodes EnableUSB(string strEnableUSB)
         ExitCodes ret = ExitCodes.Error_UnspecifiedError;
         try
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(
                                                             _registryKeyPathRunAtLogin,
                                                             RegistryKeyPermissionCheck.ReadWriteSubTree))
             {
