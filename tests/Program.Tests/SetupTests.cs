@@ -82,6 +82,7 @@ public class SetupTests
     {
         string root = G.VideoFileManager.RootVideoDirectory;
         long quota = G.VideoFileManager.DiskQuotaBytes;
+        byte expected = G.CameraMgr.u8NumCamerasExpected;
         string video = Path.Combine(Path.GetTempPath(), "frw-video-" + Guid.NewGuid().ToString("N"));
         string email = "frw" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
         using (Process ws = StartWebService())
@@ -151,7 +152,7 @@ public class SetupTests
             p.Ui(() =>
             {
                 F<RadioButton>(w, "m_RadioButton_Connection_OtherLAN").Checked = true;
-                F<NumericUpDown>(w, "m_NumericUpDown_HowManyCameras").Value = 2;
+                F<NumericUpDown>(w, "m_NumericUpDown_HowManyCameras").Value = 3;   // one more than there are
             });
             Next(w, "camera count");
             WaitPage(w, "m_wpFindMyCameras_ComputerSetup");
@@ -159,7 +160,12 @@ public class SetupTests
             foreach (string check in new[] { "ConfigureWindowsFirewall", "CheckOtherFirewalls", "Conflicting169AdapterCheck" })
                 Assert.Equal("a", p.Ui(() => F<Label>(w, "m_Label_ComputerSetup_" + check + "_Status").Text));
             WaitPage(w, "m_wpFindMyCameras_SearchForCameras");
-            Next(w, "camera search", 120);
+            // a camera missing: the search also looks with the default password, then Next leads to troubleshooting
+            Next(w, "camera search", 150);
+            WaitPage(w, "m_wpFindMyCameras_Troubleshooting_1");
+            Assert.False(G.Password.bSearchingForDefaultCams);
+            p.Ui(() => F<RadioButton>(w, "m_RadioButton_CameraTroubleshooting1_NeverMind").Checked = true);
+            Next(w, "troubleshooting");
             // name cameras: each camera's box opens with its picture and name, and takes a new name
             WaitPage(w, "m_wpNameMyCameras");
             ProgramFixture.Wait(() => p.Ui(() => Enumerable.Range(1, 2).All(n => F<TextBox>(w, "m_TextBox_CameraName_" + n).Enabled
@@ -210,6 +216,7 @@ public class SetupTests
             for (sbyte n = 1; n <= 2; n++) G.CameraMgr.CameraNumber2Camera(n).strAssignedName = "";
             G.VideoFileManager.DiskQuotaBytes = quota;
             G.VideoFileManager.RootVideoDirectory = root;
+            G.CameraMgr.u8NumCamerasExpected = expected;
         }
     }
 

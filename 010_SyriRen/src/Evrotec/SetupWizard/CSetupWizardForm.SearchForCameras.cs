@@ -129,7 +129,7 @@ namespace SyriRen.Evrotec.SetupWizard
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "FRW starting test SearchForCameras:{0}...",
                     m_TestInfo_SearchForCameras[m_s32CurrentTest_CameraDiscovery].strDescription), false);
                 m_Label_SearchForCameras_SearchingforCameras.Text = string.Format(CultureInfo.CurrentCulture,
-                    FirstRunWizardResources.FRW_FindCameras_DiscoveryStep, m_s32CurrentTest_CameraDiscovery + 1, m_s32SearchForCameras_NumTests - 1);
+                    FirstRunWizardResources.FRW_FindCameras_DiscoveryStep, Math.Min(m_s32CurrentTest_CameraDiscovery + 1, m_s32SearchForCameras_NumTests - 1), m_s32SearchForCameras_NumTests - 1);
 
                 switch (m_s32CurrentTest_CameraDiscovery)
                 {
@@ -323,6 +323,9 @@ namespace SyriRen.Evrotec.SetupWizard
             m_ProgressBar_SearchingForCameras.Value = m_ProgressBar_SearchingForCameras.Maximum;
             FindCameras_SearchForCameras_UpdateDetailsText_ThreadSafe(FirstRunWizardResources.FRW_FindCameras_ClickNext);
             UpdateCameraIcons_ThreadSafe();
+            // step 3 gives the private password back, or is not applicable when the password is the default one
+            m_bPasswordCorrectForPageExit = true;
+            G.Password.bSearchingForDefaultCams = false;
             EnableCancelButton_ThreadSafe(true);
             EnableBackButton_ThreadSafe(GetBackPage() != null);
             EnableNextButton_ThreadSafe(true);
