@@ -140,9 +140,8 @@ public class MainWindowTests
     [Fact]
     public void InfoMenuOpensTipOfTheDay()
     {
-        // the tips file ships beside the executable, which here is the test host
-        string tips = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Tips.xml");
-        if (!File.Exists(tips)) File.Copy(Path.Combine(Path.GetDirectoryName(typeof(G).Assembly.Location), "Tips.xml"), tips);
+        // the tip shown after the first-run wizard goes, so that the menu item is what shows it (the fixture ships the tips file)
+        p.Ui(() => G.MainForm.ShowTipOfTheDay(false, false, 0));
         var menu = new ContextMenu(new[] { new MenuItem("help"), new MenuItem("tips"), new MenuItem("web") });
         Click(G.MainForm, "HelpContextMenu_Clicked", menu.MenuItems[1]);
         try { ProgramFixture.Wait(() => p.Ui(() => G.MainForm.bTipOfTheDayFormVisible), 20, "the tip of the day"); }

@@ -29,6 +29,10 @@ public class ProgramFixture
             if (Directory.Exists(settings)) Directory.Delete(settings, true);
         }
         if (Directory.Exists(VideoFolder)) Directory.Delete(VideoFolder, true);
+        // the tips file ships beside the executable, which here is the test host: it is there before the program
+        // starts (the tip of the day shown after the first-run wizard loads it then, and keeps what it found)
+        string tips = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Tips.xml");
+        if (!File.Exists(tips)) File.Copy(Path.Combine(Path.GetDirectoryName(typeof(G).Assembly.Location), "Tips.xml"), tips);
         Environment.SetEnvironmentVariable("SYRIREN_CAMERAS", Cameras);
         // the program's own .config (log section, service URLs) instead of the test host's
         ((AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.NonPublic | BindingFlags.Instance)
