@@ -30,7 +30,7 @@ namespace SyriRen.Controls
 			ClientSize = new Size(500, 360);
 
 			m_pagePanel = new Panel { Dock = DockStyle.Fill };
-			Panel buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 44 };
+			Panel buttonPanel = new Panel { Dock = DockStyle.Bottom, Size = new Size(ClientSize.Width, 44) };
 			buttonPanel.Controls.Add(new Divider { Dock = DockStyle.Top, Height = 2 });
 			m_backButton = NewButton("< &Back", 4);
 			m_nextButton = NewButton("&Next >", 3);

@@ -274,7 +274,8 @@ namespace SyriRen.Evrotec
 
         /// <summary>
         /// Fires every 990 ms while auto-close is enabled. On reaching zero it stops itself,
-        /// records the timeout in the shared flag and hides the dialog.
+        /// records the timeout in the shared flag and closes the dialog as Cancel (hiding alone
+        /// ends ShowDialog under Mono but leaves the owner disabled).
         /// </summary>
         private void m_Timer_AutoClose_Tick(object sender, EventArgs e)
         {
@@ -282,6 +283,7 @@ namespace SyriRen.Evrotec
             {
                 m_Timer_AutoClose.Enabled = false;
                 m_AutoCloseTimeout = true;
+                DialogResult = DialogResult.Cancel;
                 Hide();
             }
             else

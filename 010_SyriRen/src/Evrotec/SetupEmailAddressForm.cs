@@ -350,9 +350,9 @@ namespace SyriRen.Evrotec
 
 
         /// <summary>
-        /// The OK button's DialogResult is OK, so the form closes after this handler unless it sets
-        /// DialogResult to None; every failed check below does that and returns, which keeps the
-        /// dialog open with the entry intact.
+        /// Load takes the OK button's DialogResult off, so the form closes only when a check below
+        /// passes and sets DialogResult to OK; every failed check sets None and returns, which keeps
+        /// the dialog open with the entry intact.
         /// </summary>
         private void m_Button_OK_Click(object sender, System.EventArgs e)
         {
@@ -567,6 +567,10 @@ namespace SyriRen.Evrotec
         private void SetupEmailAddressForm_Load(object sender, System.EventArgs e)
         {
             m_label_AtSymbol.Text = string.Format(CultureInfo.InvariantCulture, "@");
+
+            // Mono closes a modal form as soon as a button sets its DialogResult, before the click
+            // handler runs, so OK leaves closing to its handler.
+            m_Button_OK.DialogResult = DialogResult.None;
 
             // Email
             if(m_emailAddress == null || m_emailAddress.Length < 1)
