@@ -288,6 +288,33 @@ public class SchedulerTests
             Assert.Equal("s3cret", G.Mail.strEmailPassword);
         }
     }
+
+    /// <summary>Issue 20, point 3: after the "invalid address" box the recipient dialog stays open, and the corrected
+    /// address is added to the list.</summary>
+    [Fact]
+    public void RecipientDialogKeepsTheCorrectedAddressAfterTheInvalidAddressBox()
+    {
+        G.MainForm.BeginInvoke(new Action(() => { using (var f = new EmailConfigurationForm()) f.ShowFormRequest(G.MainForm); }));
+        Form form = OpenForm("EmailConfigurationForm");
+        Func<Form, string, Control> c = (f, name) => f.Controls.Find(name, true).Single();
+        var list = (ListBox)c(form, "m_ListBox_EmailDestinations");
+        try
+        {
+            p.Ui(() => list.Items.Clear());
+            form.BeginInvoke(new Action(() => ((Button)c(form, "m_Button_EmailDestAdd")).PerformClick()));
+            Form dialog = OpenForm("SetupEmailAddressForm");
+            p.Ui(() => { c(dialog, "m_TextBox_Email").Text = "not an address"; ((Button)c(dialog, "m_Button_OK")).PerformClick(); });
+            Thread.Sleep(500);
+            p.Ui(() =>
+            {
+                Assert.True(dialog.Visible);
+                c(dialog, "m_TextBox_Email").Text = "friend@example.test";
+                ((Button)c(dialog, "m_Button_OK")).PerformClick();
+            });
+            ProgramFixture.Wait(() => p.Ui(() => list.Items.Contains("friend@example.test")), 10, "the corrected address in the list");
+        }
+        finally { p.Ui(() => form.Close()); }
+    }
 }
 
 /// <summary>A loopback SMTP server just large enough for the program's SmtpClient; keeps each DATA block.</summary>

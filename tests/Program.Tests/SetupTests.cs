@@ -276,6 +276,23 @@ public class SetupTests
         finally { p.Ui(() => sw.Close()); }
     }
 
+    /// <summary>Issue 20, point 11: the "video disabled temporarily" notice closes itself at the end of its countdown and
+    /// leaves the Diagnostics window usable (Mono left the owner of a hidden modal dialog disabled).</summary>
+    [Fact]
+    public void Diagnostics_IsUsableAgainAfterItsNoticeClosesItself()
+    {
+        p.Ui(() => G.MainForm.bShowDiagnosticsTestWarning = true);
+        DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });
+        try
+        {
+            Form notice = null;
+            ProgramFixture.Wait(() => (notice = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is CDoNotShowAgainDialog)) != null, 20, "the notice");
+            ProgramFixture.Wait(() => p.Ui(() => notice.IsDisposed), 40, "the notice's countdown");
+            Assert.True(p.Ui(() => d.Enabled));
+        }
+        finally { p.Ui(() => d.Close()); }
+    }
+
     /// <summary>The choice goes through PerformAdminAction (it writes the registry value the next start reads; Mono's
     /// registry keeps this process's copy of that key, so the test checks the pending culture).</summary>
     [Fact]
