@@ -2,7 +2,7 @@
  * Stand-in for CamMaintenance.dll: the local HomePlug (Intellon) adapter, the USB adapter's DHCP server, the
  * firewall probes, the bandwidth test and network facts. A local HomePlug adapter exists only when the setting
  * SYRIREN_PLC_ADAPTER names it ("NicMAC,PowerlineMAC", an Ethernet bridge; "NicMAC,PowerlineMAC,usb", a USB
- * adapter, which has no network interface or DHCP pool here); it is looked for again at each IntellonApi_Init
+ * adapter, plugged in and enabled, on the cameras' network: see DhcpGetNetInfo); it is looked for again at each IntellonApi_Init
  * (plugged in or out) and holds a network key, the HomePlug factory key until one is set. The firewall
  * probes really send TCP / UDP / broadcast / multicast / DHCP-port traffic over this machine's loopback (XMPP:
  * a TCP connection to the test server's port 5222) and return true when it is blocked. The bandwidth test reads
@@ -117,12 +117,21 @@ int GetMultiAdaptersWarningMsg(uint16_t **msg) { *msg = NULL; return 0; }
 void ReleaseDeviceInfo(void) {}
 int ManageNetApapter(int32_t index, int enable) { (void)index; (void)enable; return 0; }
 
+static const char *mac_text(const unsigned char *mac)
+{
+    static char text[18];
+    snprintf(text, sizeof text, "%02X-%02X-%02X-%02X-%02X-%02X", mac[0], mac[1], mac[2], mac[3], mac[4], mac[5]);
+    return text;
+}
+
+/* the USB adapter, when there is one, is plugged in and enabled (adapter index 0) */
 int GetWiUsbInfo(uint16_t **mac, int32_t *enabled, int32_t *connected, int32_t *num_enabled, int32_t *index)
 {
-    *mac = NULL;
-    *enabled = *connected = *num_enabled = 0;
-    *index = -1;
-    return 0;
+    int usb = adapter() && adapter_usb;
+    *mac = bstr(usb ? mac_text(nic_mac) : NULL);
+    *enabled = *connected = *num_enabled = usb;
+    *index = usb ? 0 : -1;
+    return usb;
 }
 
 int GetMacAddresses(int n, unsigned char *nic, unsigned char *pl)
@@ -294,14 +303,25 @@ int GetAdapterDiagInfo(const uint16_t *filename)
     return 1;
 }
 
-/* ---- the DHCP server of the USB adapter (there is none here) ---- */
+/* ---- the DHCP server of the USB adapter ---- */
 
+/* The USB adapter's network is the simulated cameras' one, this machine's loopback (127.0.x.x, the DHCP pool's
+   prefix "127.0"): its address there is 127.0.0.1, its link-local one 169.254 and its MAC's last two bytes. */
 int DhcpGetNetInfo(uint16_t **pre_ip, uint16_t **usb_mac, uint16_t **ip172, uint16_t **ip169, uint16_t **mask172,
                    uint16_t **mask169, int32_t *ip_num, int32_t *usb_num)
 {
-    *pre_ip = *usb_mac = *ip172 = *ip169 = *mask172 = *mask169 = NULL;
-    *ip_num = *usb_num = 0;
-    return 0;
+    int usb = adapter() && adapter_usb;
+    char link_local[16];
+    snprintf(link_local, sizeof link_local, "169.254.%d.%d", nic_mac[4], nic_mac[5]);
+    *pre_ip = bstr(usb ? "127.0" : NULL);
+    *usb_mac = bstr(usb ? mac_text(nic_mac) : NULL);
+    *ip172 = bstr(usb ? "127.0.0.1" : NULL);
+    *ip169 = bstr(usb ? link_local : NULL);
+    *mask172 = bstr(usb ? "255.255.0.0" : NULL);
+    *mask169 = bstr(usb ? "255.255.0.0" : NULL);
+    *ip_num = usb ? 2 : 0;
+    *usb_num = usb;
+    return usb;
 }
 
 int DhcpGetManualIp(const char *mac, uint16_t **ip) { (void)mac; *ip = NULL; return 0; }
