@@ -197,8 +197,9 @@ static void add_camera(char *entry)
     k->quality = 2;
     k->contrast = k->brightness = k->sharpness = 128;
     k->bitrate_type = 1;
-    k->bitrate = 1024;
-    k->framerate_x10 = 300;
+    /* settings the program offers: VGA at 400 kb/s, 5 frames a second (the video engine stand-in's own rate) */
+    k->bitrate = 400;
+    k->framerate_x10 = 50;
     k->res_h = 640;
     k->res_v = 480;
     k->sensor_h = c->ptz ? 1280 : 640;

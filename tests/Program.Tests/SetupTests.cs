@@ -253,6 +253,29 @@ public class SetupTests
     }
 
     [Fact]
+    public void SetupWindow_AsksAboutCameraChangesOnlyWhenMade_NamingTheCamera()
+    {
+        CSetupControls s = G.SetupControls;
+        p.Ui(() => { s.ShowFormRequest(); s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Camera); });
+        ProgramFixture.Wait(() => p.Ui(() => s.Visible && s.SelectedCamera != null && s.SelectedCamera.bIsDetected_UPnP), 60, "setup window with a camera");
+        CCamera cam = s.SelectedCamera;
+        string text = (string)typeof(G).Assembly.GetType("SyriRen.Evrotec.Properties.Resources")
+            .GetProperty("SetupControls_ApplyChangesBeforeChangingTheSelectedTab", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Func<string[]> asked = () => { lock (p.Messages) return p.Messages.Where(m => m.Contains(text.Substring(0, text.IndexOf('{')))).ToArray(); };
+        int before = asked().Length;
+        p.Ui(() => s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Recording));
+        Assert.Equal(before, asked().Length);
+
+        // a change left unapplied is asked about, the camera named; the default answer (Yes) applies it
+        bool led = cam.bEnableMotionLED;
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Camera); F<CheckBox>(s, "m_CheckBox_EnableMotionLED").Checked = !led; });
+        p.Ui(() => s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Recording));
+        Assert.Contains(string.Format(text, cam.strCamNameNotNullOrEmpty), Assert.Single(asked().Skip(before)));
+        Assert.Equal(!led, cam.bEnableMotionLED);
+        p.Ui(() => { s.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Camera); F<CheckBox>(s, "m_CheckBox_EnableMotionLED").Checked = led; F<Button>(s, "m_Button_ApplyCameraChanges").PerformClick(); });
+    }
+
+    [Fact]
     public void Diagnostics_SummaryShowsResults_AndSendWritesItsZip()
     {
         DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });

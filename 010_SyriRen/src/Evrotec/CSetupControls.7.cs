@@ -255,7 +255,7 @@ namespace SyriRen.Evrotec
 			if (m_CurrentTabPageIndex != TabPageIndex.Camera || !ApplyIsNeeded_CameraTab())
 				return true;
 
-			DialogResult result = MessageBox.Show(this, strMessage, Resources.SetupControls_SyriRenCommandCenterSetup,
+			DialogResult result = MessageBox.Show(this, String.Format(CultureInfo.CurrentCulture, strMessage, m_SelectedCamera.strCamNameNotNullOrEmpty), Resources.SetupControls_SyriRenCommandCenterSetup,
 				bAllowCancel ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if (result == DialogResult.Cancel)
 				return false;
