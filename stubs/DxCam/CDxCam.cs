@@ -5,7 +5,8 @@
  * generated picture (camera name and time), recordings write real segment files (SegmentFile.cs)
  * at the path given, playback reads them back on one playback clock (rate x wall time), and the
  * engine calls back through the same callbacks and events the native engine used (CB_*,
- * DxCamEvents), dispatched on its own event thread. Remote streaming (WMV encoding to the
+ * DxCamEvents), dispatched on its own event thread. A camera sees motion while a file of its MAC's name is in the
+ * folder SYRIREN_MOTION names (see ReportMotion). Remote streaming (WMV encoding to the
  * company's servers) is accepted and timed (start time kept, seconds answered at its end), but no real
  * WMV stream is produced or sent.
  */
@@ -76,6 +77,8 @@ namespace SyriRen.Evrotec.Interop
             public long NextLiveShowAt;
             public readonly List<MotionZone> Zones = new List<MotionZone>();
             public bool ZonesHidden;
+            public uint MotionFrame;
+            public bool MotionReported;
             public int ZoneColor = 0x00FF00, ZoneColorSelected = 0x0000FF, ZoneRefWidth = 640, ZoneRefHeight = 480;
         }
 
@@ -1006,6 +1009,8 @@ namespace SyriRen.Evrotec.Interop
                 }
             }
 
+            ReportMotion(s);
+
             if (s_dvssMode != DvssModes.Search)
             {
                 if (s.Live == GraphState.GS_Running && s.Base == GraphState.GS_Running && now >= s.NextLiveShowAt)
@@ -1055,6 +1060,31 @@ namespace SyriRen.Evrotec.Interop
                     s.StartSent = true;
                     Post(s.Index, DxCamEvents.DX_START_PLAYBACK_EVENT, 0, 0);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The camera sees motion while a file named as its MAC (e.g. 00-12-AB-00-10-01) is in the folder SYRIREN_MOTION
+        /// names: each of its frames is reported with motion in all of its zones, as the engine reports each frame's
+        /// zone bits; when the file goes, one report without motion follows.
+        /// </summary>
+        private static void ReportMotion(Slot s)
+        {
+            string folder = Environment.GetEnvironmentVariable("SYRIREN_MOTION");
+            bool motion = s.Base == GraphState.GS_Running && !string.IsNullOrEmpty(folder) && s.Mac.Length > 0 && File.Exists(Path.Combine(folder, s.Mac));
+            uint frame = FrameCount(s);
+            if (motion && frame != s.MotionFrame)
+            {
+                uint mask = 0;
+                foreach (MotionZone z in s.Zones) if (z.Id > 0 && z.Id <= 16) mask |= 1u << (z.Id - 1);
+                s.MotionFrame = frame;
+                s.MotionReported = mask != 0;
+                Post(s.Index, DxCamEvents.DX_MOTION_DETECTED, 0, mask);
+            }
+            else if (!motion && s.MotionReported)
+            {
+                s.MotionReported = false;
+                Post(s.Index, DxCamEvents.DX_MOTION_DETECTED, 0, 0);
             }
         }
 

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.Interop;
 using SyriRen.Evrotec.RecordedVideo;
+using SyriRen.Evrotec.Scheduler;
 using Xunit;
 
 [Collection("Program")]
@@ -104,16 +105,39 @@ public class VideoTests : IDisposable
     }
 
     [Fact]
-    public void MotionStartsRecordingAndItsEndStopsIt()
+    public void MotionTheEngineReportsRecordsASegmentAndMailsTheArmedAlert()
     {
         CCamera cam = Camera(HardwareTests.Garage);
-        Ui(() => G.MainForm.DvssMode = DvssModes.LiveView);
-        int before = cam.VideoSegments.Count;
-        for (int i = 0; i < 3; i++) { cam.QueueMotionZoneStatusChange(1); Thread.Sleep(300); }
-        ProgramFixture.Wait(() => cam.bRecordingActive, 20, "recording on motion");
-        cam.QueueMotionZoneStatusChange(0);
-        ProgramFixture.Wait(() => cam.VideoSegments.Count > before, 40, "motion segment indexed");
-        Assert.True(File.Exists(FileOf(cam, cam.VideoSegments.FindLatest())));
+        string motion = Path.Combine(Root, "motion"), seen = Path.Combine(motion, cam.strMacAddress_Camera);
+        Directory.CreateDirectory(motion);
+        Environment.SetEnvironmentVariable("SYRIREN_MOTION", motion);
+        using (var sink = new SmtpSink())
+            try
+            {
+                Ui(() =>
+                {
+                    G.MainForm.DvssMode = DvssModes.LiveView;
+                    SchedulerTests.UseMail(sink);
+                    cam.AlertAction_Manual = CCamera.AlertActions.SendTextMsg;
+                    cam.u16MinMotionForEmail_Manual = 1;
+                    G.Scheduler.UserAssignedAlertsMode = UserAssignedAlertsMode.ManuallyArmed;
+                });
+                ProgramFixture.Wait(() => cam.bAlertsAreArmed, 10, "arming");
+                int before = cam.VideoSegments.Count;
+                File.WriteAllText(seen, "");
+                ProgramFixture.Wait(() => cam.bRecordingActive, 20, "recording on motion");
+                Thread.Sleep(2000);
+                File.Delete(seen);
+                ProgramFixture.Wait(() => cam.VideoSegments.Count > before, 40, "motion segment indexed");
+                Assert.True(File.Exists(FileOf(cam, cam.VideoSegments.FindLatest())));
+                ProgramFixture.Wait(() => sink.Has("Motion Detected", cam.strCamNameNotNullOrEmpty), 60, "the motion mail");
+            }
+            finally
+            {
+                File.Delete(seen);
+                Ui(() => G.Scheduler.UserAssignedAlertsMode = UserAssignedAlertsMode.UsingSchedule);
+                Environment.SetEnvironmentVariable("SYRIREN_MOTION", null);
+            }
     }
 
     [Fact]
