@@ -39,7 +39,7 @@ public class SetupTests
         return (string)typeof(G).Assembly.GetType("SyriRen.Evrotec.FirstRunWizard.FirstRunWizardResources")
             .GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
     }
-    static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
+    internal static void Call(object o, string name, params object[] args) { o.GetType().GetMethod(name, Any).Invoke(o, args); }
 
     /// <summary>The web-service stand-in on the port that SyriRen.exe.config's wsUrl names (null: one already answers there).</summary>
     static Process StartWebService()
@@ -54,14 +54,14 @@ public class SetupTests
         return ws;
     }
 
-    void Next(Form w, string page, int seconds = 30)
+    internal void Next(Form w, string page, int seconds = 30)
     {
         var wiz = F<Gui.Wizard.Wizard>(w, "m_MyWizard");
         ProgramFixture.Wait(() => p.Ui(() => wiz.btnNext.Enabled), seconds, "Next on " + page);
         p.Ui(() => wiz.btnNext.PerformClick());
     }
 
-    void WaitPage(Form w, string page, int seconds = 30)
+    internal void WaitPage(Form w, string page, int seconds = 30)
     {
         var wiz = F<Gui.Wizard.Wizard>(w, "m_MyWizard");
         object target = F(w, page);
@@ -69,7 +69,7 @@ public class SetupTests
     }
 
     /// <summary>The program's own first-run wizard, started the program's way.</summary>
-    CSetupWizardForm OpenFirstRunWizard()
+    internal CSetupWizardForm OpenFirstRunWizard()
     {
         Func<CSetupWizardForm> find = () => p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().FirstOrDefault(f => f.Visible));
         new Thread(G.BkgdErrorChecker.DoFirstRunWizard_NewThread) { IsBackground = true }.Start();
@@ -408,6 +408,63 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         finally
         {
             // the camera, booted out by the switch, is found again before the reset to the default password's key
+            HardwareTests.Ready(HardwareTests.FrontDoor);
+            HardwareTests.Ready(HardwareTests.Garage);
+            if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
+            CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
+            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
+            p.Ui(() => G.MainForm.NetworkConnectionType = connection);
+            Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
+        }
+    }
+
+    [Fact]
+    public void FirstRunWizard_UsbConnection_PassesItsChecks_AndItsPasswordPageSendsThePowerlineKey()
+    {
+        HardwareTests.Ready(HardwareTests.Garage);
+        var connection = G.MainForm.NetworkConnectionType;
+        var wizard = new SetupTests(p);
+        const string secret = "Powerline2";
+        byte[] key = new byte[8];
+        CIntellonUtils.GenerateIntellonNEK(secret, ref key);
+        // a USB powerline adapter is plugged in (the HomePlug stand-in looks for it at each library start), its DHCP set up as at a start
+        Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", "02-00-00-00-00-01,00-12-AB-20-00-01,usb");
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.NonHomePlug);
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.SyriRenUSB);
+        ProgramFixture.Wait(() => CIntellonUtils.bWiUsbIntellonDevice && CIntellonUtils.bIntellonApiReady, 30, "the USB adapter");
+        CIntellonUtils.SetupDhcpServer();
+        CSetupWizardForm w = wizard.OpenFirstRunWizard();
+        try
+        {
+            wizard.WaitPage(w, "m_wpWelcome");
+            wizard.Next(w, "welcome");
+            wizard.WaitPage(w, "m_wpSetupEvrotecVideoStorage");
+            p.Ui(() => { F<TextBox>(w, "m_TextBox_VideoPath").Text = ProgramFixture.VideoFolder; SetupTests.Call(w, "m_TextBox_VideoPath_Validating", null, new CancelEventArgs()); });
+            wizard.Next(w, "video storage");
+            wizard.WaitPage(w, "m_wpSetupRemoteViewing");
+            p.Ui(() => F<RadioButton>(w, "m_RadioButton_RVSetupLater").Checked = true);
+            wizard.Next(w, "remote viewing");
+            wizard.WaitPage(w, "m_wpFindMyCameras_GetConfig");
+            p.Ui(() => { F<RadioButton>(w, "m_RadioButton_Connection_SyriRenUSB").Checked = true; F<NumericUpDown>(w, "m_NumericUpDown_HowManyCameras").Value = 2; });
+            // the USB adapter is plugged in: no page asks for it
+            foreach (string page in new[] { "m_wpFindMyCameras_GetConfig", "m_wpFindMyCameras_PlugInCamerasReminder" })
+            {
+                wizard.WaitPage(w, page);
+                wizard.Next(w, page);
+            }
+            wizard.WaitPage(w, "m_wpFindMyCameras_ComputerSetup");
+            wizard.Next(w, "computer checks", 60);
+            Assert.Equal("a", p.Ui(() => F<Label>(w, "m_Label_ComputerSetup_ConfigureUsb_Status").Text));
+            // the adapter still has its factory key: the wizard asks for the powerline password and sends its key
+            wizard.WaitPage(w, "m_wpUsbPasswordMismatch");
+            p.Ui(() => F<TextBox>(w, "m_TextBox_NewUsbPassword").Text = F<TextBox>(w, "m_TextBox_NewUsbPasswordConfirm").Text = secret);
+            wizard.Next(w, "powerline password");
+            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the new key on the camera and the adapter");
+            wizard.WaitPage(w, "m_wpFindMyCameras_SearchForCameras", 60);
+        }
+        finally
+        {
+            p.Ui(() => w.DialogResult = DialogResult.OK);
             HardwareTests.Ready(HardwareTests.FrontDoor);
             HardwareTests.Ready(HardwareTests.Garage);
             if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
