@@ -37,6 +37,15 @@ public class HardwareTests
         o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
     }
 
+    private static Color ScreenPixel(Point at)
+    {
+        using (var b = new Bitmap(1, 1))
+        {
+            using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(at, Point.Empty, new Size(1, 1));
+            return b.GetPixel(0, 0);
+        }
+    }
+
     /// <summary>Both cameras found, authenticated and set up (firmware updates and password changes re-find them).</summary>
     internal static CCamera Ready(string mac)
     {
@@ -71,6 +80,9 @@ public class HardwareTests
             Assert.True(c.GetFwVersion() >= new Version(2, 8));
             ProgramFixture.Wait(() => p.Ui(() => G.WindowMgr.Camera2Window(c) != null && G.MainForm.GetButton_StreamingLed(n).BackgroundImage == F(G.MainForm, "m_Bitmap_LED_Green_On")),
                 30, "live video of camera " + n);
+            // the picture is on the screen, in the camera's window inside the video area (not the area's black)
+            Rectangle window = p.Ui(() => { var w = G.WindowMgr.Camera2Window(c); return w.RectangleToScreen(w.ClientRectangle); });
+            ProgramFixture.Wait(() => ScreenPixel(new Point(window.Right - 8, window.Bottom - 8)).ToArgb() != Color.Black.ToArgb(), 20, "the picture of camera " + n);
             p.Ui(() =>
             {
                 Assert.NotSame(F(G.MainForm, "m_Bitmap_NotDet_C" + n), G.MainForm.GetButton_CamDetected(n).BackgroundImage);

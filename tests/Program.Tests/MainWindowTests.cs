@@ -28,14 +28,21 @@ public class MainWindowTests
     [Fact]
     public void LayoutButtonsSwitchBetweenOneFourAndSixWindows()
     {
+        HardwareTests.Ready(HardwareTests.FrontDoor);
         Click(G.MainForm, "m_Button_LayoutSelect_6_Click");
         Assert.Equal(ImageLayoutStyle.SixImages, G.WindowMgr.ActiveLayoutStyleEnum);
         Assert.Equal(6, G.WindowMgr.s8NumWindows);
         Click(G.MainForm, "m_Button_LayoutSelect_1_Click");
         Assert.Equal(1, G.WindowMgr.s8NumWindows);
+        CImageWindow one = p.Ui(() => G.WindowMgr.WindowIndex2Window(0));
         Click(G.MainForm, "m_Button_LayoutSelect_4_Click");
         Assert.Equal(ImageLayoutStyle.FourImages, G.WindowMgr.ActiveLayoutStyleEnum);
         Assert.Equal(4, G.WindowMgr.s8NumWindows);
+        // each window keeps the camera it was given, and an update queued from another thread for the layout
+        // no longer shown leaves its window hidden
+        Assert.NotNull(p.Ui(() => G.WindowMgr.WindowIndex2Window(0).MyCamera));
+        one.UpdateWindowState();
+        Assert.False(p.Ui(() => one.Visible));
     }
 
     [Fact]

@@ -95,6 +95,11 @@ namespace SyriRen.Evrotec
 				BeginInvoke(new MethodInvoker(UpdateWindowState));
 				return;
 			}
+			if (G.WindowMgr != null && G.WindowMgr.ActiveWindowLayout != m_WindowLayout)
+			{
+				// queued before a layout change: the windows of a layout no longer shown stay hidden
+				return;
+			}
 
 			m_WindowState.MyWhatToShow = (m_MyCamera == null) ? WhatToShow.WTS_NoCamera : WhatToShow.WTS_Video;
 
@@ -113,10 +118,9 @@ namespace SyriRen.Evrotec
 			UpdateOverlayInfo(true);
 		}
 
-		/// <summary>Detaches the camera; the tile shows the empty panel.</summary>
+		/// <summary>Resets what the tile shows; the camera assigned to it stays (the next UpdateWindowState shows it again).</summary>
 		public void ClearWindowState()
 		{
-			m_MyCamera = null;
 			m_WindowState.MyWhatToShow = WhatToShow.WTS_NoCamera;
 			UpdateOverlayInfo(true);
 		}

@@ -99,6 +99,10 @@ namespace SyriRen.Evrotec
 
 					if (m_containerWindow != null)
 					{
+						// the windows' handles exist since their creation: the container makes its own before it
+						// takes them, or Mono leaves them outside it (it re-parents only into an existing handle)
+						IntPtr hContainer = m_containerWindow.Handle;
+
 						m_containerWindow.SuspendLayout();
 						for (sbyte i = 0; i < s8NumWindows ; i++)
 						{
