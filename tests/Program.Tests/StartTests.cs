@@ -75,4 +75,14 @@ public class ProcessEndTests
         Run("help", "touch");
         Assert.True(File.GetLastWriteTimeUtc(help).Year > 2001, "the help viewer was started with the help file");
     }
+
+    [Fact]
+    public void F1OpensTheHelpFileInTheViewer()
+    {
+        // the window's help topic, in a help file of one page: the viewer (touch) is handed the file
+        string help = Path.Combine(Path.GetDirectoryName(typeof(ProgramProcess).Assembly.Location), "en-US", "CommandCenter.chm");
+        File.SetLastWriteTimeUtc(help, new DateTime(2001, 1, 1));
+        Run("f1", "touch");
+        Assert.True(File.GetLastWriteTimeUtc(help).Year > 2001, "the help viewer was started with the help file");
+    }
 }

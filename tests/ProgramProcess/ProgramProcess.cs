@@ -11,7 +11,8 @@ using SyriRen.Evrotec;
 /// this thread and a background thread acts as the user. "cancel": Cancel in the first-run wizard, answered Yes.
 /// "exit": the wizard closed as finished, the state the start restored printed ("restored: location, exit
 /// prompt on"), the window moved, then Exit from the tray menu, its prompt (if on) printed ("asked: ...") and
-/// answered OK with "do not show again" ticked. "help": as "exit", after a click on the Info button.
+/// answered OK with "do not show again" ticked. "help": as "exit", after a click on the Info button; "f1": as "exit",
+/// after F1 pressed in the window (the key as the message loop hands it to the window's filter).
 /// Message boxes are answered with their default button. The process ends only when the program ends it.
 /// </summary>
 public static class ProgramProcess
@@ -45,6 +46,13 @@ public static class ProgramProcess
         if (job == "help")
             G.MainForm.Invoke(new Action(() => G.MainForm.GetType().GetMethod("m_Button_InfoButton_MouseDown", Any)
                 .Invoke(G.MainForm, new object[] { G.MainForm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) })));
+        if (job == "f1")
+            G.MainForm.Invoke(new Action(() =>
+            {
+                G.MainForm.Focus();
+                var key = Message.Create(G.MainForm.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
+                G.MainForm.PreFilterMessage(ref key);
+            }));
         bool ask = G.MainForm.bShowUserExitWarning;
         G.MainForm.Invoke(new Action(() =>
         {

@@ -479,6 +479,10 @@ namespace SyriRen.Evrotec
                 this.BringToFront ();
                 Activate ();
                 G.SystemTray.Hide ();
+                // Mono gives the keyboard focus to a form at the end of showing it, also to the tray form hidden in its
+                // Load, and without a window manager Activate neither moves it nor raises Activated: once that is
+                // done the window takes the focus and does what its Activated handler does
+                BeginInvoke (new MethodInvoker (delegate { Focus (); CMainForm_Activated (this, EventArgs.Empty); }));
                 if (G.SetupControls.Visible)
                 {
                     G.SetupControls.BringToFront ();
@@ -713,12 +717,12 @@ namespace SyriRen.Evrotec
                 }
                 else if (HelpId != HelpIds.HID_Undefined)
                 {
-                    string strTopicUrl = String.Format (CultureInfo.InvariantCulture, "{0}", (int) HelpId);
-
                     // Bring the help form to the front for better feedback
                     this.BringToFront ();
 
-                    Help.ShowHelp (this, m_helpProvider.HelpNamespace, HelpNavigator.TopicId, strTopicUrl);
+                    // the help file has one page and no topic ids (and Mono's ShowHelp with a navigator does
+                    // nothing): it opens at that page
+                    Help.ShowHelp (this, m_helpProvider.HelpNamespace);
                 }
             }
         }

@@ -117,6 +117,12 @@ namespace SyriRen.Evrotec
                         }
                     }
                 }
+                else if (KeyData == Keys.F1)
+                {
+                    // Mono raises HelpRequested on the focused control alone, never on the window around it
+                    OnHelpRequested(new HelpEventArgs(Control.MousePosition));
+                    bHandled = true;
+                }
                 else if (KeyData == Keys.F5)
                 {
                     Refresh();
