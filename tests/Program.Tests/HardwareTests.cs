@@ -174,7 +174,10 @@ public class HardwareTests
         Assert.False(ptz.IsPtzControlAvailable);
         bool noticeShown = false;
         OnDialog("PlatinumNoticeForm", f => { noticeShown = true; f.Close(); });
-        p.Ui(() => ((PtzWindowlessControl)F(ptz, "m_platinumIcon")).OnClick(EventArgs.Empty));
+        // a click on the panel's preview, where the panel laid it out
+        Rectangle preview = p.Ui(() => ptz.PtzEditAndPreviewControl.Bounds);
+        var click = new MouseEventArgs(MouseButtons.Left, 1, preview.X + preview.Width / 2, preview.Y + 4, 0);
+        p.Ui(() => { M(ptz, "OnMouseDown", click); M(ptz, "OnMouseUp", click); });
         Assert.True(noticeShown);
     }
 

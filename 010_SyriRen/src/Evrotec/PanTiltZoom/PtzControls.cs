@@ -662,6 +662,13 @@ namespace SyriRen.Evrotec.PanTiltZoom
    }
    Capture = false;
   }
+  protected override void OnHandleCreated(EventArgs e)
+  {
+   base.OnHandleCreated(e);
+   // Mono never performs the layout left pending by InitializeComponent's ResumeLayout(false), which set the
+   // size: the windowless controls are laid out here, at the size the control has when it is made
+   PerformLayout();
+  }
   //*--------The windowless controls are laid out in this method--------
   protected override void OnLayout(LayoutEventArgs levent)
   {
