@@ -67,22 +67,18 @@ public class ProcessEndTests
     }
 
     [Fact]
-    public void InfoButtonOpensTheHelpFileInTheViewer()
+    public void InfoButtonOpensTheHelpFileInTheViewer() => HelpViewerIsHandedTheHelpFile("help");
+
+    // F1 asks for the window's help topic, in a help file of one page
+    [Fact]
+    public void F1OpensTheHelpFileInTheViewer() => HelpViewerIsHandedTheHelpFile("f1");
+
+    private static void HelpViewerIsHandedTheHelpFile(string job)
     {
         // the viewer is touch: it marks the file it is handed
         string help = Path.Combine(Path.GetDirectoryName(typeof(ProgramProcess).Assembly.Location), "en-US", "CommandCenter.chm");
         File.SetLastWriteTimeUtc(help, new DateTime(2001, 1, 1));
-        Run("help", "touch");
-        Assert.True(File.GetLastWriteTimeUtc(help).Year > 2001, "the help viewer was started with the help file");
-    }
-
-    [Fact]
-    public void F1OpensTheHelpFileInTheViewer()
-    {
-        // the window's help topic, in a help file of one page: the viewer (touch) is handed the file
-        string help = Path.Combine(Path.GetDirectoryName(typeof(ProgramProcess).Assembly.Location), "en-US", "CommandCenter.chm");
-        File.SetLastWriteTimeUtc(help, new DateTime(2001, 1, 1));
-        Run("f1", "touch");
+        Run(job, "touch");
         Assert.True(File.GetLastWriteTimeUtc(help).Year > 2001, "the help viewer was started with the help file");
     }
 }
