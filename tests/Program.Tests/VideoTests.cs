@@ -215,6 +215,9 @@ public class VideoTests : IDisposable
         Ui(() => G.MainForm.Calendar.SetDate(s.StartTime.Date));
         ProgramFixture.Wait(() => Ui(() => G.MainForm.Calendar.BoldedDates.Contains(s.StartTime.Date)), 10, "bolded day");
         Assert.Equal(s.StartTime.Date, DateTime.FromFileTime(G.TimeLine.s64CursorTime).Date);
+        // Mono's calendar draws no day whose bold text is taller than its cell, which is Font.Height tall
+        Font font = Ui(() => G.MainForm.Calendar.Font);
+        Assert.True(TextRenderer.MeasureText("00", new Font(font, FontStyle.Bold)).Height <= font.Height, "days drawn at " + font);
     }
 
     [Fact]
