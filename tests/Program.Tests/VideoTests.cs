@@ -152,12 +152,11 @@ public class VideoTests : IDisposable
             panel.Refresh();
             x = (int)Call(tl, "FileTime2Pixel", mid);
             y = ((int[])Get(tl, "m_s32DataRow_Y"))[cam.s8CameraNumber - 1] + (int)Get(tl, "m_s32TopGap") + 2;
-            using (var b = new Bitmap(panel.Width, panel.Height))
+            // as the screen shows it
+            using (var b = new Bitmap(1, 1))
             {
-                Graphics g = Graphics.FromImage(b);
-                tl.ActivityChart_RenderActivityLines(ref g, panel.ClientRectangle, panel.Width);
-                g.Dispose();
-                return b.GetPixel(x, y);
+                using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(panel.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
+                return b.GetPixel(0, 0);
             }
         });
         Assert.Contains(drawn.ToArgb(), new[] { Color.FromArgb(0, 163, 144).ToArgb(), Color.FromArgb(0, 138, 123).ToArgb() });
