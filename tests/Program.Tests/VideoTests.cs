@@ -149,6 +149,7 @@ public class VideoTests : IDisposable
             G.MainForm.DvssMode = DvssModes.Search;
             tl.ChangeChartZoom(0, false, false);
             tl.SetChartStartToPutCursorAtPercent(mid, 50);
+            G.MainForm.BringToFront();
             panel.Refresh();
             x = (int)Call(tl, "FileTime2Pixel", mid);
             y = ((int[])Get(tl, "m_s32DataRow_Y"))[cam.s8CameraNumber - 1] + (int)Get(tl, "m_s32TopGap") + 2;
