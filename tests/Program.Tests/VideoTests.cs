@@ -173,15 +173,15 @@ public class VideoTests : IDisposable
             G.MainForm.DvssMode = DvssModes.Search;
             tl.ChangeChartZoom(0, false, false);
             tl.SetChartStartToPutCursorAtPercent(mid, 50);
+            G.MainForm.BringToFront();
             panel.Refresh();
             x = (int)Call(tl, "FileTime2Pixel", mid);
             y = ((int[])Get(tl, "m_s32DataRow_Y"))[cam.s8CameraNumber - 1] + (int)Get(tl, "m_s32TopGap") + 2;
-            using (var b = new Bitmap(panel.Width, panel.Height))
+            // as the screen shows it
+            using (var b = new Bitmap(1, 1))
             {
-                Graphics g = Graphics.FromImage(b);
-                tl.ActivityChart_RenderActivityLines(ref g, panel.ClientRectangle, panel.Width);
-                g.Dispose();
-                return b.GetPixel(x, y);
+                using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(panel.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
+                return b.GetPixel(0, 0);
             }
         });
         Assert.Contains(drawn.ToArgb(), new[] { Color.FromArgb(0, 163, 144).ToArgb(), Color.FromArgb(0, 138, 123).ToArgb() });
@@ -239,6 +239,9 @@ public class VideoTests : IDisposable
         Ui(() => G.MainForm.Calendar.SetDate(s.StartTime.Date));
         ProgramFixture.Wait(() => Ui(() => G.MainForm.Calendar.BoldedDates.Contains(s.StartTime.Date)), 10, "bolded day");
         Assert.Equal(s.StartTime.Date, DateTime.FromFileTime(G.TimeLine.s64CursorTime).Date);
+        // Mono's calendar draws no day whose bold text is taller than its cell, which is Font.Height tall
+        Font font = Ui(() => G.MainForm.Calendar.Font);
+        Assert.True(TextRenderer.MeasureText("00", new Font(font, FontStyle.Bold)).Height <= font.Height, "days drawn at " + font);
     }
 
     [Fact]
