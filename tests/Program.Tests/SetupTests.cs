@@ -442,15 +442,21 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         }
         finally
         {
-            // the camera, booted out by the switch, is found again before the reset to the default password's key
-            HardwareTests.Ready(HardwareTests.FrontDoor);
-            HardwareTests.Ready(HardwareTests.Garage);
-            if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
-            CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
-            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
-            p.Ui(() => G.MainForm.NetworkConnectionType = connection);
-            Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
+            ResetPowerline(secret, connection);
         }
+    }
+
+    /// <summary>The cameras, booted out by a key switch, found again; the default password's key back on them and the adapter; no adapter.</summary>
+    void ResetPowerline(string secret, CMainForm.NetworkConnectionTypes connection)
+    {
+        HardwareTests.Ready(HardwareTests.FrontDoor);
+        HardwareTests.Ready(HardwareTests.Garage);
+        if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
+        byte[] key = new byte[8];
+        CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
+        ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
+        p.Ui(() => G.MainForm.NetworkConnectionType = connection);
+        Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
     }
 
     [Fact]
@@ -500,13 +506,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         finally
         {
             p.Ui(() => w.DialogResult = DialogResult.OK);
-            HardwareTests.Ready(HardwareTests.FrontDoor);
-            HardwareTests.Ready(HardwareTests.Garage);
-            if (G.Password.bUsingPrivatePassword) ChangePassword(secret, "");
-            CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
-            ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
-            p.Ui(() => G.MainForm.NetworkConnectionType = connection);
-            Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
+            ResetPowerline(secret, connection);
         }
     }
 
