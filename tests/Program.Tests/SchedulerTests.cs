@@ -152,6 +152,40 @@ public class SchedulerTests
             });
     }
 
+    /// <summary>A recording block made as the user makes it (New Item, this hour and today alone in its form, OK) begins when the
+    /// schedule is taken up, though the new block's start keeps the displayed week's Monday (not caught on a Monday).</summary>
+    [Fact]
+    public void BlockMadeInTheFormForTodayAloneBeginsRecording()
+    {
+        CScheduler editor = null;
+        try
+        {
+            p.Ui(() => { editor = new CScheduler(false); editor.Show(); });
+            editor.BeginInvoke(new Action(() => Handler(editor, "m_ToolStripMenuItem_ForceContinuousRecording_Click", EventArgs.Empty)));
+            Form form = OpenForm("CScheduleEventPropertiesForm");
+            Func<string, Control> c = name => form.Controls.Find(name, true).Single();
+            p.Ui(() =>
+            {
+                var start = (DateTimePicker)c("m_DateTimePicker_StartTime");
+                DateTime hour = start.Value.Date.AddHours(DateTime.Now.Hour);
+                start.Value = hour;
+                ((DateTimePicker)c("m_DateTimePicker_EndTime")).Value = hour.AddHours(1);
+                foreach (DayOfWeek d in Enum.GetValues(typeof(DayOfWeek)))
+                    ((CheckBox)c("m_Checkbox_" + d)).Checked = d == DateTime.Now.DayOfWeek;
+                ((Button)c("m_Button_OK")).PerformClick();
+                editor.SaveChanges();
+                G.Scheduler.TerminateSchedulerEvent(null);
+                Assert.True(G.Scheduler.ChangeToSchedule(editor.ScheduleFileName));
+                Assert.Single(G.Scheduler.ActiveEvents_Recording);
+            });
+            ProgramFixture.Wait(() => Cam(1).bRecordingActive, 30, "the block's start");
+        }
+        finally
+        {
+            p.Ui(() => { editor?.Close(); G.Scheduler.TerminateSchedulerEvent(null); G.Scheduler.Schedule_ClearAllEvents(); G.Scheduler.SaveChanges(); });
+        }
+    }
+
     [Fact]
     public void ManualArmingCountsDownThenDisarms()
     {

@@ -475,8 +475,14 @@ namespace SyriRen.Evrotec.Scheduler {
             if (!bEventHasMultipleRecurrenceDays) {
 
                 //Alert Schedule Caching: Optimization -- no day many - restrict events to one day per week
-                //Compare in the week of StartTime: same day of week and time of day
-                time = StartTime.Date.AddDays(((int)time.DayOfWeek - (int)StartTime.DayOfWeek + 7) % 7) + time.TimeOfDay;
+                //Compare in the week of StartTime, the block's one day of the week (the form may set one apart from StartTime's) taken as StartTime's day
+                DayOfWeek day = StartTime.DayOfWeek;
+                for (DayOfWeek d = DayOfWeek.Sunday; d <= DayOfWeek.Saturday; d++) {
+                    if (Recurrence.DaysOfWeek == G.Scheduler.DayOfWeek2MindFusionDaysOfWeek(d)) {
+                        day = d;
+                    }
+                }
+                time = StartTime.Date.AddDays(((int)time.DayOfWeek - (int)day + 7) % 7) + time.TimeOfDay;
 
                 if (time >= StartTime && time <= EndTime) {
                     return true;
