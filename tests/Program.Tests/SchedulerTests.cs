@@ -186,6 +186,52 @@ public class SchedulerTests
         }
     }
 
+    /// <summary>A recording block running when the editor opens (as the program opens it, before the active schedule's
+    /// reminder check has seen the block) ends, stays ended through that check, and once deleted in the editor stays ended
+    /// after it closes.</summary>
+    [Fact]
+    public void OpeningTheEditorEndsARunningBlockAndADeletedOneStaysEnded()
+    {
+        CScheduleEvent block = null;
+        CScheduler editor = null;
+        int began = 0;
+        try
+        {
+            G.MainForm.BeginInvoke(new Action(() =>
+            {
+                using (var made = new CScheduler(false))
+                {
+                    block = Block(CScheduleEvent.ScheduleEvents.ForceContinuousRecording, DateTime.Now.AddMinutes(-2), DateTime.Now.AddMinutes(5));
+                    made.AddNewEvent(block, false, DaysOfWeek.None);
+                    made.SaveChanges();
+                    G.Scheduler.ChangeToSchedule(made.ScheduleFileName);
+                }
+                began = G.Scheduler.ActiveEvents_Recording.Count;
+                G.Scheduler.EditSchedule();
+            }));
+            editor = (CScheduler)OpenForm("CScheduler");
+            Assert.Equal(1, began);
+            p.Ui(() => G.Scheduler.MyCalendar.Schedule.CheckReminders(DateTime.Now)); // as its timer does every 15 s
+            ProgramFixture.Wait(() => !Cam(1).bRecordingActive && G.Scheduler.ActiveEvents_Recording.Count == 0, 20, "the block's end");
+            p.Ui(() =>
+            {
+                Handler(editor, "m_Calendar_EventDeleted", new MindFusion.Scheduling.WinForms.ItemEventArgs(editor.GetEventById(block.Id)));
+                editor.SaveChanges();
+                editor.Close();
+            });
+            ProgramFixture.Wait(() => !G.Scheduler.bEditingSchedule, 20, "the editor's close");
+            Thread.Sleep(3000);
+            Assert.Empty(G.Scheduler.ActiveEvents_Recording);
+            Assert.False(Cam(1).bRecordingActive);
+        }
+        finally
+        {
+            p.Ui(() => { if (G.Scheduler.bEditingSchedule) editor?.Close(); });
+            ProgramFixture.Wait(() => !G.Scheduler.bEditingSchedule, 20, "the editor's close");
+            p.Ui(() => { G.Scheduler.TerminateSchedulerEvent(null); G.Scheduler.Schedule_ClearAllEvents(); G.Scheduler.SaveChanges(); });
+        }
+    }
+
     [Fact]
     public void ManualArmingCountsDownThenDisarms()
     {

@@ -1131,9 +1131,10 @@ namespace SyriRen.Evrotec.Scheduler
         {
             // Reminder triggers reach only the active instance; items that are not CScheduleEvent
             // are ignored, and FireSchedulerEvent drops repeats for a block that is already
-            // running.
+            // running. While the editor is open, which shares these blocks, nothing begins: the
+            // reload when it closes begins whatever blocks are due then.
             CScheduleEvent theEvent = e.Item as CScheduleEvent;
-            if (null != theEvent)
+            if (null != theEvent && !bEditingSchedule)
             {
                 FireSchedulerEvent(theEvent);
             }
@@ -1426,25 +1427,28 @@ namespace SyriRen.Evrotec.Scheduler
 			}
 			else
 			{
-				// With null, raises EventEnd for each schedule block found in either list, once
-				// per list, then empties both lists; entries no longer in the schedule are dropped
-				// without a notification.
+				// With null, empties both lists, then raises EventEnd for each schedule block that
+				// was in either list, once per list (the handlers read the lists, so they are
+				// emptied first); entries no longer in the schedule are dropped without a
+				// notification.
+				List<CScheduleEvent> WereAlerts = new List<CScheduleEvent>(m_ActiveEvents_Alerts);
+				List<CScheduleEvent> WereRecording = new List<CScheduleEvent>(m_ActiveEvents_Recording);
+				m_ActiveEvents_Alerts.Clear();
+				m_ActiveEvents_Recording.Clear();
 				foreach (CScheduleEvent EventInSchedula in m_Calendar.Schedule.Items)
 				{
                     if (null != EventInSchedula)
                     {
-					    if (null != ActiveEventsListContains(m_ActiveEvents_Alerts, EventInSchedula))
+					    if (null != ActiveEventsListContains(WereAlerts, EventInSchedula))
 					    {
 						    EventHelper.FireEventAsync(OnSchedulerEvent, this, new SchedulerEventArgs(EventInSchedula, SchedulerEventArgs.EventType.EventEnd), G.EvrotecEventLog);
 					    }
-					    if (null != ActiveEventsListContains(m_ActiveEvents_Recording, EventInSchedula))
+					    if (null != ActiveEventsListContains(WereRecording, EventInSchedula))
 					    {
 						    EventHelper.FireEventAsync(OnSchedulerEvent, this, new SchedulerEventArgs(EventInSchedula, SchedulerEventArgs.EventType.EventEnd), G.EvrotecEventLog);
 					    }
                     }
 				}
-				m_ActiveEvents_Alerts.Clear();
-				m_ActiveEvents_Recording.Clear();
 			}
 		}
 		private CScheduleEvent ActiveEventsListContains(List<CScheduleEvent> eventList, CScheduleEvent anEvent)
