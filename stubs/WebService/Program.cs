@@ -92,7 +92,8 @@ class Program
                     : Accounts.ContainsKey(arg("username")) ? "ALREADY_EXISTS" : "SUCCESS");
                 break;
             case "CheckAccountValidity":
-                result = CheckTicket(arg("ticket")) ?? (ValidLogin(arg("username"), arg("password")) ? "SUCCESS" : "NO_MATCH");
+                // an unknown account or a wrong password: INVALID_SITE_CONFIGURATION, the refusal the wizard takes
+                result = CheckTicket(arg("ticket")) ?? (ValidLogin(arg("username"), arg("password")) ? "SUCCESS" : "INVALID_SITE_CONFIGURATION");
                 break;
             case "CreateUserAccount":
                 result = CheckTicket(arg("ticket")) ?? CreateAccount(arg("username"), arg("password"));

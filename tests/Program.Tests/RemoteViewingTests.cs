@@ -161,6 +161,39 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
     }
 
     [Fact]
+    public void OnlineSetupWizardRefusesAWrongPasswordForTheExistingAccountAndTakesTheRightOne()
+    {
+        LogIn();
+        SetupTests wizard = new SetupTests(p);
+        // Mono's System.Web takes over the configuration when the first SOAP proxy is made: make one, then the program's .config again.
+        ((IDisposable)Activator.CreateInstance(Type.GetType("SyriRen.Evrotec.RemoteServices.com.selnevik.services_3.EvrotecService.EvrotecService30, SyriRen.Evrotec.RemoteServices"))).Dispose();
+        ProgramFixture.UseProgramConfig();
+        p.Ui(() => { G.SetupControls.ShowFormRequest(); G.SetupControls.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Online); });
+        G.SetupControls.BeginInvoke(new Action(() => Call(G.SetupControls, "SyriRenOnlineUserNameLinkLabel_LinkClicked", null, null)));
+        SyriRen.Evrotec.SetupWizard.CSetupWizardForm rv = null;
+        ProgramFixture.Wait(() => (rv = p.Ui(() => Application.OpenForms.OfType<SyriRen.Evrotec.SetupWizard.CSetupWizardForm>().FirstOrDefault(f => f.Visible))) != null, 20, "the online setup wizard");
+        wizard.WaitPage(rv, "m_wpSetupRemoteViewing");
+        p.Ui(() => Field<RadioButton>(rv, "m_RadioButton_RVUseExistingAccount").Checked = true);
+        wizard.Next(rv, "remote viewing");
+        wizard.WaitPage(rv, "m_wpRVUseExistingAccount");
+        p.Ui(() =>
+        {
+            Field<TextBox>(rv, "m_TextBox_RV_ExistingAcct_EmailAddress").Text = RemoteSite.Email;
+            Field<TextBox>(rv, "m_TextBox_RV_ExistingAcct_Password").Text = "wrongpass";
+            Field<TextBox>(rv, "m_TextBox_RV_ExistingAcct_SiteName").Text = "Home";
+        });
+        wizard.Next(rv, "existing account, wrong password");
+        ProgramFixture.Wait(() => p.Ui(() => Field<ToolTip>(rv, "m_ToolTip_Problem").ToolTipTitle) == SetupTests.Frw("FRW_InvalidAccountParameters_Title"), 20, "the refusal on the page");
+        wizard.WaitPage(rv, "m_wpRVUseExistingAccount");
+        p.Ui(() => Field<TextBox>(rv, "m_TextBox_RV_ExistingAcct_Password").Text = RemoteSite.Password);
+        wizard.Next(rv, "existing account, right password");
+        wizard.WaitPage(rv, "m_wpFinish");
+        wizard.Next(rv, "finish");
+        ProgramFixture.Wait(() => !p.Ui(() => rv.Visible), 10, "the online wizard to close");
+        ProgramFixture.Wait(() => G.RemoteViewing.LoginStatus == LoginStatus.LoggedIn && G.RemoteViewing.Password == RemoteSite.Password, 60, "logged in with the account");
+    }
+
+    [Fact]
     public void ViewerReadsAndSetsCameraSettings()
     {
         CCamera cam = G.CameraMgr.MacAddress2Camera(FrontDoor);

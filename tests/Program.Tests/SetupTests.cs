@@ -34,7 +34,7 @@ public class SetupTests
         throw new MissingFieldException(name);
     }
     static T F<T>(object o, string name) { return (T)F(o, name); }
-    static string Frw(string name)
+    internal static string Frw(string name)
     {
         return (string)typeof(G).Assembly.GetType("SyriRen.Evrotec.FirstRunWizard.FirstRunWizardResources")
             .GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);

@@ -150,7 +150,7 @@ public class RemoteServicesTests : IClassFixture<WebServiceFixture>
         CreateAccountEventArgs valid = Await(ws, () => ws.CheckAccountValidity(user, "pw1"));
         Assert.Equal(CreateAccountEventArgs.EventTypes.CheckIfValidCredentialsResult, valid.EventType);
         Assert.Equal(AccountResponse.SUCCESS, valid.Result);
-        Assert.Equal(AccountResponse.NO_MATCH, Await(ws, () => ws.CheckAccountValidity(user, "wrong")).Result);
+        Assert.Equal(AccountResponse.INVALID_SITE_CONFIGURATION, Await(ws, () => ws.CheckAccountValidity(user, "wrong")).Result);
     }
 
     [Fact]
