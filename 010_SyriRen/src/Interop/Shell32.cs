@@ -27,12 +27,20 @@ namespace SyriRen.Interop
 		/// <summary>
 		/// Calls the shell on Windows; elsewhere moves or deletes the listed entries itself (a move
 		/// puts every source into the one target folder, merging folders that already exist there).
+		/// A delete asks first, as the shell does, unless FOF_NOCONFIRMATION is set; No aborts it.
 		/// </summary>
 		public static int SHFileOperation(ref SHFILEOPSTRUCT FileOp)
 		{
 			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
 			{
 				return SHFileOperation_Native(ref FileOp);
+			}
+			if (FileOp.wFunc == FileOpFunction.FO_DELETE && (FileOp.fFlags & FileOpFlags.FOF_NOCONFIRMATION) == 0
+				&& MessageBox.Show(Control.FromHandle(FileOp.hwnd), "Are you sure you want to permanently delete these items?",
+					"Delete", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+			{
+				FileOp.fAnyOperationsAborted = true;
+				return 0;
 			}
 			try
 			{
