@@ -3,7 +3,8 @@
  * firewall probes, the bandwidth test and network facts. A local HomePlug adapter exists only when the setting
  * SYRIREN_PLC_ADAPTER names it ("NicMAC,PowerlineMAC", an Ethernet bridge; "NicMAC,PowerlineMAC,usb", a USB
  * adapter, plugged in and enabled, on the cameras' network: see DhcpGetNetInfo); it is looked for again at each IntellonApi_Init
- * (plugged in or out) and holds a network key, the HomePlug factory key until one is set. The firewall
+ * (plugged in or out) and holds a network key, the HomePlug factory key until one is set (kept for the process's
+ * life); a USB adapter is enabled until ManageNetApapter disables it. The firewall
  * probes really send TCP / UDP / broadcast / multicast / DHCP-port traffic over this machine's loopback (XMPP:
  * a TCP connection to the test server's port 5222) and return true when it is blocked. The bandwidth test reads
  * from the camera's test stream (WiUPnP.c) and measures it. Network facts come from getifaddrs and /proc/net/arp.
@@ -34,7 +35,7 @@ void sim_default_network_key(unsigned char *key);
 static info_cb info;
 static fwlog_cb fw_log;
 static char test_server[256];
-static int dhcp_running, adapter_read, has_adapter, adapter_usb;
+static int dhcp_running, adapter_read, has_adapter, adapter_usb, key_set, usb_disabled;
 static unsigned char nic_mac[6], pl_mac[6], local_key[8];
 
 static uint16_t *bstr(const char *s)
@@ -71,7 +72,8 @@ static int adapter(void)
         adapter_read = 1;
         has_adapter = comma && parse_mac(v, nic_mac) && parse_mac(comma + 1, pl_mac);
         adapter_usb = has_adapter && strchr(comma + 1, ',') && strcasecmp(strchr(comma + 1, ',') + 1, "usb") == 0;
-        sim_default_network_key(local_key);
+        if (!key_set) sim_default_network_key(local_key);
+        key_set = 1;
     }
     return has_adapter;
 }
@@ -115,7 +117,12 @@ int IsIntellonUSB(const char *name) { (void)name; return 0; }
 int GetUSBAdapterName(uint16_t **name) { *name = NULL; return 0; }
 int GetMultiAdaptersWarningMsg(uint16_t **msg) { *msg = NULL; return 0; }
 void ReleaseDeviceInfo(void) {}
-int ManageNetApapter(int32_t index, int enable) { (void)index; (void)enable; return 0; }
+int ManageNetApapter(int32_t index, int enable)
+{
+    if (!(adapter() && adapter_usb) || index != 0) return 0;
+    usb_disabled = !enable;
+    return 1;
+}
 
 static const char *mac_text(const unsigned char *mac)
 {
@@ -124,12 +131,13 @@ static const char *mac_text(const unsigned char *mac)
     return text;
 }
 
-/* the USB adapter, when there is one, is plugged in and enabled (adapter index 0) */
+/* the USB adapter, when there is one, is plugged in (adapter index 0), enabled unless ManageNetApapter disabled it */
 int GetWiUsbInfo(uint16_t **mac, int32_t *enabled, int32_t *connected, int32_t *num_enabled, int32_t *index)
 {
     int usb = adapter() && adapter_usb;
     *mac = bstr(usb ? mac_text(nic_mac) : NULL);
-    *enabled = *connected = *num_enabled = usb;
+    *connected = usb;
+    *enabled = *num_enabled = usb && !usb_disabled;
     *index = usb ? 0 : -1;
     return usb;
 }

@@ -73,10 +73,11 @@ namespace Admin.Tests
         }
 
         [Fact]
-        public void EnableUsbAnswersWithItsOwnCodes()
+        public void EnableUsbWithTheUsbPowerlineAdapterPluggedInSucceeds()
         {
-            ExitCodes code = Run(AdminActions.SetEnableUsbState + "$True");
-            Assert.Equal(code, code & ExitCodes.EnableUSBErrorMask);
+            // the adapter stand-in (CamMaintenance) looks for it once in this process: no other test calls it
+            Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", "02-00-00-00-00-01,00-12-AB-20-00-01,usb");
+            Assert.Equal(ExitCodes.Success, Run(AdminActions.SetEnableUsbState + "$True"));
         }
 
         [Fact]

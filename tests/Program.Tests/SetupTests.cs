@@ -439,6 +439,12 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
             ProgramFixture.Wait(() => CIntellonUtils.bWiUsbIntellonDevice && CIntellonUtils.bIntellonApiReady, 30, "the USB adapter");
             ChangePassword(null, secret);
             ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the new key on the camera and the adapter");
+            // the library started again, as Find My Cameras' computer checks start it: the adapter keeps its key
+            CIntellonUtils.IntellonApi_Close();
+            Thread.Sleep(1000);
+            CIntellonUtils.InitIntellonApi();
+            ProgramFixture.Wait(() => CIntellonUtils.bWiUsbIntellonDevice && CIntellonUtils.bIntellonApiReady, 30, "the USB adapter again");
+            Assert.Equal(CPassword.LocalAdapterPasswordMatchResult.Match, G.Password.UserPasswordMatchesLocalAdapterPassword());
         }
         finally
         {
@@ -446,7 +452,8 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         }
     }
 
-    /// <summary>The cameras, booted out by a key switch, found again; the default password's key back on them and the adapter; no adapter.</summary>
+    /// <summary>The cameras, booted out by a key switch, found again; the default password's key back on them and the adapter, then
+    /// the adapter's factory key (it keeps a key while the program runs); no adapter.</summary>
     void ResetPowerline(string secret, CMainForm.NetworkConnectionTypes connection)
     {
         HardwareTests.Ready(HardwareTests.FrontDoor);
@@ -455,6 +462,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         byte[] key = new byte[8];
         CIntellonUtils.GenerateIntellonNEK(DefaultPassword, ref key);
         ProgramFixture.Wait(() => NetworkKeys().All(k => k == Hex(key)), 60, "the default password's key on the camera and the adapter");
+        SyriRen.Evrotec.Interop.CCamMaint.ResetIntellon_LocalDevice();
         p.Ui(() => G.MainForm.NetworkConnectionType = connection);
         Environment.SetEnvironmentVariable("SYRIREN_PLC_ADAPTER", null);
     }
