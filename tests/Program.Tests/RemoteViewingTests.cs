@@ -247,11 +247,14 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
         {
             // armed, then (no camera has alerts set up) the main window's status update drops the manual arming again
             Ask<AlertsModeSetResultPacket>(new AlertsModeSetPacket { ActiveAlertsMode = "Arm_Manual" });
-            using (FileStream f = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            ProgramFixture.Wait(() =>
             {
-                f.Seek(logLength, SeekOrigin.Begin);
-                Assert.Contains("to ManuallyArmed", new StreamReader(f).ReadToEnd());
-            }
+                using (FileStream f = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    f.Seek(logLength, SeekOrigin.Begin);
+                    return new StreamReader(f).ReadToEnd().Contains("to ManuallyArmed");
+                }
+            }, 10, "the arming in the log");
             Assert.Throws<NotAcceptablePacketException>(() => s.Viewer.Send(new AlertsModeSetPacket { ActiveAlertsMode = "arm_manual", To = s.SiteJid }));
         }
         finally { p.Ui(() => G.Scheduler.UserAssignedAlertsMode = before); }

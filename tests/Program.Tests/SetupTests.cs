@@ -296,6 +296,8 @@ public class SetupTests
     [Fact]
     public void Diagnostics_SummaryShowsResults_AndSendWritesItsZip()
     {
+        // its modal notice (tested below) would stay up over the next tests' windows until its countdown ends
+        p.Ui(() => G.MainForm.bShowDiagnosticsTestWarning = false);
         DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });
         try
         {

@@ -117,6 +117,16 @@ namespace SyriRen.Evrotec.Alerts
                 new CCameraMgr.CameraObjectDestroyedEvent(CameraMgr_OnCameraObjectDestroyed);
 
             G.Scheduler.OnSchedulerEvent += Scheduler_OnSchedulerEvent;
+
+            // Cameras made and found before these handlers were registered get their settings here
+            for (sbyte i = 1; i <= C.s8MaxSyriRenCams; ++i)
+            {
+                CCamera camera = G.CameraMgr.CameraNumber2Camera(i);
+                if (camera != null)
+                {
+                    EnsureCameraAlertSettingsInitialized(camera.strMacAddress_Camera);
+                }
+            }
             m_initializedTime = DateTime.Now;
             m_initialized = true;
         }
