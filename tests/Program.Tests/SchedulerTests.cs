@@ -305,6 +305,7 @@ public class SchedulerTests
                         s.LastAlertTime = DateTime.MinValue;
                         cam.AlertAction_Manual = CCamera.AlertActions.SendTextMsg;
                         cam.u16MinMotionForEmail_Manual = 1;
+                        cam.u16MaxFrequencyForEmail_Manual = 0; // the other motion test mailed for this camera moments ago
                         G.Scheduler.UserAssignedAlertsMode = UserAssignedAlertsMode.ManuallyArmed;
                     });
                     ProgramFixture.Wait(() => cam.bAlertsAreArmed, 10, "arming");

@@ -302,21 +302,22 @@ public class SetupTests
         try
         {
             ProgramFixture.Wait(() => p.Ui(() => F<ListView>(d, "m_ListView_Summary").Items.Count) > 0, 30, "summary rows");
+
+            // the send wizard runs from the open summary (its Send button), whose data it zips
+            string zip = Path.Combine(SendDiagnosticsWizardInfo.DefaultFileLocation, SendDiagnosticsWizardInfo.DefaultFileName);
+            DateTime before = DateTime.Now.AddSeconds(-2);
+            SendDiagnosticsWizard sw = p.Ui(() => { var f = new SendDiagnosticsWizard(); f.Show(d); return f; });
+            try
+            {
+                p.Ui(() => F<Button>(sw, "m_nextButton").PerformClick());
+                ProgramFixture.Wait(() => sw.WizardInfo.ZipFileSize > 0, 120, "the diagnostics zip");
+                Assert.Equal(zip, sw.WizardInfo.ZipFileName);
+                Assert.True(File.GetLastWriteTime(zip) > before && new FileInfo(zip).Length > 0);
+                using (var z = new ICSharpCode.SharpZipLib.Zip.ZipFile(zip)) Assert.True(z.Count > 0);
+            }
+            finally { p.Ui(() => sw.Close()); }
         }
         finally { p.Ui(() => d.Close()); }
-
-        string zip = Path.Combine(SendDiagnosticsWizardInfo.DefaultFileLocation, SendDiagnosticsWizardInfo.DefaultFileName);
-        DateTime before = DateTime.Now.AddSeconds(-2);
-        SendDiagnosticsWizard sw = p.Ui(() => { var f = new SendDiagnosticsWizard(); f.Show(G.MainForm); return f; });
-        try
-        {
-            p.Ui(() => F<Button>(sw, "m_nextButton").PerformClick());
-            ProgramFixture.Wait(() => sw.WizardInfo.ZipFileSize > 0, 120, "the diagnostics zip");
-            Assert.Equal(zip, sw.WizardInfo.ZipFileName);
-            Assert.True(File.GetLastWriteTime(zip) > before && new FileInfo(zip).Length > 0);
-            using (var z = new ICSharpCode.SharpZipLib.Zip.ZipFile(zip)) Assert.True(z.Count > 0);
-        }
-        finally { p.Ui(() => sw.Close()); }
     }
 
     /// <summary>Issue 20, point 11: the "video disabled temporarily" notice closes itself at the end of its countdown and
