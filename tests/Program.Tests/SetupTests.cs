@@ -72,6 +72,11 @@ public class SetupTests
     internal CSetupWizardForm OpenFirstRunWizard()
     {
         Func<CSetupWizardForm> find = () => p.Ui(() => Application.OpenForms.OfType<CSetupWizardForm>().FirstOrDefault(f => f.Visible));
+        // as at a first start, the background checks wait while the wizard is open (else, with a powerline adapter, their
+        // password check could open its own mismatch warning and password form over the wizard)
+        ((CBackgroundErrorChecker.CTestState)typeof(CBackgroundErrorChecker).GetField("m_Test_FirstRunWizard", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(G.BkgdErrorChecker)).bTestCompleted = false;
+        p.Ui(() => G.MainForm.bFirstRunWizardComplete = false);
         new Thread(G.BkgdErrorChecker.DoFirstRunWizard_NewThread) { IsBackground = true }.Start();
         ProgramFixture.Wait(() => find() != null, 60, "the first-run wizard");
         return find();
@@ -475,6 +480,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
     {
         HardwareTests.Ready(HardwareTests.Garage);
         var connection = G.MainForm.NetworkConnectionType;
+        bool complete = G.MainForm.bFirstRunWizardComplete;
         var wizard = new SetupTests(p);
         const string secret = "Powerline2";
         byte[] key = new byte[8];
@@ -516,7 +522,7 @@ public class SetupPasswordTests : IClassFixture<RemoteSite>
         }
         finally
         {
-            p.Ui(() => w.DialogResult = DialogResult.OK);
+            p.Ui(() => { w.DialogResult = DialogResult.OK; G.MainForm.bFirstRunWizardComplete = complete; });
             ResetPowerline(secret, connection);
         }
     }
