@@ -119,14 +119,7 @@ namespace SyriRen.Evrotec.Alerts
             G.Scheduler.OnSchedulerEvent += Scheduler_OnSchedulerEvent;
 
             // Cameras made and found before these handlers were registered get their settings here
-            for (sbyte i = 1; i <= C.s8MaxSyriRenCams; ++i)
-            {
-                CCamera camera = G.CameraMgr.CameraNumber2Camera(i);
-                if (camera != null)
-                {
-                    EnsureCameraAlertSettingsInitialized(camera.strMacAddress_Camera);
-                }
-            }
+            EnsureCameraAlertSettingsForAllCameras();
             m_initializedTime = DateTime.Now;
             m_initialized = true;
         }
@@ -537,14 +530,7 @@ namespace SyriRen.Evrotec.Alerts
             }
 
             // Perform some sanity verification
-            for (sbyte i = 1; i <= C.s8MaxSyriRenCams; ++i)
-            {
-                CCamera camera = G.CameraMgr.CameraNumber2Camera(i);
-                if (camera != null)
-                {
-                    EnsureCameraAlertSettingsInitialized(camera.strMacAddress_Camera);
-                }
-            }
+            EnsureCameraAlertSettingsForAllCameras();
 
             // Reset the initialized time after restoring alerts
             m_initializedTime = DateTime.Now;
@@ -1355,6 +1341,18 @@ namespace SyriRen.Evrotec.Alerts
         private static void Scheduler_OnSchedulerEvent(object sender, CScheduler.SchedulerEventArgs e)
         {
             TriggerAlertsForSchedulerEvent(e.Type, e.Event);
+        }
+
+        private static void EnsureCameraAlertSettingsForAllCameras()
+        {
+            for (sbyte i = 1; i <= C.s8MaxSyriRenCams; ++i)
+            {
+                CCamera camera = G.CameraMgr.CameraNumber2Camera(i);
+                if (camera != null)
+                {
+                    EnsureCameraAlertSettingsInitialized(camera.strMacAddress_Camera);
+                }
+            }
         }
 
         private static void EnsureCameraAlertSettingsInitialized(string macAddress)
