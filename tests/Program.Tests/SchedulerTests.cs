@@ -187,8 +187,8 @@ public class SchedulerTests
     }
 
     /// <summary>A recording block running when the editor opens (as the program opens it, before the active schedule's
-    /// reminder check has seen the block) ends, stays ended through that check, and once deleted in the editor stays ended
-    /// after it closes.</summary>
+    /// reminder check has seen the block) ends, stays ended through that check and the re-sync with the clock, and once
+    /// deleted in the editor stays ended after it closes.</summary>
     [Fact]
     public void OpeningTheEditorEndsARunningBlockAndADeletedOneStaysEnded()
     {
@@ -212,6 +212,7 @@ public class SchedulerTests
             editor = (CScheduler)OpenForm("CScheduler");
             Assert.Equal(1, began);
             p.Ui(() => G.Scheduler.MyCalendar.Schedule.CheckReminders(DateTime.Now)); // as its timer does every 15 s
+            p.Ui(() => G.Scheduler.ProcessEventsForCurrentTime()); // as the end of a manual arming countdown does
             ProgramFixture.Wait(() => !Cam(1).bRecordingActive && G.Scheduler.ActiveEvents_Recording.Count == 0, 20, "the block's end");
             p.Ui(() =>
             {

@@ -1131,10 +1131,9 @@ namespace SyriRen.Evrotec.Scheduler
         {
             // Reminder triggers reach only the active instance; items that are not CScheduleEvent
             // are ignored, and FireSchedulerEvent drops repeats for a block that is already
-            // running. While the editor is open, which shares these blocks, nothing begins: the
-            // reload when it closes begins whatever blocks are due then.
+            // running, and begins nothing while the editor is open.
             CScheduleEvent theEvent = e.Item as CScheduleEvent;
-            if (null != theEvent && !bEditingSchedule)
+            if (null != theEvent)
             {
                 FireSchedulerEvent(theEvent);
             }
@@ -1384,8 +1383,9 @@ namespace SyriRen.Evrotec.Scheduler
 		{
 			// Begins a block at most once. Types that need platinum are skipped without it, and a
 			// block whose Id is already in its active list is left alone, so repeated reminders or
-			// re-syncs raise no second EventBegin.
-			if (null != anEvent)
+			// re-syncs raise no second EventBegin. While the editor is open, which shares these
+			// blocks, nothing begins: the reload when it closes begins whatever blocks are due then.
+			if (null != anEvent && !bEditingSchedule)
 			{
                 if (!CheckForPlatinumFeature(anEvent.ScheduleEventType))
                 {
