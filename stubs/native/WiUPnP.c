@@ -18,6 +18,7 @@
 #include <stdint.h>
 #include <ctype.h>
 #include <pthread.h>
+#include <time.h>
 #include <unistd.h>
 #include <arpa/inet.h>
 #include <sys/socket.h>
@@ -665,15 +666,28 @@ int WiUPnPCPSetPtzPosition(const char *udn, int32_t x, int32_t y, int32_t w, int
     return ok;
 }
 
+/* the throughput of a camera's own link (a HomePlug powerline link), the rate of its test stream */
+#define BW_LINK_KBPS 6000
+
 /* bandwidth test mode: the camera streams to whoever connects to its test port until the mode ends */
 static void *bw_sender(void *arg)
 {
     cam_t *c = arg;
-    static char block[65536];
+    static char block[8192];
     for (;;) {
         int s = accept(c->bw_listener, NULL, NULL);
         if (s < 0 || c->bw_stop) { if (s >= 0) close(s); break; }
-        while (!c->bw_stop && send(s, block, sizeof block, MSG_NOSIGNAL) > 0) ;
+        struct timespec t0, now;
+        long long sent = 0, due_us, spent_us;
+        clock_gettime(CLOCK_MONOTONIC, &t0);
+        while (!c->bw_stop && send(s, block, sizeof block, MSG_NOSIGNAL) > 0) {
+            /* kb/s are bits per ms: the link takes sent * 8 / BW_LINK_KBPS ms for what went out */
+            sent += sizeof block;
+            due_us = sent * 8 * 1000 / BW_LINK_KBPS;
+            clock_gettime(CLOCK_MONOTONIC, &now);
+            spent_us = (now.tv_sec - t0.tv_sec) * 1000000LL + (now.tv_nsec - t0.tv_nsec) / 1000;
+            if (due_us > spent_us) usleep((useconds_t)(due_us - spent_us));
+        }
         close(s);
     }
     return NULL;
