@@ -137,7 +137,8 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
         Assert.False(G.RemoteViewing.IsPlatinum);
         ProgramFixture.Wait(() => p.Ui(() => Field<Label>(G.SetupControls, "m_LinkLabel_RVStatus").Text).StartsWith("Connected"), 10, "status shown");
         Assert.Equal(RemoteSite.Email, p.Ui(() => Field<LinkLabel>(G.SetupControls, "SyriRenOnlineUserNameLinkLabel").Text));
-        Assert.True(p.Ui(() => Field<Button>(G.SetupControls, "SyriRenOnlineDisconnectButton").Enabled));
+        // while a modal message box of the program's is up (the fixture answers it), Mono disables the other windows
+        ProgramFixture.Wait(() => p.Ui(() => Field<Button>(G.SetupControls, "SyriRenOnlineDisconnectButton").Enabled), 10, "the Disconnect button enabled");
     }
 
     [Fact]
