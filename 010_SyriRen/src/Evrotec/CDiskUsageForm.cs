@@ -1930,12 +1930,15 @@ namespace SyriRen.Evrotec
 		/// timer calls it. It detaches the segment-index handlers from the previous inactive rows,
 		/// clears groups and items, and adds one row per active camera, then per inactive camera,
 		/// then the totals row. It then reapplies the last sort and sizes the list to its rows.
+		/// The main form (same thread, its handle made long before) is asked: the first showing
+		/// arms the timer while this form's handle is still being created, and until that returns
+		/// this form's own InvokeRequired is false on every thread.
 		/// </summary>
 		private void UpdateDiskUsageInfo(object stateinfo)
 		{
-			if (InvokeRequired)
+			if (G.MainForm.InvokeRequired)
 			{
-				BeginInvoke(new Delegate_UpdateDiskUsageInfo(UpdateDiskUsageInfo), new object[] { stateinfo });
+				G.MainForm.BeginInvoke(new Delegate_UpdateDiskUsageInfo(UpdateDiskUsageInfo), new object[] { stateinfo });
 				return;
 			}
 
