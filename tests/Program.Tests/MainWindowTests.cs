@@ -121,6 +121,28 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void TrayIconChangedFromAnotherThreadChangesOnTheTraysThread()
+    {
+        var middle = CSystemTray.LedIdent.Middle;
+        var before = p.Ui(() => Field<CSystemTray.LedColors>(G.SystemTray, "m_LedColor_Middle"));
+        var other = before == CSystemTray.LedColors.Gray ? CSystemTray.LedColors.Red : CSystemTray.LedColors.Gray;
+        try
+        {
+            // while the UI thread is busy here, a pool thread's change waits for it
+            var meanwhile = p.Ui(() =>
+            {
+                var pool = new System.Threading.Thread(() => G.SystemTray.SetIconLedColor(middle, other));
+                pool.Start();
+                pool.Join();
+                return Field<CSystemTray.LedColors>(G.SystemTray, "m_LedColor_Middle");
+            });
+            Assert.Equal(before, meanwhile);
+            ProgramFixture.Wait(() => p.Ui(() => Field<CSystemTray.LedColors>(G.SystemTray, "m_LedColor_Middle")) == other, 10, "the change on the tray's thread");
+        }
+        finally { p.Ui(() => G.SystemTray.SetIconLedColor(middle, before)); }
+    }
+
+    [Fact]
     public void TrayMuteAndNotificationItemsFollowThePaidGate()
     {
         var items = Field<MenuItem[]>(G.SystemTray, "m_MenuItems");

@@ -17,6 +17,7 @@ public class StartTests
     {
         Assert.NotNull(G.SystemTray);
         Assert.True(p.Ui(() => G.MainForm.Visible), "main window shown");
+        Assert.False(p.Ui(() => G.SystemTray.Visible), "the tray form out of sight");
         Assert.Equal(DvssModes.LiveView, p.Ui(() => G.MainForm.DvssMode));
         Assert.True(File.Exists(Path.Combine(G.GetSettingsPerApplicationFolder(), "SyriRen Event Log.txt")), "log " + System.Configuration.ConfigurationManager.AppSettings["wsUrl"]);
     }

@@ -479,8 +479,8 @@ namespace SyriRen.Evrotec
                 this.BringToFront ();
                 Activate ();
                 G.SystemTray.Hide ();
-                // Mono gives the keyboard focus to a form at the end of showing it, also to the tray form hidden in its
-                // Load, and without a window manager Activate neither moves it nor raises Activated: once that is
+                // Mono gives the keyboard focus to a form at the end of showing it, also to the tray form hidden once
+                // shown, and without a window manager Activate neither moves it nor raises Activated: once that is
                 // done the window takes the focus and does what its Activated handler does
                 BeginInvoke (new MethodInvoker (delegate { Focus (); CMainForm_Activated (this, EventArgs.Empty); }));
                 if (G.SetupControls.Visible)

@@ -141,6 +141,10 @@ namespace SyriRen.Evrotec
             m_askingToExitApplication = false;
 
             m_NotifyIcon.Icon = GetIconFromImageList(IconChoices.Gray_Gray_Green);
+
+            // the handle is made at once, so that the camera events that come on pool threads before the message
+            // loop runs can be posted to this form's thread
+            CreateHandle();
         }
         #endregion
 
@@ -190,6 +194,8 @@ namespace SyriRen.Evrotec
             ShowInTaskbar = false;
             WindowState = System.Windows.Forms.FormWindowState.Minimized;
 			this.Load += new System.EventHandler(this.CSystemTray_Load);
+			this.Shown += new System.EventHandler(this.CSystemTray_Shown);
+			this.Activated += new System.EventHandler(this.CSystemTray_Activated);
 			this.ResumeLayout(false);
 
 		}
@@ -280,6 +286,22 @@ namespace SyriRen.Evrotec
 
 
         #region Overrides/handlers, Form, menu items, etc.
+
+        // Load's Hide is undone by the showing that follows Load: the form is hidden once it is shown, and under a
+        // window manager, which maps it only after that, once more when the manager gives it the focus
+        private void CSystemTray_Shown(object sender, System.EventArgs e)
+        {
+            this.Hide();
+        }
+
+        private void CSystemTray_Activated(object sender, System.EventArgs e)
+        {
+            if (!this.Visible)
+            {
+                this.Show();
+                this.Hide();
+            }
+        }
 
         private void CSystemTray_Load(object sender, System.EventArgs e)
         {
@@ -610,6 +632,14 @@ namespace SyriRen.Evrotec
 
         public void SetIconLedColor(LedIdent Led, LedColors NewColor)
         {
+            // the icon is changed on this form's thread alone: the camera and remote-viewing events come on pool
+            // threads, several at once, and Mono's NotifyIcon disposes the previous image on each change
+            if (InvokeRequired)
+            {
+                BeginInvoke(new MethodInvoker(delegate { SetIconLedColor(Led, NewColor); }));
+                return;
+            }
+
             if (Led == LedIdent.Top)
             {
                 if (m_LedColor_Top == NewColor)
