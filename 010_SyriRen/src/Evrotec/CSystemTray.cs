@@ -632,8 +632,8 @@ namespace SyriRen.Evrotec
 
         public void SetIconLedColor(LedIdent Led, LedColors NewColor)
         {
-            // the icon is changed on this form's thread alone: the camera and remote-viewing events come on pool
-            // threads, several at once, and Mono's NotifyIcon disposes the previous image on each change
+            // the icon is changed on this form's thread alone: the camera manager passes streaming and recording
+            // status on on pool threads, several at once, and Mono's NotifyIcon disposes the previous image on each change
             if (InvokeRequired)
             {
                 BeginInvoke(new MethodInvoker(delegate { SetIconLedColor(Led, NewColor); }));
