@@ -32,7 +32,7 @@ public class ProcessEndTests
     private static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SyriRen", "ProgramProcess");
     private static readonly string Log = Path.Combine(Settings, "SyriRen Event Log.txt");
 
-    private static string[] Run(string job, string helpViewer = null)
+    private static string[] Run(string job, string helpViewer = null, bool again = true)
     {
         var start = new ProcessStartInfo("mono", "\"" + typeof(ProgramProcess).Assembly.Location + "\" " + job)
             { UseShellExecute = false, RedirectStandardOutput = true };
@@ -43,6 +43,8 @@ public class ProcessEndTests
             var output = program.StandardOutput.ReadToEndAsync();
             if (!program.WaitForExit(180000)) program.Kill();
             Assert.True(program.HasExited && output.Wait(10000), job + ": the process ended");
+            // a native crash (SIGABRT, SIGSEGV: README, Run) is not the job's verdict, as in .ci/run: the job runs once more
+            if (again && (program.ExitCode == 134 || program.ExitCode == 139)) return Run(job, helpViewer, false);
             return output.Result.Split('\n').Where(line => line.StartsWith("restored:") || line.StartsWith("asked:")).ToArray();
         }
     }

@@ -648,6 +648,13 @@ namespace SyriRen.Evrotec
 
         void NonWindowsFwTests_CheckForComplete()
         {
+            // each test thread checks at its end: the check runs on the main form's thread, as the timers' checks do
+            if (G.MainForm.InvokeRequired)
+            {
+                G.MainForm.BeginInvoke(new MethodInvoker(NonWindowsFwTests_CheckForComplete));
+                return;
+            }
+
             m_FwtCheckForStreamingTimer.Enabled = false;
 
             if (m_bNonWindowsTestResultIssued) return;

@@ -839,6 +839,7 @@ namespace SyriRen.Evrotec
             // When called from a Show() event the mutual exclusion section could be
             // executed more than once by the same thread.
 
+            m_NeedToComputeNewWindowAssignments = true;
             if (System.Threading.Monitor.TryEnter(m_lock_ComputeWindowAssigments))
             {
                 try
@@ -849,6 +850,9 @@ namespace SyriRen.Evrotec
                     while (m_NeedToComputeNewWindowAssignments)
                     {
                         m_NeedToComputeNewWindowAssignments = false;
+                        // a pass made for another call sees the layout and mode that call would have seen
+                        WindowLayout = G.WindowMgr.ActiveWindowLayout;
+                        TheCurrentDvssMode = G.MainForm.DvssMode;
 
                         if (WindowLayout != null)
                         {
@@ -940,6 +944,8 @@ namespace SyriRen.Evrotec
                     // Always called when lock is held.
                     System.Threading.Monitor.Exit(m_lock_ComputeWindowAssigments);
                 }
+                // a call that found the lock held after the last pass above is made now
+                if (m_NeedToComputeNewWindowAssignments) ComputeWindowAssignmentsForActiveLayout();
             }
             else
             {
