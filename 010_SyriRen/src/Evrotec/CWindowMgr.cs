@@ -828,9 +828,9 @@ namespace SyriRen.Evrotec
         // THE MAIN CAMERA - WINDOW RESPONSIBLE ASSIGNMENT FUNCTION
         public void ComputeWindowAssignmentsForActiveLayout()
         {
-            // Local short form pointers.
-            CWindowLayout WindowLayout = G.WindowMgr.ActiveWindowLayout;
-            DvssModes TheCurrentDvssMode = G.MainForm.DvssMode;
+            // Local short form pointers, read at each pass below.
+            CWindowLayout WindowLayout;
+            DvssModes TheCurrentDvssMode;
 
             CCamera TheCamera = null;
             CImageWindow TheImageWindow = null;
@@ -844,8 +844,6 @@ namespace SyriRen.Evrotec
             {
                 try
                 {
-                    m_NeedToComputeNewWindowAssignments = true;
-
                     // Eliminate redundant calls in single thread (or dispatch)
                     while (m_NeedToComputeNewWindowAssignments)
                     {
@@ -946,10 +944,6 @@ namespace SyriRen.Evrotec
                 }
                 // a call that found the lock held after the last pass above is made now
                 if (m_NeedToComputeNewWindowAssignments) ComputeWindowAssignmentsForActiveLayout();
-            }
-            else
-            {
-                m_NeedToComputeNewWindowAssignments = true;
             }
         }
 
