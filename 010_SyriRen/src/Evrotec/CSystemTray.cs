@@ -830,10 +830,15 @@ namespace SyriRen.Evrotec
 
                 Type	t = m_NotifyIcon.GetType();
 
-                // Mono's NotifyIcon has no such hook: there the menu is shown at the mouse position.
+                // Mono's NotifyIcon has no such hook: there the menu is shown at the mouse position, owned by the icon's
+                // own window as on a right click (a menu takes the mouse through its owner's form, and this form is kept
+                // out of sight). A click that closes a menu elsewhere can reach the icon's window there too: it opens none.
                 if (t.GetMethod("ShowContextMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) == null)
                 {
-                    m_NotifyIconMenu.Show(this, PointToClient(Cursor.Position));
+                    Control iconWindow = (Control) t.GetField("window", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_NotifyIcon);
+                    Point at = iconWindow.PointToClient(Cursor.Position);
+                    if (iconWindow.ClientRectangle.Contains(at))
+                        m_NotifyIconMenu.Show(iconWindow, at);
                 }
                 else
                 t.InvokeMember("ShowContextMenu",
