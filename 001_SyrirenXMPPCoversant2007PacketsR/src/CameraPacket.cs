@@ -467,7 +467,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 			this.MaxAlertFrequencyMax = XMLNodeUtilities.GetIntegerAttribute(alertNode["maxAlertFrequency"], "max");
 
 			XmlNode actionNode = alertNode["action"];
-			this.AlertAction = XMLNodeUtilities.GetNodeText(actionNode["value"], null);
+			this._alertAction = XMLNodeUtilities.GetNodeText(actionNode["value"], null);
 			// alert actions
 			XmlNode actionOptionsNode = actionNode["options"];
 			if (actionOptionsNode != null && actionOptionsNode.HasChildNodes)
