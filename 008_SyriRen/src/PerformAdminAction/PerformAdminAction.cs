@@ -710,7 +710,7 @@ static ExitCodes EnableUSB(string strEnableUSB)
                 if (GetWiUsbInfo(out strMac, out bAdapterEnabled, out bCableConnected, out s32NumEnabledAdapters, out s32IndexToEnable) 
                     && s32IndexToEnable >= 0)
                 {
-                    bool ret = ManageNetApapter(s32IndexToEnable, true);
+                    bool ret = ManageNetApapter(s32IndexToEnable, fwMgmtFlag);
                     ReleaseDeviceInfo();
 
                     if (ret)
