@@ -265,12 +265,14 @@ namespace SyriRen.Evrotec.RemoteServices
                 _evrotecLog.Write(LogLevel.Error, "RemoteViewing",
                     string.Format(CultureInfo.InvariantCulture, "Remote Viewing: Exception: ConnectivityTest"));
                 _evrotecLog.Write(LogLevel.Error, "RemoteViewing", e.Error.ToString());
+                ce.Canceled = true;
             }
             else
             {
                 ce.Canceled = e.Cancelled;
                 ce.Response = (EvrotecService.ResponseType)e.Result;
                 ce.VideoOpen = e.videoOpen;
+                _videoOpen = e.videoOpen;
             }
 
             if (_listener != null)
