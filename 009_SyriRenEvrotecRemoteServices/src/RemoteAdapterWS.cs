@@ -480,8 +480,19 @@ namespace SyriRen.Evrotec.RemoteServices
 			_timer = null;
 
 			EndConnection();
+
+			if (_service != null)
+			{
+				_service.RequestAuthTicketCompleted -= _service_RequestAuthTicketCompleted;
+				_service.CreateUserAccountCompleted -= _service_CreateUserAccountCompleted;
+				_service.CheckAccountAvailabilityCompleted -= _service_CheckAccountAvailabilityCompleted;
+				_service.CheckAccountValidityCompleted -= _service_CheckAccountValidityCompleted;
+				_service.Dispose();
+				_service.Disposed -= _service_Disposed;
+			}
 			
 			_evrotecLog = null;
+			_bDisposed = true;
 		}
         public Ticket DeserializeTicket(string ticketString)
         {
