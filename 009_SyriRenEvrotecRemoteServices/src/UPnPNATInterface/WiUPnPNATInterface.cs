@@ -216,6 +216,14 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 
 		public static ILog WiUPnPNATLog = null;
 
+		private static void WriteLog(LogLevel level, string message)
+		{
+			if(null != WiUPnPNATLog)
+			{
+				WiUPnPNATLog.Write(level, message);
+			}
+		}
+
 		public static void Init()
 		{
 			if(null == WiUPnPNATLog)
@@ -254,7 +262,7 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 			SetThreadCulture();
 			CUPnP_NAT.bSetRouterMakeAndModel = false;
 
-			WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: MarkSelectedRouter started"));
+			WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: MarkSelectedRouter started"));
 
 			string UDN;
             string InterfaceToHost;
@@ -280,18 +288,18 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 			{
                 CUPnP_NAT.SetRouterMakeAndModel(UDN, InterfaceToHost, RouterInternalIP, Manufacturer, ModelName, ModelNumber, FirendlyName, Major, Minor);
 
-				WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: MarkSelectedRouter, UDN: {0}, InterfaceToHost: {1}, RouterInternalIP: {2}, Manufacturer: {3}, ModelName: {4}, ModelNumber: {5}",
+				WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: MarkSelectedRouter, UDN: {0}, InterfaceToHost: {1}, RouterInternalIP: {2}, Manufacturer: {3}, ModelName: {4}, ModelNumber: {5}",
 					UDN, InterfaceToHost, RouterInternalIP, Manufacturer, ModelName, ModelNumber));
 
 				int retv = WiUPnPNATGetExternalIPAddress(UDN, out m_CurrentExternalIP);
 				if(0 == retv)
 				{
-					WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: GetExternalIPAddress, {0}", m_CurrentExternalIP));
+					WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: GetExternalIPAddress, {0}", m_CurrentExternalIP));
 				}
 				else
 				{
 					m_CurrentExternalIP = "0.0.0.0";
-					WiUPnPNATLog.Write(LogLevel.Error, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: Failed in GetExternalIPAddress, Errorcode, {0}", retv));
+					WriteLog(LogLevel.Error, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: Failed in GetExternalIPAddress, Errorcode, {0}", retv));
 				}
 
                 if(null != FindRouterInfo)
@@ -302,46 +310,46 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 						if(UPnPRouterInfo.UPnPRouterLibrary.Intel == pri.PreferredLibrary)
 						{
 							CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_INTEL;
-							WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Intel stack", Manufacturer, ModelName));
+							WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Intel stack", Manufacturer, ModelName));
 						}
 						else if(UPnPRouterInfo.UPnPRouterLibrary.Microsoft == pri.PreferredLibrary)
 						{
 							CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_MICROSOFT;
-							WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Microsoft library", Manufacturer, ModelName));
+							WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Microsoft library", Manufacturer, ModelName));
 						}
 						else if(UPnPRouterInfo.UPnPRouterLibrary.None == pri.PreferredLibrary)
 						{
 							CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_NONE;
-							WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use None method", Manufacturer, ModelName));
+							WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use None method", Manufacturer, ModelName));
 						}
                         else
                         {
 							CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_DEFAULT;
-							WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
+							WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
                         }
                     }
                     else
                     {
 						CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_DEFAULT;
-						WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo is null, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
+						WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RouterInfo is null, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
                     }
                 }
                 else
                 {
 					CUPnP_NAT.iMethodOption = PortMappingMethod.OPEN_PORT_BY_DEFAULT;
-					WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: FindRouterInfo callback function is null, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
+					WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: FindRouterInfo callback function is null, Manufacturer: {0}, ModelName: {1}, use Default method", Manufacturer, ModelName));
                 }
 			}
 			else
 			{
-				WiUPnPNATLog.Write(LogLevel.Error, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: MarkSelectedRouter failed"));
+				WriteLog(LogLevel.Error, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: MarkSelectedRouter failed"));
 			}
 			CUPnP_NAT.bFoundRouter = bRVNATRouter;
 		}
 
 		public static void WiUPnPNATAddSinkCallback(string UDN)
 		{
-			WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: WiUPnPNATAddSink, UDN: {0}", UDN));
+			WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture,"Remote Viewing: WiUPnPNATAddSink, UDN: {0}", UDN));
 
 			Thread MarkSelectedRouterThread = new Thread(new ThreadStart(MarkSelectedRouterProc));
 			if(null != ThreadLock)
@@ -428,7 +436,7 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 
 				if(m_CurrentPortMappingNumber != PortMappingNumber)
 				{
-					WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: CheckCurrentPort because of WiUPnPNATPortMappingNumberEvent, old PortMappingNumber {0}, new PortMappingNumber {1}",
+					WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: CheckCurrentPort because of WiUPnPNATPortMappingNumberEvent, old PortMappingNumber {0}, new PortMappingNumber {1}",
 						m_CurrentPortMappingNumber, PortMappingNumber));
 
 					Thread CheckCurrentPortThread = new Thread(new ThreadStart(CheckCurrentPortProc));
@@ -459,7 +467,7 @@ using SyriRen.Evrotec.RemoteServices.UPnP;
 				if(!String.IsNullOrEmpty(ExternalIP) && string.Compare(ExternalIP, "0.0.0.0", true, CultureInfo.InvariantCulture) != 0
 					&& string.Compare(ExternalIP, m_CurrentExternalIP, true, CultureInfo.InvariantCulture) != 0)
 				{
-					WiUPnPNATLog.Write(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RefreshRemoteView because of WiUPnPNATExternalIPAddressEvent change, old IP {0}, new IP {1}", m_CurrentExternalIP, ExternalIP));
+					WriteLog(LogLevel.Information, String.Format(CultureInfo.InvariantCulture, "Remote Viewing: RefreshRemoteView because of WiUPnPNATExternalIPAddressEvent change, old IP {0}, new IP {1}", m_CurrentExternalIP, ExternalIP));
 					m_CurrentExternalIP = ExternalIP;
 					RefreshRemoteView();
 				}
