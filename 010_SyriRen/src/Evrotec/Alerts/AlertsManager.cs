@@ -1294,6 +1294,8 @@ namespace SyriRen.Evrotec.Alerts
                 {
                     parameters.Details = string.Format(CultureInfo.CurrentCulture, AlertsResources.AlertsManager_Notification_VideoProtected_Details_Unprotected, time);
                 }
+
+                DisplayNotificationWindow(new AlertTypeSettings(), parameters);
             }
         }
 
@@ -1357,20 +1359,17 @@ namespace SyriRen.Evrotec.Alerts
 
         private static void EnsureCameraAlertSettingsInitialized(string macAddress)
         {
-            if (!m_cameraAlertSettings.ContainsKey(macAddress))
+            lock (m_cameraAlertSettings)
             {
-                lock (m_cameraAlertSettings)
+                if (!m_cameraAlertSettings.ContainsKey(macAddress))
                 {
-                    if (!m_cameraAlertSettings.ContainsKey(macAddress))
-                    {
-                        Dictionary<AlertType, AlertTypeSettings> cameraSettings =
-                            new Dictionary<AlertType, AlertTypeSettings>();
+                    Dictionary<AlertType, AlertTypeSettings> cameraSettings =
+                        new Dictionary<AlertType, AlertTypeSettings>();
 
-                        // Motion Detected is the only per-camera setting currently
-                        cameraSettings[AlertType.MotionDetected] = m_siteAlertSettings[AlertType.MotionDetected].Clone();
+                    // Motion Detected is the only per-camera setting currently
+                    cameraSettings[AlertType.MotionDetected] = m_siteAlertSettings[AlertType.MotionDetected].Clone();
 
-                        m_cameraAlertSettings.Add(macAddress, cameraSettings);
-                    }
+                    m_cameraAlertSettings.Add(macAddress, cameraSettings);
                 }
             }
             
