@@ -179,7 +179,7 @@ namespace SyriRen.Evrotec.Alerts
                 // size.
                 Rectangle thumbnailRectangle = new Rectangle(this.m_thumbnailImagePoint, new Size(128, 96));
 
-                if (thumbnailRectangle.Contains(this.m_lastMouseDownPoint))
+                if (this.m_parameters.NotificationBackground.UsesThumbnailImage && this.m_parameters.ThumbnailImage != null && thumbnailRectangle.Contains(this.m_lastMouseDownPoint))
                 {
                     // A missing callback falls back to showing the main window, if there is one.
                     if (this.m_parameters.ClickImageCallback != null)
@@ -426,6 +426,41 @@ namespace SyriRen.Evrotec.Alerts
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                if (this.m_backgroundBitmap != null)
+                {
+                    this.m_backgroundBitmap.Dispose();
+                }
+                if (this.m_closeButtonActiveBitmap != null)
+                {
+                    this.m_closeButtonActiveBitmap.Dispose();
+                }
+                if (this.m_closeButtonPassiveBitmap != null)
+                {
+                    this.m_closeButtonPassiveBitmap.Dispose();
+                }
+                if (this.m_backgroundBrush != null)
+                {
+                    this.m_backgroundBrush.Dispose();
+                }
+                if (this.m_textForeColorBrush != null)
+                {
+                    this.m_textForeColorBrush.Dispose();
+                }
+                if (this.m_outlinePen != null)
+                {
+                    this.m_outlinePen.Dispose();
+                }
+                if (this.m_headlineFont != null)
+                {
+                    this.m_headlineFont.Dispose();
+                }
+                if (this.m_subHeadlineFont != null)
+                {
+                    this.m_subHeadlineFont.Dispose();
+                }
             }
             base.Dispose(disposing);
         }
