@@ -392,6 +392,26 @@ namespace SyriRen.Evrotec
 		}
 
 		/// <summary>
+		/// Ends the run on the UI thread: restores the cameras, clears the in-progress flag and
+		/// re-enables both start buttons.
+		/// </summary>
+		private void FinishTestRun()
+		{
+			if ( this.InvokeRequired )
+			{
+				this.BeginInvoke(new MethodInvoker(FinishTestRun));
+			}
+			else
+			{
+				EnableAllCameras(true);
+				m_bTestInProgress = false;
+
+				m_button_Run_Individual.Enabled = true;
+				m_Button_StartSimultaneous.Enabled = true;
+			}
+		}
+
+		/// <summary>
 		/// Walks cameras by index 0 to C.s8MaxSyriRenCams - 1 through CameraIndex2Camera, unlike
 		/// the rest of the form, which uses 1-based camera numbers. It sets bEnabled_Live on each
 		/// present camera: false before a run starts, true when a run ends or the form closes.
@@ -546,6 +566,11 @@ namespace SyriRen.Evrotec
 				m_NumCamsWaitingFor_ThisCycle++;
 				LaunchCameraTestOnWorkerThread(c);
 			}//foreach
+			// With no camera launched, no result will arrive to end the run.
+			if ( m_NumCamsWaitingFor_ThisCycle == 0 )
+			{
+				FinishTestRun();
+			}
 
 
 		}// StartNewSimultaneousTestCycle
@@ -698,8 +723,10 @@ namespace SyriRen.Evrotec
 						OnSimultaneousBwTestComplete(sender, e);
 					}// if individual test, else simultaneous
 				}
-				catch (System.Exception)
+				catch (System.Exception ex)
 				{
+					G.MsgToEventLog(ex.ToString(), true);
+					FinishTestRun();
 				}
 				finally
 				{
@@ -797,11 +824,7 @@ namespace SyriRen.Evrotec
 				{
 					// The run is finished: restore the cameras, clear the in-progress flag so
 					// discovery events update checkboxes again, and re-enable both start buttons.
-					EnableAllCameras(true);
-					m_bTestInProgress = false;
-
-					m_button_Run_Individual.Enabled = true;
-					m_Button_StartSimultaneous.Enabled = true;
+					FinishTestRun();
 				}
 			}
 
@@ -892,6 +915,7 @@ namespace SyriRen.Evrotec
 			// Removing a fresh delegate for the same method works, because delegate removal
 			// matches by target and method.
 			this.OnCameraBwTestComplete -= new CameraBwTestCompleteEvent(OnBwTestComplete);
+			G.CameraMgr.OnAnyCameraDiscoveryStatusChanged -= new CCameraMgr.AnyCameraDiscoveryStatusChangedEvent(CameraMgr_OnAnyCameraDiscoveryStatusChanged);
 
 			// restore bw test setting on any enabled cameras
 			for ( sbyte i = 1; i <= C.s8MaxSyriRenCams; ++i )
