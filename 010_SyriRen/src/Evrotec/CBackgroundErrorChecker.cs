@@ -275,7 +275,28 @@ namespace SyriRen.Evrotec
 
                     // Stop verifying USB-only problems if using more than one WiUSB device.
                     if (CIntellonUtils.UsbIntellonDeviceNum > 1)
-                        return;
+                    {
+                        if (!this.m_Test_UsbDataConnection.bTestCompleted)
+                        {
+                            this.m_Test_UsbDataConnection.bTestResult = true;
+                            this.m_Test_UsbDataConnection.bTestCompleted = true;
+                        }
+                        if (!this.m_Test_PasswordMatch.bTestCompleted)
+                        {
+                            this.m_Test_PasswordMatch.bTestResult = true;
+                            this.m_Test_PasswordMatch.bTestCompleted = true;
+                        }
+                        if (!this.m_Test_NicAddressSetup.bTestCompleted)
+                        {
+                            this.m_Test_NicAddressSetup.bTestResult = true;
+                            this.m_Test_NicAddressSetup.bTestCompleted = true;
+                        }
+                        if (!this.m_Test_MultipleNic.bTestCompleted)
+                        {
+                            this.m_Test_MultipleNic.bTestResult = true;
+                            this.m_Test_MultipleNic.bTestCompleted = true;
+                        }
+                    }
 
                     if (!this.m_Test_UsbDataConnection.bTestCompleted)
                     {
@@ -613,7 +634,7 @@ namespace SyriRen.Evrotec
             }
 
             // Exit the thread.
-            m_Test_AdminTasksRequired.bTestResult = true;
+            m_Test_AdminTasksRequired.bTestResult = (ExitCode == ExitCodes.Success);
             m_Test_AdminTasksRequired.bTestCompleted = true;
             EventHelper.FireEventAsync(OnCheckForAdminTasksRequiredComplete, this, EventArgs.Empty, G.EvrotecEventLog);
         }
@@ -718,7 +739,7 @@ namespace SyriRen.Evrotec
             if ((ActionsNeeded & AdminActions.AppDataFolderPermission) != 0)
             {
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "BEC, Requesting admin privilege for app data folder {0}", strAppFolder), false);
-                Arguments += string.Format(CultureInfo.InvariantCulture, "\"{0}${1}\"", PerformAdminAction.AdminActions.TakeOwnership, strAppFolder);
+                Arguments += string.Format(CultureInfo.InvariantCulture, "{0}${1}$", PerformAdminAction.AdminActions.TakeOwnership, strAppFolder);
                 bulletList += System.Environment.NewLine + Properties.Resources.AdminBullets_AppDataFolder;
             }
 
@@ -1099,12 +1120,14 @@ namespace SyriRen.Evrotec
                             {
                                 try
                                 {
-                                    Ping pingSender = new Ping();
-                                    PingReply pingReply = pingSender.Send(strPingIP, 2000);
-                                    if (pingReply.Status == IPStatus.Success)
+                                    using (Ping pingSender = new Ping())
                                     {
-                                        MSearchState |= MSearchFlags.PingResponseReceived;
-                                        break;
+                                        PingReply pingReply = pingSender.Send(strPingIP, 2000);
+                                        if (pingReply.Status == IPStatus.Success)
+                                        {
+                                            MSearchState |= MSearchFlags.PingResponseReceived;
+                                            break;
+                                        }
                                     }
                                 }
                                 catch (Exception ex)
@@ -1659,6 +1682,7 @@ namespace SyriRen.Evrotec
 
             if (result == DialogResult.OK)
             {
+                bool rebuildSucceeded = false;
                 try
                 {
                     // Need to set this so any cameras that are currently recording do not attempt
@@ -1687,10 +1711,11 @@ namespace SyriRen.Evrotec
                     G.EvrotecEventLog.Write(LogLevel.Info, string.Format(CultureInfo.InvariantCulture, "{0}.{1} finished rebuild all due to time zone change from '{2}' to '{3}'.",
                         System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name,
                         timeZoneOriginal, timeZoneCurrent));
+                    rebuildSucceeded = true;
                 }
                 catch (Exception exception)
                 {
-                    G.EvrotecEventLog.Write(LogLevel.Info, string.Format(CultureInfo.InvariantCulture, "{0}.{1} unexpected exception doing rebuild all due to time zone change from '{2}' to '{3}':\r\n{4}",
+                    G.EvrotecEventLog.Write(LogLevel.Error, string.Format(CultureInfo.InvariantCulture, "{0}.{1} unexpected exception doing rebuild all due to time zone change from '{2}' to '{3}':\r\n{4}",
                         System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name, System.Reflection.MethodBase.GetCurrentMethod().Name,
                         timeZoneOriginal, timeZoneCurrent, exception));
                 }
@@ -1705,6 +1730,7 @@ namespace SyriRen.Evrotec
                 }
 
                 // Save the new time zone info
+                if (rebuildSucceeded)
                 {
                     string currentTimeZoneName = System.DateTime.Now.IsDaylightSavingTime() ? System.TimeZone.CurrentTimeZone.DaylightName : System.TimeZone.CurrentTimeZone.StandardName;
 
@@ -1713,7 +1739,7 @@ namespace SyriRen.Evrotec
                     m_lastTimeZoneNameForTimeZoneCheck = currentTimeZoneName;
                 }
 
-                this.m_Test_CheckForTimeZoneChangeRequiringVideoFileRebuild.bTestResult = true;
+                this.m_Test_CheckForTimeZoneChangeRequiringVideoFileRebuild.bTestResult = rebuildSucceeded;
             }
             else
             {
