@@ -69,7 +69,10 @@ namespace SyriRen.Evrotec
 					// stays in its local coordinates.
 					Region r = region.Clone();
 					r.Translate(control.Location.X, control.Location.Y);
-					ControlToCutout. Region.Exclude(r);
+					Region cutout = ControlToCutout.Region.Clone();
+					cutout.Exclude(r);
+					ControlToCutout.Region = cutout;
+					r.Dispose();
 				}
 			}
 		}
@@ -90,7 +93,7 @@ namespace SyriRen.Evrotec
 
 			int width = bitmap.Width;
 			int height = bitmap.Height;
-			int ByteSize = Image.GetPixelFormatSize(bitmap.PixelFormat) / 8;
+			int ByteSize = 4;
 			// Locking as 32bppArgb gives four bytes per pixel, with alpha at byte offset 3.
 			System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			int x = 0;
