@@ -874,6 +874,7 @@ namespace SyriRen.Evrotec
 			}
 
 			if ((sResult != (short)MotDet_CmdStatus.MotDet_CmdStatus_Idle)
+				&& (sResult != (short)MotDet_CmdStatus.MotDet_CmdStatus_Error)
 				&& (G.SetupControls.Visible == true)
 				&& (G.SetupControls.GetActiveTabPageIndex() == CSetupControls.TabPageIndex.Recording))
 			{
