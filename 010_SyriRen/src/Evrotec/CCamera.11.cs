@@ -448,7 +448,7 @@ namespace SyriRen.Evrotec
                 }
                 else
                 {
-                    m_ptzPresets.Add(new PtzPreset(((char)('A' + m_ptzPresets.Count)).ToString(), System.Drawing.Rectangle.Empty));
+                    m_ptzPresets.Add(ptzPreset);
                 }
             }
         }
