@@ -77,7 +77,7 @@ namespace SyriRen.Evrotec
             }
             set
             {
-                m_bEmailNotificationsEnabled = true;
+                m_bEmailNotificationsEnabled = value;
             }
         }
 
@@ -577,6 +577,7 @@ namespace SyriRen.Evrotec
 			catch(Exception)
 			{
                 G.Mail.PromptUserToFixEmailSetupProblems();
+                return false;
             }
 
 			return true;
@@ -608,7 +609,8 @@ namespace SyriRen.Evrotec
             {
                 try
                 {
-                    System.Net.NetworkInformation.Ping s = new System.Net.NetworkInformation.Ping();
+                    using(System.Net.NetworkInformation.Ping s = new System.Net.NetworkInformation.Ping())
+                    {
 
                     const int timeout = 1000; // msec
 
@@ -619,6 +621,7 @@ namespace SyriRen.Evrotec
                     }
 
                     return true;
+                    }
                 }
                 catch(Exception e)
                 {
@@ -657,11 +660,11 @@ namespace SyriRen.Evrotec
                                 m_Timer_FwUpdate_FlashWriteTimeout = new System.Timers.Timer();
                                 m_Timer_FwUpdate_FlashWriteTimeout.AutoReset = false;
                                 m_Timer_FwUpdate_FlashWriteTimeout.Interval = 40000.0; // System.Timers.Timer uses the Interval property to know how long to wait between Elapsed events.
+                                m_Timer_FwUpdate_FlashWriteTimeout.Elapsed += new System.Timers.ElapsedEventHandler(m_Timer_FwUpdate_FlashWriteTimeout_Elapsed);
                             }
 
                             if(m_Timer_FwUpdate_FlashWriteTimeout != null)
                             {
-                                m_Timer_FwUpdate_FlashWriteTimeout.Elapsed += new System.Timers.ElapsedEventHandler(m_Timer_FwUpdate_FlashWriteTimeout_Elapsed);
                                 m_Timer_FwUpdate_FlashWriteTimeout.Start(); // Automatically restarts it.
                             }
                         }
