@@ -528,6 +528,7 @@ namespace SyriRen.Evrotec
                     switch(WaitHandle.WaitAny(rgMainWaitLoop))
                     {
                     case 0:
+                    case 1:
                         // Stop video events worker - rebooting video or shutting down
                         runVideoEventLoop = false;
 
@@ -631,7 +632,7 @@ namespace SyriRen.Evrotec
             finally
             {
                 // If we abort we will never clear our reference otherwise...
-                m_videoEventsWorkerThread = null;
+                Interlocked.CompareExchange(ref m_videoEventsWorkerThread, null, Thread.CurrentThread);
             }
         }
 
@@ -671,9 +672,15 @@ namespace SyriRen.Evrotec
         void ConvertBmpToJpeg(string strFileName_Bmp, string strFileName_Jpeg, uint quality)
         {
             Bitmap bitmap=new Bitmap(strFileName_Bmp);
-            SyriRen.Evrotec.Utilities.SaveImage.SaveImageAsJpeg(strFileName_Jpeg, bitmap, System.Drawing.Imaging.PixelFormat.Undefined, quality);
-            bitmap.Dispose();
-            G.DeleteFile(strFileName_Bmp, false);
+            try
+            {
+                SyriRen.Evrotec.Utilities.SaveImage.SaveImageAsJpeg(strFileName_Jpeg, bitmap, System.Drawing.Imaging.PixelFormat.Undefined, quality);
+            }
+            finally
+            {
+                bitmap.Dispose();
+                G.DeleteFile(strFileName_Bmp, false);
+            }
         }
 
         public string CreateJpegFromFile(string strInputFileName_WMV, Int64 s64FileCreationTime, Int64 s64FileOffset, uint quality)
