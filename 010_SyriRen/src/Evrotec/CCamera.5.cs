@@ -103,11 +103,21 @@ namespace SyriRen.Evrotec
 			string fileNameWritten = null;
 			try
 			{
+				string sourceFileName = null;
+				object segmentStartTime = null;
+				bool bHaveSegment = false;
 				lock( m_PlaybackSegmentLock )
 				{
 					if( m_PbSegment != null )
 					{
-						string sourceFileName = G.VideoFileManager.GetFullFilePathForVideoSegment( this, m_PbSegment );
+						sourceFileName = G.VideoFileManager.GetFullFilePathForVideoSegment( this, m_PbSegment );
+						segmentStartTime = m_PbSegment.StartTime;
+						bHaveSegment = true;
+					}
+				}
+				if( bHaveSegment )
+				{
+					{
 
 						SaveFileDialog sfd = new SaveFileDialog( );
 						if( sfd != null )
@@ -117,7 +127,7 @@ namespace SyriRen.Evrotec
 								CultureInfo.CurrentCulture,
 								"{0} {1:yyyy-MM-dd HHmmss}",
 								FileSystemHelpers.SanitizeStringForUseInFileName( strCamNameNotNullOrEmpty ),
-								m_PbSegment.StartTime );
+								segmentStartTime );
 							sfd.FileName = defaultFileName;
 							sfd.AddExtension = true;
 							sfd.DefaultExt = String.Format( CultureInfo.InvariantCulture, ".wmv" ); ;
@@ -188,11 +198,16 @@ namespace SyriRen.Evrotec
 						bmp = Image.FromHbitmap( hbitmap );
 						SaveImage.SaveImageAsJpeg( fileNameWritten, bmp, PixelFormat.Undefined, quality );
 					}
+					else
+					{
+						fileNameWritten = null;
+					}
 				}
 			}
 			catch( Exception err )
 			{
 				G.MsgToEventLog( String.Format( CultureInfo.InvariantCulture, "Cam {0}, exception in CreateJpegFromCurrentImage, {1}, {2} /H{3}", m_s8CameraNumber, fileNameWritten, err, m_s8CamIndex ), false );
+				fileNameWritten = null;
 			}
 			finally
 			{
@@ -594,7 +609,7 @@ namespace SyriRen.Evrotec
 				}
 				else // try to fall back onto the default behavior
 				{
-					m_MotDetRects[ArrayIndex].s16RectId = s8RectId;
+					m_MotDetRects[ArrayIndex].s16RectId = MD_GetNextAvailableRectID();
 					bRet = false;
 				}				
 
