@@ -607,10 +607,13 @@ namespace SyriRen.Evrotec
                 SegmentThatJustEnded = VideoSegments.Find(dtSegmentTimeThatJustEnded);
                 if (SegmentThatJustEnded != null)
                 {
-                    if (SegmentThatJustEnded == PlaybackSegment)
+                    lock (m_PlaybackSegmentLock)
                     {
-                        PB_State = PlaybackState.State_NoFile;
-                        PlaybackSegment = null;
+                        if (SegmentThatJustEnded == PlaybackSegment)
+                        {
+                            PB_State = PlaybackState.State_NoFile;
+                            PlaybackSegment = null;
+                        }
                     }
 
                     if (m_bEnabled_Playback)
@@ -724,7 +727,7 @@ namespace SyriRen.Evrotec
                 {
                     bIsPlaying = true;
                 }
-                else if ((m_PbSegment.StartFileTime - s64PbTime) < C.s64_100NS_Per_Second)
+                else if (s64PbTime < m_PbSegment.StartFileTime && (m_PbSegment.StartFileTime - s64PbTime) < C.s64_100NS_Per_Second)
                 {
                     bIsPlaying = true;
                 }
