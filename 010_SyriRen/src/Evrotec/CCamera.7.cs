@@ -174,6 +174,7 @@ namespace SyriRen.Evrotec
                         {
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
 
                             return;
                         }
@@ -183,6 +184,7 @@ namespace SyriRen.Evrotec
                         {
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                             return;
                         }
 
@@ -192,6 +194,7 @@ namespace SyriRen.Evrotec
                         {
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                             return;
                         }
 
@@ -204,6 +207,7 @@ namespace SyriRen.Evrotec
 
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                             return;
                         }
 
@@ -230,6 +234,7 @@ namespace SyriRen.Evrotec
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
                             G.TimeLine.InvalidateTimelines();
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                             return;
                         }
                         else
@@ -248,6 +253,7 @@ namespace SyriRen.Evrotec
 
                             m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                             Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                            CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                             return;
                         }
 
@@ -273,6 +279,7 @@ namespace SyriRen.Evrotec
 
                                 m_Playback_LaunchGraph_WorkerThread = null; //Clear this before exiting...
                                 Monitor.Exit(m_Lock_Playback_LaunchGraph);
+                                CDxCam.SetHoldoffStatusForCamera(m_s8CamIndex, false, false, false);
                                 return;
                             }
 
