@@ -281,6 +281,7 @@ namespace SyriRen.Evrotec
         G.MsgToEventLog( string.Format( CultureInfo.InvariantCulture, "{0}, record stop event, failed to integrate file {1}, Size {2:f2} MB, Start Time {3} (File Time, 100ns), Duration {4} (100ns), Motion frames {5}, /H{6}", strCamNameNotNullOrEmpty, strFileName, fFileSizeMB, s64FileStartTime, s64FileDuration100NSec, m_u16NumFramesThisRecordEvent, m_s8CamIndex ), true );
       }
 
+      m_bCurrentRecordingIsDueToMotionEvent = false;
       m_u16NumFramesThisRecordEvent = 0;
       m_triggeredMotionDetectionEventForRecording = false;
       UpdateRecordState();
