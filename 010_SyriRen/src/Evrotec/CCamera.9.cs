@@ -180,6 +180,8 @@ namespace SyriRen.Evrotec
             }
         }
 
+        private readonly object m_lockUPnPDetectedSetState = new object();
+
         public void UPnPDetected_Set_NewThread()
         {
 
@@ -192,12 +194,15 @@ namespace SyriRen.Evrotec
                     return;
                 }
 
-                if ((m_UPnPState == _UPnPState.InitInProgress) || (bIsDetected_UPnP))
+                lock (m_lockUPnPDetectedSetState)
                 {
-                    return;
-                }
+                    if ((m_UPnPState == _UPnPState.InitInProgress) || (bIsDetected_UPnP))
+                    {
+                        return;
+                    }
 
-                UPnPState = _UPnPState.InitInProgress;
+                    UPnPState = _UPnPState.InitInProgress;
+                }
 
                 //Based on m_strIPAddress discern if we're on a USB NIC. Supports user change of tilde-flag.
                 m_bIsOnUsbNic = GetIsOnUsbNic();
@@ -217,6 +222,7 @@ namespace SyriRen.Evrotec
                     G.MsgToEventLog(String.Format(System.Globalization.CultureInfo.InvariantCulture,
                                                   "Cam {0}, null UPnP DeviceUDN reference in UPnPDetected_Set_NewThread (1), /H{1}", m_s8CameraNumber, m_s8CamIndex), true);
                     G.CameraMgr.ClearCameraDetected(m_s8CamIndex, m_bIsOnUsbNic);
+                    UPnPState = _UPnPState.NotDetected;
                     return;
                 }
 
