@@ -1370,7 +1370,7 @@ namespace SyriRen.Evrotec
                     dxBase = 14;
                 }
                 iPerformance = (int)(((fRate + (dxBase / PerformanceScale)) * ((double)(PerformanceScale - 1))) / (dxBase));
-                iPerformance = (iPerformance % PerformanceScale) + 1;
+                iPerformance = Math.Min(iPerformance, PerformanceScale - 1) + 1;
             }
             return (CCamMaint.PowerlinePerformance)iPerformance;
         }
