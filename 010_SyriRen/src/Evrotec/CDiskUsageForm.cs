@@ -66,8 +66,8 @@ namespace SyriRen.Evrotec
 		private ContextMenuStrip contextMenuStripForCameras;
 		/// <summary>
 		/// Drive of the active video path. It is created the first time the form is shown with a
-		/// valid path, and EnsureDirectoryExistsOrCreateIt is the only other place that replaces
-		/// it. The totals refresh updates the free-space, usage and discard-date labels only while
+		/// valid path, and EnsureDirectoryExistsOrCreateIt and ApplyChanges replace it later.
+		/// The totals refresh updates the free-space, usage and discard-date labels only while
 		/// it is non-null.
 		/// </summary>
 		private DriveInfo m_DriveInfo;
@@ -488,8 +488,8 @@ namespace SyriRen.Evrotec
 					// Setting Text raises TextChanged, whose change check can enable Apply. That
 					// is why Apply is disabled again as the last step of showing.
 					m_TextBox_VideoPath.Text = G.VideoFileManager.RootVideoDirectory;
-					// Built only on the first showing; EnsureDirectoryExistsOrCreateIt is the only
-					// other place that replaces it.
+					// Built only on the first showing; EnsureDirectoryExistsOrCreateIt and
+					// ApplyChanges replace it later.
 					if (m_DriveInfo == null)
 					{
 						m_DriveInfo = new DriveInfo(strPath);
@@ -1241,7 +1241,8 @@ namespace SyriRen.Evrotec
 				// Whole MB of the files plus one, so a quota of this size holds them all. For
 				// example, 5,000 MB and 300 KB of files gives 5,001.
 				long DeleteMB_Rounded = (1 + FilesTotalBytes / C.s64OneMB);
-				if (((100 * DeleteMB) / G.VideoFileManager.TotalDiskSpaceUsed.UsedBytes) >= 25 || DeleteMB >= C.s64OneGB)
+				long CurrentUsedBytes = G.VideoFileManager.TotalDiskSpaceUsed.UsedBytes;
+				if (CurrentUsedBytes <= 0 || ((100 * DeleteMB) / CurrentUsedBytes) >= 25 || DeleteMB >= C.s64OneGB)
 				{
 					// Yes continues and deletes after the new settings are stored; No continues
 					// without immediate deletion; Cancel or any other result stops the apply.
@@ -1378,6 +1379,7 @@ namespace SyriRen.Evrotec
 				// Runs on success and failure alike: the path text, quota fields and list are
 				// refreshed from the manager's actual state.
 				SetVideoPathText_ThreadSafe(G.VideoFileManager.RootVideoDirectory);
+				m_DriveInfo = new DriveInfo(G.VideoFileManager.RootVideoDirectory);
 				UpdateMaxAllocationTextBoxes(m_DriveInfo);
 				m_listviewUpdateTimer.Change(0, Timeout.Infinite);
 			}
