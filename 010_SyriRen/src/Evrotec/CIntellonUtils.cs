@@ -746,6 +746,9 @@ namespace SyriRen.Evrotec
                     {
                         TryCount++;
                         IntellonApi_Close();
+                        // Keep this thread's retry loop running after closing the API
+                        m_IntellonApiThread_Stop = false;
+                        ApiThreadShutdown.Reset();
                     }
                 }
 
@@ -1939,6 +1942,7 @@ namespace SyriRen.Evrotec
                     string Alert;
                     Alert = String.Format(CultureInfo.InvariantCulture, "Unable to find an available IP address for the local powerline adaptor.");
                     G.MsgToEventLog(Alert, true);
+                    SetupDhcpServer();
                     if (G.MainForm != null)
                     {
                         G.MainForm.TextToInfoPanel(Resources.Intellon_UnableToConfigureNetwork, true, 20);
@@ -2042,6 +2046,7 @@ namespace SyriRen.Evrotec
             string NewIpAddress = "NotFoundYet";
             string strMacAddress;
             int MaxTry = 20;
+            bool bAddressFree = false;
             for (int Try = 0; Try < MaxTry; Try++)
             {
                 NewIpAddress = GetRandomIpAddress(m_strDhcpPreIP);
@@ -2052,11 +2057,12 @@ namespace SyriRen.Evrotec
                     bool ArpOK = SyriRen.Evrotec.Interop.CCamMaint.DhcpSendArp(NewIpAddress, out strMacAddress);
                     if (ArpOK == false)
                     {
+                        bAddressFree = true;
                         break;
                     }
                 }
             }
-            if (NewIpAddress.Length > 0)
+            if (bAddressFree && (NewIpAddress.Length > 0))
             {
                 bakStrIP172 = NewIpAddress;
             }
@@ -2064,6 +2070,7 @@ namespace SyriRen.Evrotec
             if (IPNum == 2)
             {
                 NewIpAddress = "NotFoundYet";
+                bAddressFree = false;
                 for (int Try = 0; Try < MaxTry; Try++)
                 {
                     NewIpAddress = GetRandomIpAddress("169.254");
@@ -2074,11 +2081,12 @@ namespace SyriRen.Evrotec
                         bool ArpOK = SyriRen.Evrotec.Interop.CCamMaint.DhcpSendArp(NewIpAddress, out strMacAddress);
                         if (ArpOK == false)
                         {
+                            bAddressFree = true;
                             break;
                         }
                     }
                 }
-                if (NewIpAddress.Length > 0)
+                if (bAddressFree && (NewIpAddress.Length > 0))
                 {
                     bakStrIP169 = NewIpAddress;
                 }
