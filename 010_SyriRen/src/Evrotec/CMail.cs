@@ -149,7 +149,7 @@ namespace SyriRen.Evrotec
             // Taken from http://regexlib.com/REDetails.aspx?regexp_id=29 (reviewed Oct-26-2006)
             // This expression allows both characters and numbers.
             // Fixes problem where Email passes through character numbers.
-            string _regex = "^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\\]?)$";
+            string _regex = "^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\\]?)$";
 
             System.Text.RegularExpressions.Regex _regx = new System.Text.RegularExpressions.Regex(_regex);
 
