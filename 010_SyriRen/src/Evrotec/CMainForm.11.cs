@@ -241,8 +241,14 @@ namespace SyriRen.Evrotec
                 // Temporarily disable the watchdog timer to allow a (possibly) lengthy save operation without triggering
                 // a watchdog reset.
                 G.MainForm.Enable_Timer_Watchdog(false);
-                G.VideoFileManager.SaveAllSegmentsIndexes(null);
-                G.MainForm.Enable_Timer_Watchdog(true);
+                try
+                {
+                    G.VideoFileManager.SaveAllSegmentsIndexes(null);
+                }
+                finally
+                {
+                    G.MainForm.Enable_Timer_Watchdog(true);
+                }
 
 				G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture,
 					"SaveState Completed"));
@@ -256,23 +262,44 @@ namespace SyriRen.Evrotec
 			}
 			finally
 			{
-				if (sw != null)
+				try
 				{
-					sw.Flush();
+					try
+					{
+						if (sw != null)
+						{
+							sw.Flush();
+						}
+						if (fs != null)
+						{
+							fs.Flush();
+						}
+					}
+					finally
+					{
+						try
+						{
+							if (sw != null)
+							{
+								sw.Close();
+								sw = null;
+							}
+						}
+						finally
+						{
+							if (fs != null)
+							{
+								fs.Close();
+								fs = null;
+							}
+						}
+					}
 				}
-				if (fs != null)
+				catch (Exception e)
 				{
-					fs.Flush();
-				}
-				if (sw != null)
-				{
-					sw.Close();
-					sw = null;
-				}
-				if (fs != null)
-				{
-					fs.Close();
-					fs = null;
+					bAllRecordedSegmentsIndividuallySaved = false;
+					G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture,
+						"CMainForm.SaveState() error:  {0}", e), true);
 				}
 
 				//  If no errors thrown and return prior to this point,
