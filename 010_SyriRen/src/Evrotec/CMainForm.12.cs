@@ -434,7 +434,7 @@ namespace SyriRen.Evrotec
 								{
 									m_s32TipOfTheDay_NextTipToShow = Convert.ToInt32(strParam2, CultureInfo.InvariantCulture);
 
-									if (this.m_s32TipOfTheDay_NextTipToShow < 1 || this.m_s32TipOfTheDay_NextTipToShow > this.m_TipOfTheDayForm.GetTipCount())
+									if (this.m_s32TipOfTheDay_NextTipToShow < 1 || (null != this.m_TipOfTheDayForm && this.m_s32TipOfTheDay_NextTipToShow > this.m_TipOfTheDayForm.GetTipCount()))
 									{
 										// Valid range fix
 										this.m_s32TipOfTheDay_NextTipToShow = 1;
