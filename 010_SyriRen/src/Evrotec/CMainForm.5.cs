@@ -85,14 +85,14 @@ namespace SyriRen.Evrotec {
                     }
 
                     if (stream.HasAttribute("framerate")) {
-                        frameRate = int.Parse(stream.GetAttribute("framerate"), CultureInfo.InvariantCulture);
+                        if (!int.TryParse(stream.GetAttribute("framerate"), NumberStyles.Integer, CultureInfo.InvariantCulture, out frameRate)) { G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Invalid framerate attribute {1}", MethodBase.GetCurrentMethod().Name, stream.GetAttribute("framerate")), true); continue; }
                     } else {
                         G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Either no framerate attribute was present or there is an error in CustomConfig.xml.", MethodBase.GetCurrentMethod().Name), true);
                         continue;
                     }
 
                     if (stream.HasAttribute("datarate")) {
-                        dataRate = int.Parse(stream.GetAttribute("datarate"), CultureInfo.InvariantCulture);
+                        if (!int.TryParse(stream.GetAttribute("datarate"), NumberStyles.Integer, CultureInfo.InvariantCulture, out dataRate)) { G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Invalid datarate attribute {1}", MethodBase.GetCurrentMethod().Name, stream.GetAttribute("datarate")), true); continue; }
                     } else {
                         G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Either no bitrate attribute was present or there is an error in CustomConfig.xml.", MethodBase.GetCurrentMethod().Name), true);
                         continue;
@@ -124,7 +124,7 @@ namespace SyriRen.Evrotec {
                             case "cycle":
                                 format = RemoteViewSourceState.CycleCameras;
                                 if (stream.HasAttribute("cyclefrequency")) {
-                                    cycleFrequency = int.Parse(stream.GetAttribute("cyclefrequency"), CultureInfo.InvariantCulture);
+                                    if (!int.TryParse(stream.GetAttribute("cyclefrequency"), NumberStyles.Integer, CultureInfo.InvariantCulture, out cycleFrequency)) { G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Invalid cyclefrequency attribute {1}", MethodBase.GetCurrentMethod().Name, stream.GetAttribute("cyclefrequency")), true); continue; }
                                     if (cycleFrequency >= 3 && cycleFrequency <= 60) {
                                         break;
                                     } else {
@@ -202,7 +202,7 @@ namespace SyriRen.Evrotec {
                             case "pull":
                                 var port = 0;
                                 if (stream.HasAttribute("port")) {
-                                    port = int.Parse(stream.GetAttribute("port"), CultureInfo.InvariantCulture);
+                                    if (!int.TryParse(stream.GetAttribute("port"), NumberStyles.Integer, CultureInfo.InvariantCulture, out port)) { G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Invalid port attribute {1}", MethodBase.GetCurrentMethod().Name, stream.GetAttribute("port")), true); continue; }
                                     CDxCam.ConfigureManualRVPullStream(name, port, format, cameraNumber, new RECT(width, height), frameRate, dataRate, cycleFrequency, extraStreams == null ? null : extraStreams.ToArray(), extraStreams == null ? 0 : extraStreams.Count);
                                 } else {
                                     G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "{0}: Either no serverurl attribute was present or there is an error in CustomConfig.xml.", MethodBase.GetCurrentMethod().Name), true);
