@@ -272,6 +272,7 @@ namespace SyriRen.Evrotec
             Stats.s32Handles = processCurrent.HandleCount;
             Stats.s64Memory_KB = processCurrent.WorkingSet64 / 1024;
             Stats.strPriority = processCurrent.PriorityClass.ToString ();
+            processCurrent.Dispose ();
 
             if (bWantText)
             {
@@ -731,6 +732,10 @@ namespace SyriRen.Evrotec
 
         public void AnalogClock_SetupForMode ()
         {
+            if (m_PenForHands != null)
+            {
+                m_PenForHands.Dispose ();
+            }
             if (DvssMode == DvssModes.LiveView)
             {
                 m_u16Radius_Ticks = (UInt16) (((m_Panel_AnalogClock.Width / 2) - 0) * 0.68);
