@@ -387,6 +387,7 @@ namespace SyriRen.Evrotec
             if (dayOrNight != m_DayOrNight_Old)
             {
                 m_DayOrNight_Old = dayOrNight;
+                m_PenForHands.Dispose();
                 if (dayOrNight == DayOrNight.Is_Daylight)
                 {
                     m_Panel_DateTime.BackgroundImage = MyBitmaps.Panel_DigitalClock_Tall_Clock_Daylight;
