@@ -106,7 +106,14 @@ namespace SyriRen.Evrotec
                                         oCam.UPnPState ==
                                         CCamera._UPnPState.DetectedButDisabled)
                                     {
-                                        oCam.SetClockInCamera();
+                                        try
+                                        {
+                                            oCam.SetClockInCamera();
+                                        }
+                                        catch (Exception Ex)
+                                        {
+                                            G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Exception in setting camera clock, {0}", Ex), true);
+                                        }
                                     }
                                 }
                             }
@@ -564,11 +571,13 @@ namespace SyriRen.Evrotec
             const float xStart = 5f;
             const float yStart = 7f;
 
-            StringFormat sf = new StringFormat();
-            sf.Trimming = StringTrimming.Word;
-            sf.FormatFlags = StringFormatFlags.LineLimit;
-            var rect = new RectangleF(new PointF(xStart, yStart), new SizeF(m_Panel_Info.Width - xStart*2, m_Panel_Info.Height - yStart));
-            g.DrawString(m_strInfoPanelText, m_Font_DateTimePanel, m_Brush_PanelText, rect, sf);
+            using (StringFormat sf = new StringFormat())
+            {
+                sf.Trimming = StringTrimming.Word;
+                sf.FormatFlags = StringFormatFlags.LineLimit;
+                var rect = new RectangleF(new PointF(xStart, yStart), new SizeF(m_Panel_Info.Width - xStart*2, m_Panel_Info.Height - yStart));
+                g.DrawString(m_strInfoPanelText, m_Font_DateTimePanel, m_Brush_PanelText, rect, sf);
+            }
         }
 
         //
