@@ -25,6 +25,10 @@ namespace SyriRen.Evrotec
         /// Delay in milliseconds, handed from HideAfterDelay to its worker thread.
         /// </summary>
         private int m_s32Wait_Msec;
+        /// <summary>
+        /// Guards m_s32Wait_Msec until the worker started by HideAfterDelay has read it.
+        /// </summary>
+        private readonly object m_WaitLock = new object();
         private System.Windows.Forms.ProgressBar m_ProgressBar;
         /// <summary>
         /// True from ShowMe until HideMe or the delayed-hide worker runs; read by VisibleChanged to
@@ -277,6 +281,8 @@ namespace SyriRen.Evrotec
         public void HideAfterDelay(int s32Msec)
         {
             // Must start a thread, because we don't want to lock out any caller
+            lock (m_WaitLock)
+            {
             m_s32Wait_Msec = s32Msec;
 
             Thread thread = new Thread(HideAfterDelay_WorkerThread);
@@ -286,6 +292,10 @@ namespace SyriRen.Evrotec
             lock (G.Lock_ThreadCreation)
             {
                 thread.Start();
+            }
+
+            // Wait only until the worker has read the delay
+            Monitor.Wait(m_WaitLock);
             }
         }
 
@@ -297,7 +307,11 @@ namespace SyriRen.Evrotec
             long s64_Wait_Ticks; // Exact number of ticks of wait
 
             // Wait having elapsed s32_Msec ...
-            s64_Wait_Ticks = DateTime.Now.Ticks + (m_s32Wait_Msec * C.s64_100NS_Per_Millisecond);
+            lock (m_WaitLock)
+            {
+                s64_Wait_Ticks = DateTime.Now.Ticks + (m_s32Wait_Msec * C.s64_100NS_Per_Millisecond);
+                Monitor.Pulse(m_WaitLock);
+            }
             // Polls every 50 ms instead of sleeping once, so the box hides within about 50 ms of
             // the deadline; a 2000 ms delay takes about 40 polls.
             while (DateTime.Now.Ticks < s64_Wait_Ticks)
@@ -394,12 +408,12 @@ namespace SyriRen.Evrotec
             m_ProgressBar.Maximum = s32Max;
         }
 
-        [DllImport("User32", CallingConvention=CallingConvention.Cdecl, ExactSpelling=true, EntryPoint="RemoveMenu")]
+        [DllImport("User32", CallingConvention=CallingConvention.StdCall, ExactSpelling=true, EntryPoint="RemoveMenu")]
                 private static extern int RemoveMenu(IntPtr hMenu, int nPosition,
                 int wFlags);
-        [DllImport("User32", CallingConvention=CallingConvention.Cdecl, ExactSpelling=true, EntryPoint="GetSystemMenu")]
+        [DllImport("User32", CallingConvention=CallingConvention.StdCall, ExactSpelling=true, EntryPoint="GetSystemMenu")]
                 private static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
-        [DllImport("User32", CallingConvention=CallingConvention.Cdecl, ExactSpelling=true, EntryPoint="GetMenuItemCount")]
+        [DllImport("User32", CallingConvention=CallingConvention.StdCall, ExactSpelling=true, EntryPoint="GetMenuItemCount")]
                 private static extern int GetMenuItemCount(IntPtr hWnd);
 
         private void CModelessMsgBox_Load(object sender, EventArgs e)
