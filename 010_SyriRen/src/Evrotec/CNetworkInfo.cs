@@ -68,6 +68,9 @@ namespace SyriRen.Evrotec
                             case IPConfigConst.ERROR_BUFFER_OVERFLOW:
                                 {
                                     OutBuf = new byte[s32OutBufLen];
+                                    GCHandle hOutBuf = GCHandle.Alloc(OutBuf, GCHandleType.Pinned);
+                                    try
+                                    {
                                     s32CallStatus = Iphlpapi.GetAdaptersInfo(OutBuf, ref s32OutBufLen);
                                     if (s32CallStatus != 0)
                                     {
@@ -114,6 +117,11 @@ namespace SyriRen.Evrotec
                                             MemoryCopier.IntPtr_To_IPAdapterInfo(ref PIPAdapterInfo, pNext, Marshal.SizeOf(PIPAdapterInfo));
                                     }
                                     while (pNext.ToInt32() != 0);
+                                    }
+                                    finally
+                                    {
+                                        hOutBuf.Free();
+                                    }
                                 }
                                 break;
                             default:
