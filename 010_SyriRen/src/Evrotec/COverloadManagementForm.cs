@@ -320,6 +320,7 @@ namespace SyriRen.Evrotec
 				G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Overload management form, user selected disable camera option"), false);
 				CDisableCamerasForm DisableCamerasForm = new CDisableCamerasForm();
 				DialogResult Result = DisableCamerasForm.ShowDialog(this);
+				DisableCamerasForm.Dispose();
 
 				if (Result != DialogResult.OK)
 				{
