@@ -343,6 +343,7 @@ namespace SyriRen.Evrotec
             {
                 string str = string.Format(CultureInfo.InvariantCulture,
                     "Exception invoking DPAPI encryption of default password, {0}", e.Message);
+                G.MsgToEventLog(str, true);
             }
 
             return null;
