@@ -34,8 +34,10 @@ namespace SyriRen.Evrotec
             Icon iconHot = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Hot, 16, 16);
             // 32x32 bitmaps swapped by the MouseEnter and MouseLeave handlers; the picture box
             // starts with the normal one.
-            m_PlatinumIcon_Normal = (new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Normal, 32, 32)).ToBitmap();
-            m_PlatinumIcon_Hot = (new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Hot, 32, 32)).ToBitmap();
+            using (Icon icon32Normal = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Normal, 32, 32)) { m_PlatinumIcon_Normal = icon32Normal.ToBitmap(); }
+            using (Icon icon32Hot = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Hot, 32, 32)) { m_PlatinumIcon_Hot = icon32Hot.ToBitmap(); }
+            iconNormal.Dispose();
+            iconHot.Dispose();
             m_PictureBox_Platinum.Image = m_PlatinumIcon_Normal;
             m_PictureBox_Platinum.Cursor = Cursors.Hand;
             // An ellipse from 0 to 31 clips the picture box to a 32-pixel circle, so only the
@@ -287,9 +289,9 @@ namespace SyriRen.Evrotec
 
                     // The password is written when it differs or when the background checker
                     // flagged an adapter mismatch, so saving the same password again re-sends it.
-                    // If both are equal and matched, nothing is set and the form goes on to save
-                    // settings.
-                    if (sOldPassword != sNewPassword || G.BkgdErrorChecker.bLocalAdapterPasswordMatch == false)
+                    // If both are equal and matched and the entries are valid, nothing is set and
+                    // the form goes on to save settings.
+                    if (sOldPassword != sNewPassword || G.BkgdErrorChecker.bLocalAdapterPasswordMatch == false || bValid == false)
                     {
                         if (bValid == true)
                         {
