@@ -225,6 +225,10 @@ namespace SyriRen.Evrotec
             {
                 u8Hour += 12;
             }
+            else if ((sAmPm == "AM") && (u8Hour == 12))
+            {
+                u8Hour = 0;
+            }
 
             return new CTimeStampHourMinute(u8Hour, u8Minute);
         }
@@ -382,23 +386,24 @@ namespace SyriRen.Evrotec
         }
 
         /// <summary>
-        /// Moves the start later by u8Mins in place and then sets the stop minute from the new
-        /// start. It returns false only when the start hour passes 23 on Sunday or on a group day,
+        /// Moves the start later by u8Mins in place and then moves the stop later by the same
+        /// amount. It returns false only when the start hour passes 23 on Sunday or on a group day,
         /// and by then the start has already changed.
         /// </summary>
         public bool BumpDescriptor(byte u8Mins)
         {
             m_hmStartTime.u8Minute += u8Mins;
-            // A minute past 59 resets to 0 rather than carrying the remainder: 7:50 bumped by 15
-            // becomes 8:00.
+            // A minute past 59 carries into the hour: 7:50 bumped by 15
+            // becomes 8:05.
             if (m_hmStartTime.u8Minute > 59)
             {
-                m_hmStartTime.u8Minute = 0;
+                m_hmStartTime.u8Minute -= 60;
                 m_hmStartTime.u8Hour += 1;
-                // Rolling past hour 23 advances a single day, Monday through Saturday, to the next
-                // day; the hour itself is not wrapped here.
+                // Rolling past hour 23 wraps the hour to 0 and advances a single day, Monday
+                // through Saturday, to the next day.
                 if (m_hmStartTime.u8Hour > 23)
                 {
+                    m_hmStartTime.u8Hour = 0;
                     if (m_DayOfWeek == Evrotec_DayOfWeek.Monday)
                     {
                         m_DayOfWeek = Evrotec_DayOfWeek.Tuesday;
@@ -429,13 +434,12 @@ namespace SyriRen.Evrotec
                     }
                 }
             }
-            // The stop minute is the new start minute plus u8Mins and the stop hour keeps its own
-            // value. For example, 7:00 to 7:30 bumped by 15 gives a start of 7:15 and a stop
-            // minute of 30.
-            m_hmStopTime.u8Minute = (byte)(m_hmStartTime.u8Minute + u8Mins);
+            // The stop moves later by u8Mins as well, carrying into its hour. For example,
+            // 7:00 to 7:30 bumped by 15 gives a start of 7:15 and a stop of 7:45.
+            m_hmStopTime.u8Minute = (byte)(m_hmStopTime.u8Minute + u8Mins);
             if (m_hmStopTime.u8Minute > 59)
             {
-                m_hmStopTime.u8Minute = 0;
+                m_hmStopTime.u8Minute -= 60;
                 m_hmStopTime.u8Hour += 1;
             }
 
