@@ -242,10 +242,11 @@ namespace SyriRen.Evrotec
             if (asfViewRegistryKey != null)
             {
                string openCommand = (string)asfViewRegistryKey.GetValue(string.Empty);
+               asfViewRegistryKey.Close();
 
                if (openCommand != null && (openCommand.Length > 0))
                {
-                  int asfViewIndex = openCommand.IndexOf("asfview.exe");
+                  int asfViewIndex = openCommand.IndexOf("asfview.exe", StringComparison.OrdinalIgnoreCase);
 
                   if (asfViewIndex >= 0)
                   {
@@ -415,6 +416,7 @@ namespace SyriRen.Evrotec
                         new CSendVideoToRecipientForm(c);
 
                      frmSendVideoToRecipient.ShowDialog(G.MainForm);
+                     frmSendVideoToRecipient.Dispose();
                   }
                   else
                   {
