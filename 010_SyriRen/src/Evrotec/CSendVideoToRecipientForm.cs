@@ -102,7 +102,8 @@ namespace SyriRen.Evrotec
 					if (hCurrFrame != IntPtr.Zero)
 					{
 						// Set the frame to the picturebox control
-						CurrentFramePictureBox.Image = Bitmap.FromHbitmap(hCurrFrame).GetThumbnailImage(CurrentFramePictureBox.Width, CurrentFramePictureBox.Height, null, IntPtr.Zero);
+						using (Bitmap fullFrame = Bitmap.FromHbitmap(hCurrFrame))
+							CurrentFramePictureBox.Image = fullFrame.GetThumbnailImage(CurrentFramePictureBox.Width, CurrentFramePictureBox.Height, null, IntPtr.Zero);
 
 						// Need to release the current frame or else the resource stays open, causing problems later
 						Gdi32.DeleteObject(hCurrFrame);
@@ -288,6 +289,7 @@ namespace SyriRen.Evrotec
 					}
 				}
 			}
+			addForm.Dispose();
 			// Enable/Disable the SendButton as appropriate
 			SendButton.Enabled = RecipientsListBox.Items.Count > 0;
 
@@ -329,6 +331,7 @@ namespace SyriRen.Evrotec
 							// stay as they were.
 							MessageBox.Show(this, Properties.Resources.EmailConfiguration_AddressIsAlreadyEntered, Properties.Resources.SendVideoToRecipientForm_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							// Do not replace the original entry
+							editForm.Dispose();
 							return;
 						}
 						else
@@ -342,6 +345,7 @@ namespace SyriRen.Evrotec
 						}
 					}
 				}
+				editForm.Dispose();
 			}
 		}
 
