@@ -105,6 +105,7 @@ public partial class CSetupControls: Form
         gra.DrawString (strName, Font, br, rc, stf);
 
         br.Dispose ();
+        stf.Dispose ();
     } //  End of m_Button_Camera_Paint (...)
     //* ************************************************************
     //* m_Button_Camera_Click (...)
@@ -291,7 +292,7 @@ public partial class CSetupControls: Form
             var rcmenu  = rcm.RCMenu;
 
             if (Visible)
-                rcmenu.Show (this, pt);
+                rcmenu.Show (ctrl, pt);
             }
     } //  End of m_Button_Camera_MouseDown (...)
 
