@@ -161,7 +161,7 @@ namespace SyriRen.Evrotec {
 				return false;
 			}
 			// Let's look for the item in combobox - find it and select it
-			int index = m_ComboBox_BitRate.FindString(u16BitRateKbps.ToString(CultureInfo.CurrentCulture));
+			int index = m_ComboBox_BitRate.FindStringExact(String.Format(CultureInfo.CurrentCulture, "{0} {1}", u16BitRateKbps, SyriRen.Evrotec.Properties.Resources.KilobitsPerSecond_Abbrev));
 			if (index < 0) {
 				// We found nothing for that, so we must ADD this item to the combobox of bitrates
 				index = AddBitRateChoice(u16BitRateKbps);
@@ -401,6 +401,7 @@ namespace SyriRen.Evrotec {
 			// Dispose of what we created
 			brushTextDraw.Dispose();
 			penCircleColor.Dispose();
+			stringFormatTextDraw.Dispose();
 		}
 
 		private void TextLocation_Paint_Item(ref Graphics g, ref Brush foreBrush, ref Pen circlePen, ref StringFormat format, ref string strText, ref Point location, bool drawText) {
