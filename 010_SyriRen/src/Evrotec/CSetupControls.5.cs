@@ -335,6 +335,7 @@ namespace SyriRen.Evrotec
 				catch (Exception ex)
 					{
 					G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "An unexpected error occurred attempting to run RemoveAndRediscover_NewThread. {0}, {1}", ex.Message, ex.StackTrace), true);
+					G.MainForm.Enable_Timer_Watchdog(true);
 					}
 
 				G.CameraMgr.bInhibitNewRecordings = true;
@@ -378,14 +379,19 @@ namespace SyriRen.Evrotec
 				}
 			}
 
+		private readonly object m_Lock_ClearCameraObjects = new object();
+
 		private void CameraMgr_OnClearCameraObjectsComplete(object sender, EventArgs e)
 			{
-			if (!m_bWaitingForClearCameraObjects)
+			lock (m_Lock_ClearCameraObjects)
 				{
-				//We weren't waiting for it, so we timed out and are handling it there.
-				return;
+				if (!m_bWaitingForClearCameraObjects)
+					{
+					//We weren't waiting for it, so we timed out and are handling it there.
+					return;
+					}
+				m_bWaitingForClearCameraObjects = false;
 				}
-			m_bWaitingForClearCameraObjects = false;
 
 			G.CameraMgr.OnClearCameraObjectsComplete -= new EventHandler(CameraMgr_OnClearCameraObjectsComplete);
 
@@ -636,6 +642,7 @@ namespace SyriRen.Evrotec
 			{
 			if(m_SelectedCamera != null)
 				{
+				bool bLiveDisabled = false;
 				try
 					{
 					System.Net.IPAddress.Parse(m_SelectedCamera.strIPAddress);
@@ -650,6 +657,7 @@ namespace SyriRen.Evrotec
 					if(m_SelectedCamera.DeviceUDN != null)
 						{
 						G.CameraMgr.LiveEnable_TemporaryDisableAllCameras(true);
+						bLiveDisabled = true;
 						if(!WiUPnPInterface.WiUPnPCPSetBWTest(m_SelectedCamera.DeviceUDN, 1))
 							{
 							bwTestOutput = String.Format(CultureInfo.InvariantCulture, "Cam {0}, BW test failed", m_SelectedCamera.s8CameraNumber);
@@ -687,8 +695,6 @@ namespace SyriRen.Evrotec
 						{
 						WiUPnPInterface.WiUPnPCPSetBWTest(m_SelectedCamera.DeviceUDN, 0);
 						}
-
-					G.CameraMgr.LiveEnable_TemporaryDisableAllCameras(false);
 					}
 				catch (FormatException)
 					{
@@ -697,6 +703,11 @@ namespace SyriRen.Evrotec
 				catch (Exception ex)
 					{
 					G.MsgToEventLog(String.Format(CultureInfo.InvariantCulture, "Unexpected exception in DoBandwidthTest, {0}", ex), true);
+					}
+				finally
+					{
+					if (bLiveDisabled)
+						G.CameraMgr.LiveEnable_TemporaryDisableAllCameras(false);
 					}
 				m_Button_TomsButton.Refresh();
 				}
