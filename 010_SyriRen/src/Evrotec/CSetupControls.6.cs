@@ -140,7 +140,7 @@ namespace SyriRen.Evrotec
         private struct NMHDR
         {
             public System.IntPtr hwndFrom;
-            public uint idFrom;
+            public System.UIntPtr idFrom;
             public uint code;
         }
         private delegate void NullParameterDelegate();
