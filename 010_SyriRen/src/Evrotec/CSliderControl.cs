@@ -51,7 +51,7 @@ namespace SyriRen.Evrotec
 
         public int GetSliderValue()
         {
-            return m_s32SliderValue_X;
+            return (m_s32Slider_MouseDown_X >= 0) ? m_s32SliderValue_XMoving : m_s32SliderValue_X;
         }
 
         public void m_Panel_Slider_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -71,11 +71,11 @@ namespace SyriRen.Evrotec
                 int s32MouseDelta = s32NewMouseX - m_s32Slider_MouseDown_X;
                 m_s32SliderPos_XMoving = m_SliderBall.Location.X + s32MouseDelta;
 
-                m_s32SliderValue_X = ValueFromPosition(ref m_s32SliderPos_XMoving);
+                m_s32SliderValue_XMoving = ValueFromPosition(ref m_s32SliderPos_XMoving);
 
                 m_SliderBall.Location = new System.Drawing.Point(m_s32SliderPos_XMoving, m_SliderBall.Location.Y);
                 
-                m_TextLabel.Text = m_s32SliderValue_X.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                m_TextLabel.Text = m_s32SliderValue_XMoving.ToString(System.Globalization.CultureInfo.CurrentCulture);
             }
         }
 
