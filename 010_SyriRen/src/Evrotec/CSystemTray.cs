@@ -756,7 +756,7 @@ namespace SyriRen.Evrotec
                 }
             }
 
-			m_NotifyIcon.Icon = GetIconFromImageList(m_CurrentIconIndex);
+			SetTrayIcon(GetIconFromImageList(m_CurrentIconIndex));
 
             SetNotifyIconTooltip();
         }
@@ -796,6 +796,7 @@ namespace SyriRen.Evrotec
                     G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Showing LiveVideo Overload Warning Dialog"), false);
                     COverloadManagementForm overloadForm = new COverloadManagementForm();
                     overloadForm.ShowDialog(G.MainForm);
+                    overloadForm.Dispose();
                 }
             }
             else if ( G.MainForm != null )
@@ -919,13 +920,21 @@ namespace SyriRen.Evrotec
             if (m_bIconInGrayedState)
             {
                 m_bIconInGrayedState = false;
-                m_NotifyIcon.Icon = GetIconFromImageList(IconChoices.Gray_Gray_Gray_Dim);
+                SetTrayIcon(GetIconFromImageList(m_CurrentIconIndex));
             }
             else
             {
                 m_bIconInGrayedState = true;
-                m_NotifyIcon.Icon = GetIconFromImageList(m_CurrentIconIndex);
+                SetTrayIcon(GetIconFromImageList(IconChoices.Gray_Gray_Gray_Dim));
             }
+        }
+
+        private void SetTrayIcon(Icon newIcon)
+        {
+            Icon oldIcon = m_NotifyIcon.Icon;
+            m_NotifyIcon.Icon = newIcon;
+            if (oldIcon != null)
+                oldIcon.Dispose();
         }
 
 
@@ -1015,13 +1024,13 @@ namespace SyriRen.Evrotec
                 if (bNewState)
                 {
                     m_Timer_BlinkIcon.Start();
-                    m_NotifyIcon.Icon = GetIconFromImageList(IconChoices.Gray_Gray_Gray_Dim);
+                    SetTrayIcon(GetIconFromImageList(IconChoices.Gray_Gray_Gray_Dim));
                     m_bIconInGrayedState = true;
                 }
                 else
                 {
                     m_Timer_BlinkIcon.Stop();
-                    m_NotifyIcon.Icon = GetIconFromImageList(m_CurrentIconIndex);
+                    SetTrayIcon(GetIconFromImageList(m_CurrentIconIndex));
                     m_bIconInGrayedState = false;
                 }
                 SetNotifyIconTooltip();
