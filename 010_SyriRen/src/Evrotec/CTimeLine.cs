@@ -1298,6 +1298,7 @@ namespace SyriRen.Evrotec
                 // The whole panel is about to be painted over the old cursor, so any saved column
                 // is stale. Resetting m_s32Cursor_X to -1 lets the redraw draw the cursor afresh.
                 m_s32Cursor_X = -1;
+                if (m_Bitmap_PixelsUnderCursor != null) m_Bitmap_PixelsUnderCursor.Dispose();
                 m_Bitmap_PixelsUnderCursor = null;
                 m_s32XValueForPixelsUnderCursor = -1;
             }
@@ -1837,6 +1838,7 @@ namespace SyriRen.Evrotec
 
             gTarget.Dispose();
             g.Dispose();
+            bmTemp.Dispose();
 
             // SetChartStartTime also discards the saved cursor column and m_s32Cursor_X, because
             // the pixels they describe have just moved.
@@ -1873,6 +1875,7 @@ namespace SyriRen.Evrotec
                 Graphics gTarget = m_Panel_TimeLines.CreateGraphics();
 
                 // Replaces any earlier saved column; only one column is ever held.
+                if (m_Bitmap_PixelsUnderCursor != null) m_Bitmap_PixelsUnderCursor.Dispose();
                 m_Bitmap_PixelsUnderCursor = new Bitmap(s32BltWidth, s32BltHeight, gTarget);
 
                 Graphics gTempBitmap = Graphics.FromImage(m_Bitmap_PixelsUnderCursor);
@@ -1992,6 +1995,7 @@ namespace SyriRen.Evrotec
                 }
 
                 // ...and then clear m_Bitmap_PixelsUnderCursor maintnenace variables
+                m_Bitmap_PixelsUnderCursor.Dispose();
                 m_Bitmap_PixelsUnderCursor = null;
                 m_s32XValueForPixelsUnderCursor = -1;
             }
@@ -2143,6 +2147,7 @@ namespace SyriRen.Evrotec
             lock (m_Lock_CursorVariables)
             {
                 m_s32Cursor_X = -1;
+                if (m_Bitmap_PixelsUnderCursor != null) m_Bitmap_PixelsUnderCursor.Dispose();
                 m_Bitmap_PixelsUnderCursor = null;
                 m_s32XValueForPixelsUnderCursor = -1;
             }
@@ -2559,7 +2564,11 @@ namespace SyriRen.Evrotec
                             // A partial redraw, such as a scroll strip, reuses the shade stored at
                             // the last full redraw, so a bar split across the strip edge keeps one
                             // colour.
-                            if (segment.IsProtected)
+                            if (segment.IsUploadedOnline)
+                            {
+                                brushSegment = m_Brush_UploadedFile_Alt;
+                            }
+                            else if (segment.IsProtected)
                             {
                                 brushSegment = m_Brush_ProtFile_Alt;
                             }
@@ -2567,6 +2576,10 @@ namespace SyriRen.Evrotec
                             {
                                 brushSegment = m_Brush_UnprotFile_Alt;
                             }
+                        }
+                        else if (segment.IsUploadedOnline)
+                        {
+                            brushSegment = m_Brush_UploadedFile;
                         }
                         else if (segment.IsProtected)
                         {
