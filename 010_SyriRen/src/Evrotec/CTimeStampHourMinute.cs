@@ -81,7 +81,7 @@ namespace SyriRen.Evrotec
 
 		public string GetFormattedTimeString()
 		{
-			return SyriRenCultureManager.FormatCulture.DateTimeFormat.ShortTimePattern;
+			return GetDateTime().ToString(SyriRenCultureManager.FormatCulture.DateTimeFormat.ShortTimePattern, SyriRenCultureManager.FormatCulture.DateTimeFormat);
 		}
 
 		/// <summary>
