@@ -268,7 +268,7 @@ namespace SyriRen.Evrotec
       if (!Visible)
       {
         // Detaching the handler means later ticks do nothing after the form is shown, though the
-        // timer itself keeps running until the Close button stops it.
+        // timer itself keeps running until the Close button or Dispose stops it.
         m_Timer_FormShowDelay.Elapsed -= new ElapsedEventHandler(m_Timer_FormShowDelay_Elapsed);
 
         G.MsgToEventLog(String.Format(System.Globalization.CultureInfo.InvariantCulture,
@@ -341,6 +341,10 @@ namespace SyriRen.Evrotec
           m_PictureBox_TipGraphic.Image = TipGraphic;
           m_PictureBox_TipGraphic.Show();
         }
+        else
+        {
+          m_PictureBox_TipGraphic.Hide();
+        }
       }
 
 
@@ -384,6 +388,11 @@ namespace SyriRen.Evrotec
         if (components != null) 
         {
           components.Dispose();
+        }
+        if (m_Timer_FormShowDelay != null)
+        {
+          m_Timer_FormShowDelay.Stop();
+          m_Timer_FormShowDelay.Dispose();
         }
       }
       base.Dispose( disposing );
