@@ -180,6 +180,8 @@ namespace SyriRen.Evrotec
                 m_ActiveWindowLayout.ClearFullViewMode();
             }
 
+            PickBestWindowLayoutForNumberOfCameras();
+
             // Must recompute camera-to-window assignments for either mode.
             ComputeWindowAssignmentsForActiveLayout();
         }
