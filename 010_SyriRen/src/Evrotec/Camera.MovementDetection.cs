@@ -418,9 +418,10 @@ namespace SyriRen.Evrotec
                         if (dy == null)
                             dy =
                                 new Image.GetThumbnailImageAbort(ThumbnailImageCallback);
-                        img = new Bitmap(bitmap.GetThumbnailImage(thumbWidth, thumbHeight,
+                        using (Image thumb = bitmap.GetThumbnailImage(thumbWidth, thumbHeight,
                                                                     dy,
-                                                                    System.IntPtr.Zero));
+                                                                    System.IntPtr.Zero))
+                            img = new Bitmap(thumb);
                         image.Dispose();
                     }
 
