@@ -136,11 +136,17 @@ namespace SyriRen.Evrotec
                 {
                     if (m_listener != null)
                     {
-                        newConnection = m_listener.EndAccept(result);
-                        //-------------------------------------------------------------
-                        if (!G.bAppTerminating)
+                        try
                         {
-                            m_listener.BeginAccept(new AsyncCallback(CameraStatusRequestMonitor.AcceptConnection), null);
+                            newConnection = m_listener.EndAccept(result);
+                        }
+                        finally
+                        {
+                            //---------------------------------------------------------
+                            if (!G.bAppTerminating)
+                            {
+                                m_listener.BeginAccept(new AsyncCallback(CameraStatusRequestMonitor.AcceptConnection), null);
+                            }
                         }
                     }
                 }
