@@ -250,12 +250,13 @@ namespace SyriRen.Evrotec.Diagnostics
 		public void SaveToFile(string fileName, CultureInfo culture)
 		{
 			XmlDocument diagDoc = _summaryDocuments[culture];
+			XmlTextWriter textWriter = null;
 
 			try
 			{
 				XmlNodeReader nodeReader = new XmlNodeReader(diagDoc);
 
-				XmlTextWriter textWriter = new XmlTextWriter(fileName, Encoding.UTF8);
+				textWriter = new XmlTextWriter(fileName, Encoding.UTF8);
 				textWriter.Namespaces		= true;
 				textWriter.Formatting		= Formatting.Indented;
 				textWriter.IndentChar		= '\t';
@@ -273,6 +274,13 @@ namespace SyriRen.Evrotec.Diagnostics
 			catch (Exception x)
 			{
 				G.EvrotecEventLog.Write(LogLevel.Error, string.Format(CultureInfo.InvariantCulture, "Unexpected exception in {0}.{1}: {2}", MethodInfo.GetCurrentMethod().DeclaringType.FullName, MethodInfo.GetCurrentMethod().Name, x));
+			}
+			finally
+			{
+				if (textWriter != null)
+				{
+					textWriter.Close();
+				}
 			}
 		}
 
@@ -547,6 +555,11 @@ namespace SyriRen.Evrotec.Diagnostics
 				}
 
 				test.TestCompletedChanged += BackgroundErrorTest_TestCompletedChanged;
+
+				if (test.bTestCompleted == true)
+				{
+					BackgroundErrorTest_TestCompletedChanged(test, EventArgs.Empty);
+				}
 			}
 			
 			return nCategory;
@@ -693,18 +706,22 @@ namespace SyriRen.Evrotec.Diagnostics
 
 				_onlineConnectionModeStatusElements.Add(Thread.CurrentThread.CurrentUICulture, AddNewCategoryElement(nOnline, DiagnosticsResources.DiagnosticsSummary_SyriRenOnline_ConnectionMode));
 				UpdateCategory_SyriRenOnline_ConnectionModeStatus(remoteViewingEnabled);
+				G.RemoteViewing.OnRVCurrentConnectionModeChanged -= RemoteViewing_OnRVCurrentConnectionModeChanged;
 				G.RemoteViewing.OnRVCurrentConnectionModeChanged						+= RemoteViewing_OnRVCurrentConnectionModeChanged;
 
 				_onlineLoginStatusElements.Add(Thread.CurrentThread.CurrentUICulture, AddNewCategoryElement(nOnline, DiagnosticsResources.DiagnosticsSummary_SyriRenOnline_Status));
 				UpdateCategory_SyriRenOnline_LoginStatus(remoteViewingEnabled);
+				G.RemoteViewing.OnRVLoginStatusChanged -= RemoteViewing_LoginStatusChanged;
 				G.RemoteViewing.OnRVLoginStatusChanged									+= RemoteViewing_LoginStatusChanged;
 
 				_onlineStreamingStatusElements.Add(Thread.CurrentThread.CurrentUICulture, AddNewCategoryElement(nOnline, DiagnosticsResources.DiagnosticsSummary_SyriRenOnline_StreamingStatus));
 				UpdateCategory_SyriRenOnline_StreamingStatus(remoteViewingEnabled);
+				G.RemoteViewing.OnRVStreamingStatusChanged -= RemoteViewing_StreamingStatusChanged;
 				G.RemoteViewing.OnRVStreamingStatusChanged								+= RemoteViewing_StreamingStatusChanged;
 
 				_onlinePlatinumStatusElements.Add(Thread.CurrentThread.CurrentUICulture, AddNewCategoryElement(nOnline, DiagnosticsResources.DiagnosticsSummary_SyriRenOnline_PlatinumStatus));
 				UpdateCategory_SyriRenOnline_PlatinumStatus(remoteViewingEnabled);
+				G.RemoteViewing.OnRVRegisteredProductsChanged -= RemoteViewing_OnRVRegisteredProductsChanged;
 				G.RemoteViewing.OnRVRegisteredProductsChanged							+= RemoteViewing_OnRVRegisteredProductsChanged;
 			}
 		}
@@ -787,9 +804,9 @@ namespace SyriRen.Evrotec.Diagnostics
 				using (new CultureSwitch(culture))
 				{
 					XmlNodeList videoSegmentsCountByCameraNumberElements = _camerasDiskUsageElements[culture].SelectNodes("child::*");
-					foreach (XmlNode videoSegmentsCountByCameraNumberElement in videoSegmentsCountByCameraNumberElements)
+					for (int i = videoSegmentsCountByCameraNumberElements.Count - 1; i >= 0; i--)
 					{
-						_camerasDiskUsageElements[culture].RemoveChild(videoSegmentsCountByCameraNumberElement);
+						_camerasDiskUsageElements[culture].RemoveChild(videoSegmentsCountByCameraNumberElements[i]);
 					}
 
 					for (SByte cameraNumber = 1; cameraNumber <= C.s8MaxSyriRenCams; cameraNumber++)
@@ -955,7 +972,8 @@ namespace SyriRen.Evrotec.Diagnostics
 								{
 									foreach (object o in _pendingUpdateItemsPowerlinePerformance.Values)
 									{
-										XmlElement nCategory = o as XmlElement;
+										XmlElement nCategory = null;
+										((Dictionary<CultureInfo, XmlElement>)o).TryGetValue(culture, out nCategory);
 										if (nCategory != null)
 										{
 											nCategory.SetAttribute(_valueAttr, DiagnosticsResources.DiagnosticsSummary_UnknownValue);
@@ -964,11 +982,14 @@ namespace SyriRen.Evrotec.Diagnostics
 											EventHelper.FireEventAsync<EventHandler<CategoryChangedEventArgs>, CategoryChangedEventArgs>(CategoryChanged, this, new CategoryChangedEventArgs(nCategory), G.EvrotecEventLog);
 										}
 									}
-
-									_pendingUpdateItemsPowerlinePerformance.Clear();
 								}
 							}
 						}
+					}
+
+					lock (_pendingUpdateItemsPowerlinePerformance)
+					{
+						_pendingUpdateItemsPowerlinePerformance.Clear();
 					}
 				}
 				catch (Exception x)
@@ -1233,11 +1254,13 @@ namespace SyriRen.Evrotec.Diagnostics
 		{
 			SyriRenCultureManager.SetThreadCulture();
 
+			System.Threading.Timer abortTimer = null;
+
 			try
 			{
 				EventHelper.FireEventAsync<EventHandler<StatusChangedEventArgs>, StatusChangedEventArgs>(StatusChanged, this, new StatusChangedEventArgs(DiagnosticsResources.DiagnosticsSummary_BandwidthTest_Status_Start), G.EvrotecEventLog);
 
-				System.Threading.Timer abortTimer = new System.Threading.Timer(TimerCallback_BandwidthTestAbort, null, 2 * C.s32_1MS_Per_Minute, -1);
+				abortTimer = new System.Threading.Timer(TimerCallback_BandwidthTestAbort, null, 2 * C.s32_1MS_Per_Minute, -1);
 
 				G.CameraMgr.LiveEnable_TemporaryDisableAllCameras(true);
 
@@ -1320,6 +1343,11 @@ namespace SyriRen.Evrotec.Diagnostics
 			}
 			finally
 			{
+				if (abortTimer != null)
+				{
+					abortTimer.Dispose();
+				}
+
 				G.CameraMgr.LiveEnable_TemporaryDisableAllCameras(false);
 
 				m_bandwidthWorkerThread = null;
@@ -1378,9 +1406,9 @@ namespace SyriRen.Evrotec.Diagnostics
 				using (new CultureSwitch(culture))
 				{
 					XmlNodeList cameraElements = _camerasElements[culture].SelectNodes("child::*");
-					foreach (XmlNode cameraElement in cameraElements)
+					for (int i = cameraElements.Count - 1; i >= 0; i--)
 					{
-						_camerasElements[culture].RemoveChild(cameraElement);
+						_camerasElements[culture].RemoveChild(cameraElements[i]);
 					}
 
 					for (SByte cameraNumber = 1; cameraNumber <= C.s8MaxSyriRenCams; cameraNumber++)
@@ -1844,7 +1872,7 @@ namespace SyriRen.Evrotec.Diagnostics
 				{
 					loginStatusResult = ResultType.Success;
 				}
-				else
+				else if (remoteViewingEnabled)
 				{
 					loginStatusResult = ResultType.Error;
 				}
