@@ -829,6 +829,11 @@ namespace SyriRen.Evrotec.Diagnostics
                     G.bIntellonStatsRunning = false;
 				}
 
+				if (m_EnableSendButtonTimer != null)
+				{
+					m_EnableSendButtonTimer.Dispose();
+				}
+
 				if (m_Timer_ClearStatus.Enabled)
 				{
 					m_Timer_ClearStatus.Stop();
@@ -883,16 +888,15 @@ namespace SyriRen.Evrotec.Diagnostics
             // So, INSERT new node after parent element...
             //
 
-			if ((e.Category != null) && (e.Parent != null))
+			if ((e.Category != null) && (e.Parent != null) && (m_summary != null))
 			{
 				ListViewItem	newItem	= m_xmlNodeToListViewItem[e.Parent] as ListViewItem;
-				if (newItem != null)
+				XmlDocument	doc	= m_summary.SummaryDocument(System.Threading.Thread.CurrentThread.CurrentUICulture);
+				if ((newItem != null) || (e.Parent == doc.DocumentElement))
 				{
 					m_ListView_Summary.BeginUpdate();
 
-					XmlDocument	doc	= m_summary.SummaryDocument(System.Threading.Thread.CurrentThread.CurrentUICulture);
-
-					if ((m_summary != null) && (e.Parent == doc.DocumentElement))
+					if (e.Parent == doc.DocumentElement)
 					{
 						AddCategory(e.Category, 0);
 					}
@@ -970,8 +974,10 @@ namespace SyriRen.Evrotec.Diagnostics
 		/// <param name="e"></param>
 		private void m_Button_Send_Click(object sender, System.EventArgs e)
 		{
-            SendDiagnosticsWizard diagPageViewer = new SendDiagnosticsWizard();
-            diagPageViewer.ShowDialog();
+            using (SendDiagnosticsWizard diagPageViewer = new SendDiagnosticsWizard())
+            {
+                diagPageViewer.ShowDialog();
+            }
 		}
 
 		private void m_Button_Save_Click(object sender, System.EventArgs e)
