@@ -161,6 +161,16 @@ namespace SyriRen.Evrotec.Diagnostics
 			m_Label_StatusText.Text = DiagnosticsResources.DiagnosticsSummaryForm_Status_Cancelled;
 			m_ProgressBar.Value = 0;
 		}
+
+		/// <summary>
+		/// Called when the worker thread ends with an error.
+		/// </summary>
+		private void OnThreadComplete_Error(string message)
+		{
+			m_sheet.SetWizardButtons(WizardButtons.Back);	// only allow the user to go back
+			m_Label_StatusText.Text = message;
+			m_ProgressBar.Value = 0;
+		}
 		
 		/// <summary>
 		/// Called when [thread complete_ success].
@@ -256,6 +266,7 @@ namespace SyriRen.Evrotec.Diagnostics
 				s.Finish();
 				m_wizardInfo.ZipFileSize = s.Length;
 				s.Close();
+				s = null;
 				
 				// Copy the file to the users desktop (for convenience)
 				string pathOnDesktop = Path.Combine(Environment.GetFolderPath(
@@ -283,9 +294,12 @@ namespace SyriRen.Evrotec.Diagnostics
 				G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Send info to support worker thread aborted."), true);
 
 				// The zip object needs to be cleaned up and delete the file
-				if( s != null && !s.IsFinished ) 
+				if( s != null ) 
 				{
-					s.Finish();
+					if( !s.IsFinished ) 
+					{
+						s.Finish();
+					}
 					s.Close();
 				}
 				try 
@@ -304,6 +318,25 @@ namespace SyriRen.Evrotec.Diagnostics
 			catch(Exception ex)
 			{
 				G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Unexpected exception in GenerateZipFile_NewThread. {0}", ex), true);
+
+				// The zip object needs to be cleaned up and delete the file
+				try 
+				{
+					if( s != null ) 
+					{
+						s.Close();
+					}
+					if (File.Exists(zipFileName)) 
+					{
+						File.Delete(zipFileName);
+					}
+					string errorMessage = ex.Message;
+					this.BeginInvoke((MethodInvoker)delegate { OnThreadComplete_Error(errorMessage); });
+				}
+				catch(Exception cleanupEx)
+				{
+					G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Unexpected exception deleting Support Zip file. {0}", cleanupEx), true);
+				}
 			}
 			
 			finally
@@ -779,6 +812,8 @@ namespace SyriRen.Evrotec.Diagnostics
 				return false;
 			}
 			XmlTextWriter xmlWriter = new XmlTextWriter(fullName, null);
+			try
+			{
 			xmlWriter.WriteStartDocument();
 			xmlWriter.Formatting = Formatting.Indented;
 			xmlWriter.WriteStartElement("InstalledPrograms");
@@ -819,10 +854,19 @@ namespace SyriRen.Evrotec.Diagnostics
 					}
 				}
 				xmlWriter.WriteEndElement();
+				subKey.Close();
 			}
 			xmlWriter.WriteEndElement();
 			xmlWriter.WriteEndDocument();
-			xmlWriter.Close();
+			}
+			finally
+			{
+				xmlWriter.Close();
+				if (key != null)
+				{
+					key.Close();
+				}
+			}
 			this.BeginInvoke(new OnProgressMessageEventHandler(OnProgress_Message), new object[] 
 					{startWork + (4 * ((endWork - startWork) / 5)), totalWork, 
 					DiagnosticsResources.SendDiagnosticsWizard_Progress_AddInstalledProgramsReportFile});
