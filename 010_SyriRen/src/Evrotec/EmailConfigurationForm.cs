@@ -301,6 +301,7 @@ namespace SyriRen.Evrotec
                 if (result == DialogResult.No)
                 {
                     confirmed = false;
+                    EnableUserInputs(true);
                 }
             }
 
@@ -523,7 +524,7 @@ namespace SyriRen.Evrotec
                     String newval = dlg.EmailAddress;
                     if (newval != null && newval.Length > 0)
                     {
-                        if (G.Mail.DestinationAddressExists(newval))
+                        if (m_ListBox_EmailDestinations.Items.Contains(newval))
                         {
                             MessageBox.Show(this, Properties.Resources.EmailConfiguration_AddressIsAlreadyEntered, Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
