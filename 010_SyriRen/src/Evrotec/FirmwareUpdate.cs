@@ -702,7 +702,7 @@ namespace SyriRen.Evrotec
         //==============================================================================================================
         public static FirmwareUpdateFile ParseFirmwareFileName(string fullFileName)
         {
-            if (fullFileName == null || fullFileName.Length < 1 || Path.GetExtension(fullFileName).CompareTo(".bin") != 0)
+            if (fullFileName == null || fullFileName.Length < 1 || String.Compare(Path.GetExtension(fullFileName), ".bin", StringComparison.OrdinalIgnoreCase) != 0)
             {
                 return null;
             }
