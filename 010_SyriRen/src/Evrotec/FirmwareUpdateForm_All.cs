@@ -227,6 +227,7 @@ namespace SyriRen.Evrotec
             BindingList<FirmwareUpdateFile> avail = m_fum.GetAvailFilesList(cam);
 
             DataGridViewComboBoxCell newRevColumn = (DataGridViewComboBoxCell)row.Cells[NewRev.Name];
+            newRevColumn.Items.Clear();
             foreach (FirmwareUpdateFile file in avail)
                 newRevColumn.Items.Add(file.firmwareVersion.ToString());
 
@@ -474,6 +475,12 @@ namespace SyriRen.Evrotec
         /// </summary>
         void fum_OnOneCameraUpdateComplete(object sender, FirmwareUpdateManager.OneCameraUpdateCompleteEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new FirmwareUpdateManager.OneCameraUpdateComplete(fum_OnOneCameraUpdateComplete), new object[] { sender, e });
+                return;
+            }
+
             CCamera cam = e.CamUpdateInfo.camera;
 
             if (null != cam)
@@ -489,6 +496,11 @@ namespace SyriRen.Evrotec
         /// </summary>
         void fum_OnProgressStatusUpdate(object sender, FirmwareUpdateManager.StatusEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new FirmwareUpdateManager.ProgressStatusEvent(fum_OnProgressStatusUpdate), new object[] { sender, e });
+                return;
+            }
             // sanity
             List<FirmwareUpdateManager.StatusEventArgs.OneCameraStatus> status = e.GetStatus();
             if (status.Count > 0)
@@ -648,7 +660,8 @@ namespace SyriRen.Evrotec
             Int32 iMargin = 10;
 
             //Find the width of the header text for the column
-            iHeaderWidth = (Int32)this.CreateGraphics().MeasureString(m_DataGridView.Columns[CoulmnName].HeaderText, this.Font).Width;
+            using (Graphics g = this.CreateGraphics())
+                iHeaderWidth = (Int32)g.MeasureString(m_DataGridView.Columns[CoulmnName].HeaderText, this.Font).Width;
             
             //If current width of the Column is less then iHeaderWidth increase the formwidth
             if (m_DataGridView.Columns[CoulmnName].Width < iHeaderWidth + iMargin)
