@@ -388,7 +388,14 @@ namespace SyriRen.Evrotec
            }
            if (!bAllDone)
            {
-               m_GuiRefreshTimer.Enabled = false;
+               lock (m_GuiRefreshTimer)
+               {
+                   if (!m_GuiRefreshTimer.Enabled)
+                   {
+                       return;
+                   }
+                   m_GuiRefreshTimer.Enabled = false;
+               }
                m_GuiRefreshTimer.Elapsed -= m_GuiRefreshTimer_Elapsed;
 
                EventHelper.FireEventAsync<AllCameraUpdatesComplete, AllCameraUpdatesCompleteEventArgs>(OnAllCameraUpdatesComplete,
