@@ -146,6 +146,7 @@ namespace SyriRen.Evrotec
 			//try to acquire a lock for such
 			if (System.Threading.Monitor.TryEnter(m_Lock_FirmwareUpdate,10000))
 			{
+				if (m_bFirmwareUpdateTortureTestInProgress) { System.Threading.Monitor.Exit(m_Lock_FirmwareUpdate); return; }
 				//TORTURE TEST SPECIFIC
 				m_bFirmwareUpdateTortureTestInProgress = true;
 				//give some time for the current string of player/status events to complete, so they don't collide with shutdown
@@ -160,7 +161,7 @@ namespace SyriRen.Evrotec
 					//Display the cycle number in the form
 					PointF f = new PointF(0f, 0f);
 					Point pt1 = new Point(0, 0);
-					gfx.FillRectangle(new SolidBrush(Color.Black), new Rectangle(pt1, new Size(m_pb.Width, 15)));
+					using (Brush brBlack = new SolidBrush(Color.Black)) gfx.FillRectangle(brBlack, new Rectangle(pt1, new Size(m_pb.Width, 15)));
 					strNewLine = string.Format(CultureInfo.InvariantCulture, "FIRMWARE UPDATE CYCLE #{0}", ++m_TortureTestCycleNumber);
 					gfx.DrawString(strNewLine, m_Font, m_Brush_Yellow, f);
 				}
@@ -258,7 +259,7 @@ namespace SyriRen.Evrotec
 							PointF f = new PointF(0f, (float)(5 + ocs.camera.s8CameraNumber*15));
 							Point pt1 = new Point(0, (5 + ocs.camera.s8CameraNumber*15));
 							//First blank the line
-							gfx.FillRectangle(new SolidBrush(Color.Black), new Rectangle(pt1, new Size(m_pb.Width, 15)));
+							using (Brush brBlack = new SolidBrush(Color.Black)) gfx.FillRectangle(brBlack, new Rectangle(pt1, new Size(m_pb.Width, 15)));
 
 							if (strOut.Contains(String.Format(CultureInfo.InvariantCulture, "Transfer")))
 							{
