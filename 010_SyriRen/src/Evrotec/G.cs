@@ -555,9 +555,11 @@ namespace SyriRen.Evrotec
             ExitCodes exitCode;
             try
             {
-                Process process = Process.Start(startInfo);
-                process.WaitForExit(MaxWaitMsec);
-                exitCode = (ExitCodes)process.ExitCode;
+                using (Process process = Process.Start(startInfo))
+                {
+                    process.WaitForExit(MaxWaitMsec);
+                    exitCode = (ExitCodes)process.ExitCode;
+                }
             }
             catch (System.Exception)
             {
@@ -1025,7 +1027,7 @@ namespace SyriRen.Evrotec
             try
             {
                 globalBuffer = Marshal.AllocHGlobal(buffer.Length);
-                Marshal.StructureToPtr(obj, globalBuffer, true);
+                Marshal.StructureToPtr(obj, globalBuffer, false);
                 Marshal.Copy(globalBuffer, buffer, 0, buffer.Length);
 
                 return G.ConvertToBinHex(buffer);
@@ -1434,6 +1436,10 @@ namespace SyriRen.Evrotec
                 {
                     graphics.Dispose();
                 }
+            }
+            else if (graphics != null)
+            {
+                graphics.Dispose();
             }
 
             return retVal.ToString();
