@@ -220,11 +220,12 @@ namespace SyriRen.Evrotec.Interop
 
       try
       {
-        ManagementClass adapter_class = new ManagementClass( "Win32_NetworkAdapter" );
+        using( ManagementClass adapter_class = new ManagementClass( "Win32_NetworkAdapter" ) )
 
-        ManagementObjectCollection adapter_collection = adapter_class.GetInstances();
+        using( ManagementObjectCollection adapter_collection = adapter_class.GetInstances() )
 
         foreach( ManagementObject adapter in adapter_collection )
+        using( adapter )
         {
           string strPnpDeviceID = (string)adapter.GetPropertyValue("PNPDeviceID");
 
