@@ -591,7 +591,7 @@ namespace SyriRen.Evrotec.Interop
         public static void WiUPnPDebugInfoCallback(string DebugInfo, bool bAbnormal)
         {
             G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture,
-                                          DebugInfo),
+                                          "{0}", DebugInfo),
                             bAbnormal);
         }
 
