@@ -1275,7 +1275,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
    m_zoomRange.ToolTipText = string.Format(System.Globalization.CultureInfo.CurrentCulture, PtzControlResources.PtzToolTip_ZoomRangeButtonFormat, (m_ptzEditAndPreview.MaxZoomOutPtz.Width * 1.0f) / (m_ptzEditAndPreview.CurrentPtzPosition.Width  * 1.0f));
    
    // If the new position does not match with our current position/preset, go and unselect that position...
-   if (m_selectedPtzPresetButton != null)
+   if ((m_selectedPtzPresetButton != null) && (m_selectedPtzPresetButton.Preset != null))
    {
     if (e.NewPtzPosition != m_selectedPtzPresetButton.Preset.PtzPosition)
     {
