@@ -85,11 +85,11 @@ namespace SyriRen.Evrotec.PanTiltZoom
                 //Detected but incompatible firmware version.
                 this.Enabled = true;
                 m_firmwareTooOld = true;
-                this.OutlineCheckedColor = _outlineDetectedAndReadyColor;
-                this.OutlineCheckedHotColor = _outlineDetectedAndReadyColor;
-                this.OutlineHotColor = _outlineDetectedAndReadyColor;
-                this.OutlineNormalColor = _outlineDetectedAndReadyColor;
-                this.OutlinePressedColor = _outlineDetectedAndReadyColor;
+                this.OutlineCheckedColor = _outlineNeedsNewerFirmwareColor;
+                this.OutlineCheckedHotColor = _outlineNeedsNewerFirmwareColor;
+                this.OutlineHotColor = _outlineNeedsNewerFirmwareColor;
+                this.OutlineNormalColor = _outlineNeedsNewerFirmwareColor;
+                this.OutlinePressedColor = _outlineNeedsNewerFirmwareColor;
                 this.ToolTipText = string.Format(CultureInfo.CurrentCulture, PtzControlResources.PtzToolTip_CameraButtonOldFirmwareFormat, cameraName);
                 return;
             }
