@@ -160,6 +160,10 @@ namespace SyriRen.Evrotec.PanTiltZoom
         {
             lock (m_currentPtzPreviewImageLock)
             {
+                if (m_currentPtzPreviewImage != null)
+                {
+                    m_currentPtzPreviewImage.Dispose();
+                }
                 m_currentPtzPreviewImage = null;
 
                 if ((Owner != null) && (!Owner.IsDisposed) && (Owner.IsHandleCreated))
@@ -173,6 +177,10 @@ namespace SyriRen.Evrotec.PanTiltZoom
             lock (m_currentPtzPreviewImageLock)
             {
 
+                if (m_currentPtzPreviewImage != null)
+                {
+                    m_currentPtzPreviewImage.Dispose();
+                }
                 m_currentPtzPreviewImage = new Bitmap(image);
                 m_currentPtzPreviewImageRect = imageRect;
 
@@ -484,7 +492,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
 
             if ((m_selectedPtzCameraButton != null) && (m_selectedPtzCameraButton.Camera != null))
             {
-                int newWidth = (int)Math.Round(m_maxZoomOutPtz.Width * 1.0d - (m_maxZoomInPtzSize.Width * zoomRangePercent * 1.0d));
+                int newWidth = (int)Math.Round(m_maxZoomOutPtz.Width * 1.0d - ((m_maxZoomOutPtz.Width - m_maxZoomInPtzSize.Width) * zoomRangePercent * 1.0d));
                 newWidth = ((newWidth >> 1) << 1);      // Make an even number
                 int newHeight = m_maxZoomOutPtz.Height * newWidth / m_maxZoomOutPtz.Width;
                 Debug.Assert(newHeight % 2 == 0);
@@ -775,6 +783,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
                                 m_currentPtzScaledAndPositioned.Height, GetImageThumbnailCallback, IntPtr.Zero);
 
                             SetPreviewImage(image, m_currentPtzScaledAndPositioned);
+                            image.Dispose();
 
                             videoImage.Dispose();
                         }
