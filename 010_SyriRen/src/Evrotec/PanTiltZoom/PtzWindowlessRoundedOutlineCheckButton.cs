@@ -264,7 +264,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
                                     graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
                                     graphics.DrawPath(pen, path);
                                     {
-                                        StringFormat stringFormat = new StringFormat();
+                                        using (StringFormat stringFormat = new StringFormat())
                                         {
                                             RectangleF textRect;
                                             {
