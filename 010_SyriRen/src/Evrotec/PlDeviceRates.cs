@@ -98,7 +98,7 @@ namespace SyriRen.Evrotec
 
 					IndexDecr(ref s32Index);
 					
-					if ( s32Index >= m_s32NumRatesCurrentlyStored )
+					if ( s32Ndx >= m_s32NumRatesCurrentlyStored )
 					{
 						// There are not enough rate measurements stored away,
 						// so short cuircuit the loop and move on.
@@ -139,7 +139,7 @@ namespace SyriRen.Evrotec
 		double[] GetHistoryDump()
 		{
 			int s32Index;
-			double[] fArray = new double[m_s32NumRatesCurrentlyStored];
+			double[] fArray;
 			double fVal;
 			lock ( m_Lock ) // bracket
 			{
@@ -151,6 +151,7 @@ namespace SyriRen.Evrotec
 				s32Index = m_s32CurrentRateIndex;
 				IndexDecr(ref s32Index); 
 		
+				fArray = new double[m_s32NumRatesCurrentlyStored];
 				int s32Ndx = m_s32NumRatesCurrentlyStored - 1;
 				for ( int i = 1; i <= m_s32NumRatesCurrentlyStored; i++ )
 				{
