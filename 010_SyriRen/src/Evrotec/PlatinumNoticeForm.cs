@@ -69,10 +69,10 @@ namespace SyriRen.Evrotec
                 Properties.Resources.LearnMoreAboutPlatinum;
 
             // Asks each icon resource for its 48 by 48 image before turning it into a bitmap.
-            m_PlatinumIcon_Normal =
-                new Icon(Properties.Resources.PlatinumIcon_Normal, 48, 48).ToBitmap();
-            m_PlatinumIcon_Hot =
-                new Icon(Properties.Resources.PlatinumIcon_Hot, 48, 48).ToBitmap();
+            using (Icon iconNormal = new Icon(Properties.Resources.PlatinumIcon_Normal, 48, 48))
+                m_PlatinumIcon_Normal = iconNormal.ToBitmap();
+            using (Icon iconHot = new Icon(Properties.Resources.PlatinumIcon_Hot, 48, 48))
+                m_PlatinumIcon_Hot = iconHot.ToBitmap();
             m_PictureBox_Platinum.Image = m_PlatinumIcon_Normal;
             m_PictureBox_Platinum.Cursor = Cursors.Hand;
             // The ellipse reaches one pixel past the bitmap on every side: for a 48 by 48 icon the
@@ -85,6 +85,7 @@ namespace SyriRen.Evrotec
                 m_PlatinumIcon_Hot.Width + 2,
                 m_PlatinumIcon_Hot.Height + 2 );
             m_PictureBox_Platinum.Region = new Region(path);
+            path.Dispose();
         }
 
 
@@ -222,13 +223,18 @@ namespace SyriRen.Evrotec
         }
 
         /// <summary>
-        /// Only the designer container is disposed here; it owns the tooltip.
+        /// The designer container, which owns the tooltip, and the two icon bitmaps are disposed here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (m_PlatinumIcon_Normal != null) m_PlatinumIcon_Normal.Dispose();
+                if (m_PlatinumIcon_Hot != null) m_PlatinumIcon_Hot.Dispose();
             }
             base.Dispose(disposing);
         }
