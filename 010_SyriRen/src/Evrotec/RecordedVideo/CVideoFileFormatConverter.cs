@@ -233,7 +233,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                 m_fileProgressString = String.Format(CultureInfo.CurrentCulture, Resources.Converter_ProcessingVideoFiles, m_fileProgressCount, m_fileProgressTotalCount);
             }
 
-            bool bConvertVirtualCams = G.bConvertingActiveCameras || (G.VideoConvertProgressForm.bDisplayForAllCameras && G.bConvertingAllCameras);
+            bool bConvertVirtualCams = G.bConvertingActiveCameras || (G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bDisplayForAllCameras && G.bConvertingAllCameras);
             if (bConvertVirtualCams && G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bFormVisible)
             {
                 G.VideoConvertProgressForm.UpdateProgress_FileInfo(m_fileProgressString, m_fileProgressCount - 1, m_fileProgressTotalCount);
@@ -500,6 +500,10 @@ namespace SyriRen.Evrotec.RecordedVideo
                                 strCameraName = String.Format(CultureInfo.CurrentCulture, Resources.LongCameraNameFromCameraNumber, camera.s8CameraNumber);
                             }
                         }
+                        else
+                        {
+                            strCameraName = String.Empty;
+                        }
                         this.m_cameraProgressString = String.Format(CultureInfo.CurrentCulture, Resources.Converter_MigratingActiveCameras, strCameraName, strCameraMacAddress, ++m_cameraProgressCount, m_cameraProgressTotalCount);
                         if (G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bFormVisible)
                         {
@@ -509,7 +513,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                         ConvertEachDir(eachDirInfo);
                     }//end foreach
                     
-                    bool bOnlyActiveCams = (inactivateCamOldDirInfos.Count == 0 || !G.VideoConvertProgressForm.bDisplayForAllCameras);
+                    bool bOnlyActiveCams = (inactivateCamOldDirInfos.Count == 0 || G.VideoConvertProgressForm == null || !G.VideoConvertProgressForm.bDisplayForAllCameras);
 
                     m_fileProgressString = string.Empty;
                     m_fileProgressCount = -1;
@@ -560,7 +564,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                             }
                         }
                         this.m_cameraProgressString = String.Format(CultureInfo.CurrentCulture, Resources.Converter_MigratingInactiveCameras, strCameraMacAddress, ++m_cameraProgressCount, m_cameraProgressTotalCount, activateCamOldDirInfos.Count);
-                        if (G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bFormVisible)
+                        if (G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm.bFormVisible)
                         {
                             G.VideoConvertProgressForm.UpdateProgress_CamInfo(m_cameraProgressString, m_cameraProgressCount - 1, m_cameraProgressTotalCount);
                         }
@@ -572,7 +576,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                     m_fileProgressString = string.Empty;
                     m_fileProgressCount = -1;
                     m_fileProgressTotalCount = -1;
-                    if (G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bFormVisible)
+                    if (G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm.bFormVisible)
                     {
                         G.VideoConvertProgressForm.UpdateProgress_FileInfo(m_fileProgressString, m_fileProgressCount, m_fileProgressTotalCount);
                     }
@@ -580,7 +584,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                     m_cameraProgressString = String.Format(CultureInfo.CurrentCulture, Resources.Converter_FinishedMigrating);
                     m_cameraProgressCount = -1;
                     m_cameraProgressTotalCount = -1;
-                    if (G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bFormVisible)
+                    if (G.VideoConvertProgressForm != null && G.VideoConvertProgressForm.bDisplayForAllCameras && G.VideoConvertProgressForm.bFormVisible)
                     {
                         G.VideoConvertProgressForm.UpdateProgress_CamInfo(m_cameraProgressString, m_cameraProgressCount, m_cameraProgressTotalCount);
                     }
@@ -676,7 +680,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                             VideoSegmentsIndex videoSegments = this.GetVideoSegments(strMacAddress);
                             if (null == videoSegments)
                             {
-                                return;
+                                continue;
                             }
 
                             string strMsg = String.Format(CultureInfo.InvariantCulture, "VideoFileFormatConverter: Started to rebuild old orphan clips in old video directory {0}", eachDirInfo.FullName);
@@ -1656,7 +1660,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                 }
             }//end foreach
 
-            if (Directory.Exists(rootSourceDir))
+            if (Directory.Exists(rootSourceDir) && Directory.GetFileSystemEntries(rootSourceDir).Length == 0)
             {
                 Directory.Delete(rootSourceDir, true);
             }
