@@ -51,8 +51,8 @@ namespace SyriRen.Evrotec.RecordedVideo
         /// </summary>
         private bool m_protectVideoOnSuccessfulUpload                                          = true;
         /// <summary>
-        /// Set on the first completion and not reset afterwards; once it is set, progress reports
-        /// no longer move the bar.
+        /// Set on each completion and cleared when a new attempt starts; while it is set, progress
+        /// reports no longer move the bar.
         /// </summary>
         private bool m_uploadFileAttempted                                                         ;
         private bool m_uploadFileSuccessful                                                        ;
@@ -322,6 +322,8 @@ namespace SyriRen.Evrotec.RecordedVideo
                     // The abort callback always returns false, so scaling is never cancelled.
                     Image.GetThumbnailImageAbort getThumbnailImageAbort = new Image.GetThumbnailImageAbort(() => false);
                     this.UploadVideoPictureBox.BackgroundImage = bmp.GetThumbnailImage(this.UploadVideoPictureBox.Width, this.UploadVideoPictureBox.Height, getThumbnailImageAbort, IntPtr.Zero);
+                    bmp.Dispose();
+                    ms.Dispose();
                 }
             }
 
@@ -421,6 +423,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                 this.UploadProgressBar.Minimum = 0;
                 this.UploadProgressBar.Maximum = 100;
                 this.UploadProgressBar.Value = 0;
+                this.m_uploadFileAttempted = false;
                 this.UploadProgressLabel.Text = Resources.RemoteVideoUploadProgressForm_Progress_UploadStart;
                 this.UploadAnimation.Visible = true;
 
