@@ -2426,6 +2426,10 @@ namespace SyriRen.Evrotec.RecordedVideo
       {
         cameras = new List<CCamera>(m_cameraNameChangeList);
         m_cameraNameChangeList.Clear();
+        if (m_cameraNameChangeTimer != null)
+        {
+          m_cameraNameChangeTimer.Dispose();
+        }
         m_cameraNameChangeTimer = null;
       }
 
@@ -2617,9 +2621,9 @@ namespace SyriRen.Evrotec.RecordedVideo
 
       String cameraVideoDirectory = EnsureCameraVideoDirectory(camera);
 
-      DirectoryInfo rootCameraDirectoryInfo = new DirectoryInfo(cameraVideoDirectory);
+      DirectoryInfo rootCameraDirectoryInfo = (cameraVideoDirectory != null) ? new DirectoryInfo(cameraVideoDirectory) : null;
 
-      if (rootCameraDirectoryInfo.Exists)
+      if ((rootCameraDirectoryInfo != null) && rootCameraDirectoryInfo.Exists)
       {
         VideoSegmentsIndex videoSegmentsIndex = camera.VideoSegments;
 
