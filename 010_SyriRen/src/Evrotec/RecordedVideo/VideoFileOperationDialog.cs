@@ -618,7 +618,7 @@ namespace SyriRen.Evrotec.RecordedVideo
         /// <param name="cameras">the cameras to operate on</param>
         void InitializeForSaveListOfCameraIndexFiles(CCameraCollection cameras)
         {
-            m_operationAction = Action.SaveAllCameraIndexFiles;
+            m_operationAction = Action.SaveListOfCameraIndexFiles;
             // The caller's list is stored for the worker, and the action recorded above decides
             // which worker Load starts.
             m_cameras = cameras;
@@ -910,7 +910,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                     CultureInfo.InvariantCulture,
                     @"Deleted {0} of video files. {1} remain.",
                     Shlwapi.StrFormatByteSize(totalBytesDeleted),
-                    Shlwapi.StrFormatByteSize(diskQuotaInBytes)
+                    Shlwapi.StrFormatByteSize(totalBytesInUse)
                     ),
                     false);
 
@@ -1252,7 +1252,7 @@ namespace SyriRen.Evrotec.RecordedVideo
                 // collection order, with a fresh callback.
                 foreach (CCamera camera in m_cameras)
                 {
-                    VideoFileOperationDialog_LoadSegmentsIndexFileProgressCallback pcb = new VideoFileOperationDialog_LoadSegmentsIndexFileProgressCallback(m_cameras.Count, m_cameras[0].s8CameraNumber);
+                    VideoFileOperationDialog_LoadSegmentsIndexFileProgressCallback pcb = new VideoFileOperationDialog_LoadSegmentsIndexFileProgressCallback(m_cameras.Count, camera.s8CameraNumber);
                     pcb.VideoFileOperationDlog = this;
 
                     camera.VideoSegments.Load(pcb);
