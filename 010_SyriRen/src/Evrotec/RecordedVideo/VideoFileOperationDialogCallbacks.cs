@@ -339,6 +339,7 @@ namespace SyriRen.Evrotec.RecordedVideo
       long totalSegmentCount,
       ref bool cancel)
     {
+      m_cameraFilesProcessed = 0;
       cancel = VideoFileOperationDlog.CancelWorkerThread;
     } // OnBeginCameraSegmentsIndexSave.
 
@@ -354,6 +355,7 @@ namespace SyriRen.Evrotec.RecordedVideo
       ref bool cancel)
     {
       m_filesProcessed++;
+      m_cameraFilesProcessed++;
       m_totalFileCount += fileCount;
       cancel = VideoFileOperationDlog.CancelWorkerThread;
       if (!cancel)
@@ -649,12 +651,12 @@ namespace SyriRen.Evrotec.RecordedVideo
     {
       if (!VideoFileOperationDlog.CancelWorkerThread && VideoFileOperationDlog.IsHandleCreated && VideoFileOperationDlog.Visible)
       {
-        m_percent = 100 * m_segmentsDeleted / m_segmentsCount;
+        m_percent = (m_segmentsCount > 0) ? 100 * m_segmentsDeleted / m_segmentsCount : 100;
         String camIndexText = String.Format(CultureInfo.CurrentCulture,
           Resources.VideoFileOperationDialog_0of1Deleted2PctComplete_Format, m_segmentsDeleted, m_segmentsCount, m_percent);
         VideoFileOperationDlog.Invoke(new VideoFileOperationDialog.OnProgressMessageEventHandler(VideoFileOperationDlog.OnProgress_Message), new Object[] {
-          finishWorkPercent, finishWorkPercent, Resources.VideoFileOperationDialog_Deleted0Dated1D1T_Format, 
-          Resources.VideoFileOperationDialog_FinishedRebuildingSegmentListsForCurrentCameras });
+          finishWorkPercent, finishWorkPercent, Resources.VideoFileManager_Deleting, 
+          camIndexText });
       }
     } // OnEndDeleteVideoSegments.
     
@@ -668,9 +670,9 @@ namespace SyriRen.Evrotec.RecordedVideo
     {
       cancel = VideoFileOperationDlog.CancelWorkerThread;
       m_segmentsDeleted = 0;
+      m_segmentsCount = segmentsToDelete.Count;
       if (!cancel && VideoFileOperationDlog.IsHandleCreated && VideoFileOperationDlog.Visible)
       {
-        m_segmentsCount = segmentsToDelete.Count;
         VideoFileOperationDlog.Invoke(new VideoFileOperationDialog.OnProgressMessageEventHandler(VideoFileOperationDlog.OnProgress_Message),
           new Object[] { 3, finishWorkPercent, camera.strAssignedName, Resources.VideoFileManager_Deleting });
       }
@@ -698,7 +700,7 @@ namespace SyriRen.Evrotec.RecordedVideo
           String progressText = String.Format(CultureInfo.CurrentCulture,
             Resources.VideoFileOperationDialog_CameraProgress, camera.strCamNameNotNullOrEmpty,
             camera.strMacAddress_Camera, m_camerasProcessed + 1, m_totalCameraCount);
-          m_percent = 100 * m_segmentsDeleted / m_segmentsCount;
+          m_percent = (m_segmentsCount > 0) ? 100 * m_segmentsDeleted / m_segmentsCount : 100;
           String camIndexText = String.Format(CultureInfo.CurrentCulture,
             Resources.VideoFileOperationDialog_0of1Deleted2PctComplete_Format, m_segmentsDeleted, m_segmentsCount, m_percent);
           if (!VideoFileOperationDlog.CancelWorkerThread && VideoFileOperationDlog.IsHandleCreated && VideoFileOperationDlog.Visible)
@@ -717,7 +719,7 @@ namespace SyriRen.Evrotec.RecordedVideo
     /// <param name="camera">Camera whose segments we deleted.</param>
     public void OnEndCameraDeleteVideoSegments(CCamera camera)
     {
-      m_percent = 100 * m_segmentsDeleted / m_segmentsCount;
+      m_percent = (m_segmentsCount > 0) ? 100 * m_segmentsDeleted / m_segmentsCount : 100;
       if (!VideoFileOperationDlog.CancelWorkerThread && VideoFileOperationDlog.IsHandleCreated && VideoFileOperationDlog.Visible)
       {
         String progressText = String.Format(CultureInfo.CurrentCulture,
