@@ -297,6 +297,7 @@ namespace SyriRen.Evrotec.RecordedVideo
             StartTimeTextBox.Text = string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0:f}", startTime);
             
             // milliseconds left over after the whole seconds, rounded to the nearest millisecond
+            duration = TimeSpan.FromTicks((long)Math.Round((double)duration.Ticks / TimeSpan.TicksPerMillisecond) * TimeSpan.TicksPerMillisecond);
             int hundredsOfThousandthsOfASecondRoundedToNearestThousandth
                             = (int)Math.Round((double)(duration.Ticks - duration.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond)
                                               / TimeSpan.TicksPerMillisecond);
