@@ -807,13 +807,13 @@ namespace SyriRen.Evrotec.RecordedVideo
 											  startTimeMaxInclusive,
 											  ref segmentsRemoved);
 					}
+
+					// send notification
+					//
+					if (segmentsRemoved.Count > 0)
+						OnRemovedSortedRange(segmentsRemoved);
 				}
 			}
-
-			// send notification
-			//
-			if (segmentsRemoved.Count > 0)
-				OnRemovedSortedRange(segmentsRemoved);
 
 			return segmentsRemoved;
 		}
@@ -1650,15 +1650,20 @@ namespace SyriRen.Evrotec.RecordedVideo
 					m_rebuildAction = RebuildAction.Full;
 					Save(false, null);
 
-					segmentsLoaded = m_videoFileManagerCallback.RebuildSegmentsIndexFromFiles(
-						m_camera,
-						startTimeMinInclusive,
-						startTimeMaxInclusive,
-						progressCallback);
-
-					// Mark us as rebuilt
-					//
-					m_rebuildingSegmentsIndex = false;
+					try
+					{
+						segmentsLoaded = m_videoFileManagerCallback.RebuildSegmentsIndexFromFiles(
+							m_camera,
+							startTimeMinInclusive,
+							startTimeMaxInclusive,
+							progressCallback);
+					}
+					finally
+					{
+						// Mark us as rebuilt
+						//
+						m_rebuildingSegmentsIndex = false;
+					}
 
 					// Save the rebuilt index and clear the rebuild marker.
 					//
@@ -2063,6 +2068,9 @@ namespace SyriRen.Evrotec.RecordedVideo
 						// Write an index to the file
 						//
 						totalSegmentsSaved = SaveSegmentsXmlFileCore(saveFileName);
+						bool written = totalSegmentsSaved >= 0;
+						if (!written)
+							totalSegmentsSaved = 0;
 
 						// Log a save event
 						//
@@ -2092,6 +2100,9 @@ namespace SyriRen.Evrotec.RecordedVideo
 
 						try
 						{
+							if (!written)
+								throw new IOException("The temporary segment index file was not written completely.");
+
 							// Use more efficient Replace if we can
 							//
 							if (File.Exists(fileName))
@@ -2173,14 +2184,15 @@ namespace SyriRen.Evrotec.RecordedVideo
 			}
 			catch (Exception ex)
 			{
-				// Write an event.  The method will return the total saved
-				// so far.
+				// Write an event.  The method will return -1 so the
+				// incomplete file is not used.
 				//
 				G.EvrotecEventLog.Write(LogLevel.Error,
 					string.Format(CultureInfo.InvariantCulture,
 								  "Unhandled exception in {0}.  Aborting write. {1}",
 								  MethodBase.GetCurrentMethod()?.Name,
 								  ex));
+				segmentsSaved = -1;
 			}
 
 			return segmentsSaved;
@@ -3310,7 +3322,7 @@ namespace SyriRen.Evrotec.RecordedVideo
 					{
 						VideoSegment last = m_segments[count - 1];
 						DateTime lastStart = last.StartTime;
-						if (segmentStart >= lastStart)
+						if (segmentStart > lastStart)
 						{
 							// Just slap it in there at the end
 							//
