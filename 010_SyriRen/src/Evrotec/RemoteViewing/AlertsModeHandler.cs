@@ -69,6 +69,13 @@ namespace SyriRen.Evrotec.RemoteViewing
                         MethodBase.GetCurrentMethod().Name, NewActiveAlertsMode));
                 return AlertsModeSetResult.InputArgInvalid;
             }
+            if (!Enum.IsDefined(typeof (CMainForm.RemoteAction), newAlertSetting))
+            {
+                G.EvrotecEventLog.Write(Logging.LogLevel.Error,
+                    string.Format(CultureInfo.InvariantCulture, "{0} undefined RemoteAction, argument was {1}",
+                        MethodBase.GetCurrentMethod().Name, NewActiveAlertsMode));
+                return AlertsModeSetResult.InputArgInvalid;
+            }
 
 
             G.MainForm.ClearEventArmingCountdownFlags();                                    // clear out any arming notice that's about to happen
