@@ -251,6 +251,10 @@ namespace SyriRen.Evrotec.RemoteViewing
                 {
                     camControlSetResult = camera.SetCamCtrlStructure(cameraPropertyStructure, false);
                 }
+                if (!camControlSetResult)
+                {
+                    result = CameraSetSettingsResult.CameraUnexpectedError;
+                }
 
                 SetAlerts(camera, cameraProperties, settingsChanged);
 
