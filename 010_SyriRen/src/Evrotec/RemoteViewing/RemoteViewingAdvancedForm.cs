@@ -197,11 +197,7 @@ namespace SyriRen.Evrotec.RemoteViewing
             bool isParamChanged = false;
 
 
-            // backup & set m_CheckBox_EnableUPnPNAT to G.RemoteViewing
-            G.RemoteViewing.EnableUPnPNAT = m_CheckBox_EnableUPnPNAT.Checked;
-
-            
-            if (G.RemoteViewing.EnableUPnPNAT)
+            if (m_CheckBox_EnableUPnPNAT.Checked)
             {
                 // for Automatic mode, check control value and (backup) G.RemoteViewing.Port, write result to G.RemoteViewing.port.
                 Int32 startPort;
@@ -254,6 +250,9 @@ namespace SyriRen.Evrotec.RemoteViewing
 
                 G.RemoteViewing.RemoteViewingVideoPortManual = Port;
             }
+
+            // backup & set m_CheckBox_EnableUPnPNAT to G.RemoteViewing
+            G.RemoteViewing.EnableUPnPNAT = m_CheckBox_EnableUPnPNAT.Checked;
 
             // compare EnableUPnPNAT/PortAuto/PortManaul BEFORE and NOW, if changed, refresh remote viewing.
             isParamChanged = IsUPnPNATParamChanged();
