@@ -168,7 +168,7 @@ namespace SyriRen.Evrotec.RemoteViewing
         {
             lock (m_threadlock)
             {
-                int iSeconds = CDxCam.StopRemoteViewStreaming();
+                int iSeconds = (StreamingStatus != StreamType.None && StreamingFormat == StreamFunctionType.PlaybackMulti) ? CDxCam.StopRemotePlaybackStreaming() : CDxCam.StopRemoteViewStreaming();
                 duration = new TimeSpan(0, 0, iSeconds);
                 durationValid = iSeconds != 0;
                 StreamingStatus = StreamType.None;
@@ -934,10 +934,14 @@ namespace SyriRen.Evrotec.RemoteViewing
         private void HandleDeletedVideosMessage(Collection<VideoFile> videoFiles)
         {
             //Subtract the supplied list of videos
-            var result = new Collection<VideoFile>(StoredVideos);
-            foreach (var video in videoFiles)
+            if (StoredVideos != null)
             {
-                result.Remove(video);
+                var result = new Collection<VideoFile>(new List<VideoFile>(StoredVideos));
+                foreach (var video in videoFiles)
+                {
+                    result.Remove(video);
+                }
+                StoredVideos = result;
             }
 
             //Refresh  the list from onlineservice
@@ -1096,6 +1100,7 @@ namespace SyriRen.Evrotec.RemoteViewing
                 }
 
                 EndRemoteViewing(); // Reset the manager...
+                WiUPnPNATInterface.WiRefreshRemoteView = new RefreshRemoteViewCallback(RefreshRemoteViewing);
                 if (!SyriRen.Evrotec.XMPP.XmppTrace.TraceWindowInitialized)
                 {
                     SyriRen.Evrotec.XMPP.XmppTrace.InitializeTraceWindow(G.MainForm);
