@@ -370,7 +370,7 @@ namespace SyriRen.Evrotec.RemoteViewing
                 Stream input = connectionResponse.GetResponseStream();
 
                 // read reply into reply buffer
-                serverReplyData = new byte[contentLength];
+                serverReplyData = (contentLength >= 0) ? new byte[contentLength] : ReadAllReplyBytes(input);
                 int totalRead = 0;
                 int bytesRead;
                 while (totalRead < contentLength && (bytesRead = input.Read(serverReplyData, totalRead, (int)contentLength - totalRead)) > 0)
@@ -382,6 +382,20 @@ namespace SyriRen.Evrotec.RemoteViewing
             EventHelper.FireEventAsync(UploadProgressChanged, this, new UploadVideoFileProgressChangedArgs(Properties.Resources.UploadVideoFile_ReceivedResponseFromServer, _progressFileDownloadEnd), G.EvrotecEventLog);
 
             return serverReplyData;
+        }
+
+        private static byte[] ReadAllReplyBytes(Stream input)
+        {
+            using (MemoryStream replyStream = new MemoryStream())
+            {
+                byte[] chunk = new byte[FileToUpload._chunkSize];
+                int chunkRead;
+                while ((chunkRead = input.Read(chunk, 0, chunk.Length)) > 0)
+                {
+                    replyStream.Write(chunk, 0, chunkRead);
+                }
+                return replyStream.ToArray();
+            }
         }
 
         protected void WriteUploadFormData(Stream postDataStream, NameValueCollection nameValues, List<FileToUpload> filesToUpload)
