@@ -687,11 +687,15 @@ namespace SyriRen.Evrotec.RemoteViewing {
 			if(resultSetRequest.Index != null) {
 				indexToExtract = resultSetRequest.Index.Value;
 			} else if(!String.IsNullOrEmpty(resultSetRequest.After)) {
-				indexToExtract = FindIndexForVideoId(resultSetRequest.After, sortedVideoSegments);
+				indexToExtract = FindIndexForVideoId(resultSetRequest.After, sortedVideoSegments) + 1;
 			}
 			else if(resultSetRequest.Before != null) {
 				if(resultSetRequest.Before.Length > 0) {
-					indexToExtract = FindIndexForVideoId(resultSetRequest.Before, sortedVideoSegments);
+					int beforeIndex = FindIndexForVideoId(resultSetRequest.Before, sortedVideoSegments);
+					if (beforeIndex >= 0) {
+						if (maxToExtract > beforeIndex) maxToExtract = beforeIndex;
+						indexToExtract = beforeIndex - maxToExtract;
+					}
 				} else {
 					indexToExtract = totalCount - maxToExtract;
 				}
