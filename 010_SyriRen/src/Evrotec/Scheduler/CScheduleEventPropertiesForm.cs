@@ -173,7 +173,10 @@ namespace SyriRen.Evrotec.Scheduler
 
             m_Margin_X = 10;
             m_Margin_Y = 1;
-            m_EditButtonWidth = (int)this.CreateGraphics().MeasureString(EditButtonText, Font).Width + m_Margin_X;
+            using (Graphics gMeasure = this.CreateGraphics())
+            {
+                m_EditButtonWidth = (int)gMeasure.MeasureString(EditButtonText, Font).Width + m_Margin_X;
+            }
 
             m_editButtons = new Button[C.s8MaxSyriRenCams + 1];
             m_CamCheckboxes = new CheckBox[C.s8MaxSyriRenCams + 1];
@@ -268,6 +271,8 @@ namespace SyriRen.Evrotec.Scheduler
 
             Icon iTest = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Normal, 16, 16);
             Icon iTest2 = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Hot, 16, 16);
+            iTest.Dispose();
+            iTest2.Dispose();
 
             m_PlatinumIcon_Normal = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Normal, 32, 32).ToBitmap();
             m_PlatinumIcon_Hot = new Icon(SyriRen.Evrotec.Properties.Resources.PlatinumIcon_Hot, 32, 32).ToBitmap();
@@ -392,6 +397,11 @@ namespace SyriRen.Evrotec.Scheduler
             G.Mail.OnEmailValidationStateChanged -= new EventHandler(Mail_OnEmailValidationStateChanged);
             if (disposing)
             {
+                if (m_Timer != null)
+                {
+                    m_Timer.Elapsed -= m_Timer_Elapsed;
+                    m_Timer.Dispose();
+                }
                 if (components != null)
                 {
                     components.Dispose();
@@ -1885,7 +1895,7 @@ namespace SyriRen.Evrotec.Scheduler
 
         private void m_Button_Cancel_Click(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
+            DialogResult = DialogResult.Cancel;
 
             this.Close();
         }
@@ -1981,6 +1991,7 @@ namespace SyriRen.Evrotec.Scheduler
 				m_Timer = new System.Timers.Timer();
 				m_Timer.Interval = 500;
 				m_Timer.AutoReset = true;
+				m_Timer.SynchronizingObject = this;
 				m_Timer.Elapsed += new System.Timers.ElapsedEventHandler(m_Timer_Elapsed);
 			}
 			m_PictureBox_Warning.Visible = bShow;
@@ -2579,9 +2590,11 @@ namespace SyriRen.Evrotec.Scheduler
             System.Drawing.Graphics g = e.Graphics;
             if (g != null)
             {
-                Region clipRegion = new Region(m_PlatinumRegionPath);
-                g.Clip = clipRegion;
-                g.FillRectangle(m_LinearGradientBrush, g.ClipBounds);
+                using (Region clipRegion = new Region(m_PlatinumRegionPath))
+                {
+                    g.Clip = clipRegion;
+                    g.FillRectangle(m_LinearGradientBrush, g.ClipBounds);
+                }
             }
         }
 
