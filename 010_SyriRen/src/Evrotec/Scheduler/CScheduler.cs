@@ -343,9 +343,14 @@ namespace SyriRen.Evrotec.Scheduler
 			if ((null != m_Calendar.ItemSelection) && (null != m_Calendar.ItemSelection.Items) && (m_Calendar.ItemSelection.Count > 0))
 			{
 				CScheduleEvent EventToRemove;
+				List<CScheduleEvent> SelectedEvents = new List<CScheduleEvent>();
 				foreach (Item Item in m_Calendar.ItemSelection.Items)
 				{
-					EventToRemove = (CScheduleEvent)Item;
+					SelectedEvents.Add((CScheduleEvent)Item);
+				}
+				foreach (CScheduleEvent SelectedEvent in SelectedEvents)
+				{
+					EventToRemove = SelectedEvent;
 					RemoveEvent(EventToRemove);
 				}
 			}
@@ -560,7 +565,7 @@ namespace SyriRen.Evrotec.Scheduler
 			// Re-syncs running blocks with the clock whenever the form closes, including when the
 			// close was just cancelled.
 			ProcessEventsForCurrentTime();
-			if (false == m_bIsActiveSchedule)
+			if ((false == m_bIsActiveSchedule) && !e.Cancel)
 			{
 				G.Password.PasswordAuthorizationExpired -= new System.EventHandler(this.PasswordAuthorizationExpired);
 			}
@@ -707,8 +712,10 @@ namespace SyriRen.Evrotec.Scheduler
 					if (0 < g.ClipBounds.Width)
 					{
 						Rectangle FillRect = new Rectangle((int)g.ClipBounds.X, (int)g.ClipBounds.Y, (int)g.ClipBounds.Width, (int)g.ClipBounds.Height);
-						Brush FillBrush = new System.Drawing.Drawing2D.LinearGradientBrush(FillRect, Color.Orange, Color.Gold, 20);
-						g.FillRectangle(FillBrush, FillRect);
+						using (Brush FillBrush = new System.Drawing.Drawing2D.LinearGradientBrush(FillRect, Color.Orange, Color.Gold, 20))
+						{
+							g.FillRectangle(FillBrush, FillRect);
+						}
 					}
 				}
 			}
@@ -1210,6 +1217,7 @@ namespace SyriRen.Evrotec.Scheduler
 					MethodBase.GetCurrentMethod().Name), true);
 				ScheduleFileName = "";
 			}
+			ScheduleWindow.Dispose();
 			// Fire the event as complete
 			EventHelper.FireEventAsync(OnScheduleEditEnded, this, EventArgs.Empty, G.EvrotecEventLog);
 		}
@@ -1285,7 +1293,7 @@ namespace SyriRen.Evrotec.Scheduler
         {
             // Re-syncs running blocks with the clock in two passes: first it ends blocks that
             // ShouldBeActive reports inactive 20 seconds from now, then it begins blocks active 20
-            // seconds ago or 20 seconds ahead. For example, a block starting at 17:00 is begun at
+            // seconds ahead. For example, a block starting at 17:00 is begun at
             // 16:59:45, because the probe at 17:00:05 falls inside it.
             DateTime dtNow = DateTime.Now;
             DaysOfWeek NowDow = DayOfWeek2MindFusionDaysOfWeek(dtNow.DayOfWeek);
@@ -1303,8 +1311,7 @@ namespace SyriRen.Evrotec.Scheduler
             {
                 if (null != anEvent)
                 {
-                    if (anEvent.ShouldBeActive(dtNow.AddSeconds(-20), NowDow) ||
-                        anEvent.ShouldBeActive(dtNow.AddSeconds(20), NowDow))
+                    if (anEvent.ShouldBeActive(dtNow.AddSeconds(20), NowDow))
                     {
                         FireSchedulerEvent(anEvent);
                     }
@@ -1900,9 +1907,9 @@ namespace SyriRen.Evrotec.Scheduler
 		/// <returns></returns>
 		public DateTime GetDateTimeForDayInDisplayedWeek(DayOfWeek dow)
 		{	// get the same day in the displayed week
-			// Adds the DayOfWeek number to the first displayed date; with a Sunday-first week,
-			// Monday (1) gives the second column's date.
-			return m_Calendar.TimetableSettings.Dates[0].AddDays((int)dow);
+			// Adds the day's offset from the culture's first day of the week to the first
+			// displayed date; with a Sunday-first week, Monday (1) gives the second column's date.
+			return m_Calendar.TimetableSettings.Dates[0].AddDays(((int)dow - (int)SyriRenCultureManager.FormatCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7);
 		}
 
 		/// <summary>
@@ -2051,9 +2058,13 @@ namespace SyriRen.Evrotec.Scheduler
 					// clicked one.
 					if (m_Calendar.ItemSelection.Count > 1)
 					{
+						List<CScheduleEvent> SelectedEvents = new List<CScheduleEvent>();
 						foreach (Item Item in m_Calendar.ItemSelection.Items)
 						{
-							CScheduleEvent EventToRemove = (CScheduleEvent)Item;
+							SelectedEvents.Add((CScheduleEvent)Item);
+						}
+						foreach (CScheduleEvent EventToRemove in SelectedEvents)
+						{
 							RemoveEvent(EventToRemove);
 						}
 					}
