@@ -227,10 +227,13 @@ namespace SyriRen.Evrotec.Scheduler
             {
                 CameraComboBoxData data = (CameraComboBoxData)(m_ComboBox_Camera.SelectedItem);
                 sbyte camNum = data.camera.s8CameraNumber;
-                --camNum;       // Decrement by 1.
-                // Wraps from camera 1 to the highest number: with cameras 1, 2 and 5, left from 1
-                // goes to 5.
-                if (camNum < 1) { camNum = m_s8HighestCamNum; }
+                do
+                {
+                    --camNum;       // Decrement by 1.
+                    // Wraps from camera 1 to the highest number: with cameras 1, 2 and 5, left from 1
+                    // goes to 5.
+                    if (camNum < 1) { camNum = m_s8HighestCamNum; }
+                } while (CamNum2ComboBoxIndex(camNum) < 0);
                 SelectedCamera = G.CameraMgr.CameraNumber2Camera(camNum);
                 m_ComboBox_Camera.SelectedIndex = CamNum2ComboBoxIndex(camNum);
             }
@@ -242,10 +245,13 @@ namespace SyriRen.Evrotec.Scheduler
             {
                 CameraComboBoxData data = (CameraComboBoxData)(m_ComboBox_Camera.SelectedItem);
                 sbyte camNum = data.camera.s8CameraNumber;
-                ++camNum;       // Increment by 1.
-                // Wraps past the highest number back to 1: with cameras 1, 2 and 5, right from 5
-                // goes to 1.
-                if (camNum > m_s8HighestCamNum) { camNum = 1; }
+                do
+                {
+                    ++camNum;       // Increment by 1.
+                    // Wraps past the highest number back to 1: with cameras 1, 2 and 5, right from 5
+                    // goes to 1.
+                    if (camNum > m_s8HighestCamNum) { camNum = 1; }
+                } while (CamNum2ComboBoxIndex(camNum) < 0);
                 // The setter saves the current values and loads the new camera's. The index change
                 // that follows re-enters the setter, which does nothing when handed the camera
                 // just set.
