@@ -166,6 +166,7 @@ namespace SyriRen.Evrotec.Scheduler
                     if (form.DialogResult == System.Windows.Forms.DialogResult.Cancel)
                     {
                         Close();
+                        return;
                     }
                 }
             }
