@@ -158,7 +158,9 @@ namespace SyriRen.Evrotec.Scheduler {
 				- m_ListView.Columns[3].Width - 1;
 
 			// Button width is the caption width plus m_Margin_X.
-			m_EditButtonWidth = (int) CreateGraphics().MeasureString(EditButtonText, Font).Width + m_Margin_X;
+			using (Graphics gMeasure = CreateGraphics()) {
+				m_EditButtonWidth = (int) gMeasure.MeasureString(EditButtonText, Font).Width + m_Margin_X;
+			}
 
 			// Add all the cameras to the list
 			for (sbyte s8CamNum = 1; s8CamNum <= C.s8MaxSyriRenCams; ++s8CamNum) {
@@ -199,6 +201,8 @@ namespace SyriRen.Evrotec.Scheduler {
 
 			// Subscribed before the first check so later validation changes update the warning.
 			G.Mail.OnEmailValidationStateChanged += Mail_OnEmailValidationStateChanged;
+            // Closes the form when authorization expires while setup options are protected.
+            G.Password.PasswordAuthorizationExpired += new EventHandler(PasswordAuthorizationExpired);
 			
 			// If setup is incomplete, the email configuration dialog opens at once, and cancelling
 			// it closes this form.
@@ -226,8 +230,6 @@ namespace SyriRen.Evrotec.Scheduler {
 				}
 			}
 
-            // Closes the form when authorization expires while setup options are protected.
-            G.Password.PasswordAuthorizationExpired += new EventHandler(PasswordAuthorizationExpired);
 			// Sets the list width to the client width minus an equal margin on both sides.
 			CheckListViewWidthAndColumnWidths();
 		}
@@ -715,6 +717,20 @@ namespace SyriRen.Evrotec.Scheduler {
 		protected override void Dispose(bool disposing) {
 			if (disposing && (components != null)) {
 				components.Dispose();
+			}
+			if (disposing) {
+				if (m_Timer_WarningBlinker != null)
+					m_Timer_WarningBlinker.Dispose();
+				if (m_Font != null)
+					m_Font.Dispose();
+				if (m_FontBold != null)
+					m_FontBold.Dispose();
+				if (m_stringFormat != null)
+					m_stringFormat.Dispose();
+				if (m_bmpWarning != null)
+					m_bmpWarning.Dispose();
+				if (m_bmpWarningMono != null)
+					m_bmpWarningMono.Dispose();
 			}
 			base.Dispose(disposing);
 		}
