@@ -292,6 +292,7 @@ namespace SyriRen.Evrotec
 			// 
 			resources.ApplyResources(this.m_TextBox_Domain, "m_TextBox_Domain");
 			this.m_TextBox_Domain.Name = "m_TextBox_Domain";
+			this.m_TextBox_Domain.Enter += new System.EventHandler(this.m_TextBox_Phone_FocusEnter);
 			this.m_TextBox_Domain.TextChanged += new System.EventHandler(this.m_TextBox_Phone_TextChanged);
 			// 
 			// m_Label_PhoneNumber
