@@ -94,6 +94,17 @@ namespace SyriRen.Evrotec.SetupWizard
              */
 
 
+            // 10000 milliseconds is a 10-second fallback in case PasswordChanged never arrives.
+            WaitResetMismatchPasswordTimer = new System.Timers.Timer(10000);
+            // With SynchronizingObject set to the form, Elapsed is raised on the UI thread rather
+            // than on a thread-pool thread.
+            WaitResetMismatchPasswordTimer.SynchronizingObject = this;
+            WaitResetMismatchPasswordTimer.Elapsed += new System.Timers.ElapsedEventHandler(WaitResetMismatchPasswordTimedEvent);
+            // AutoReset false makes the timer fire once only.
+            WaitResetMismatchPasswordTimer.AutoReset = false;
+            WaitResetMismatchPasswordTimer.Enabled = true;
+            WaitResetMismatchPasswordTimer.Start();
+
             G.Password.PasswordChanged += new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
             bool bSendEncryptedUdp = true;
             bool bAssumeRemoteCams = false;
@@ -106,17 +117,6 @@ namespace SyriRen.Evrotec.SetupWizard
             // The wizard stays on this page for now; navigation happens later from
             // WaitResetMismatchPasswordCompleteEvent or WaitResetMismatchPasswordTimedEvent.
             e.Page = m_MyWizard.Page;
-
-            // 10000 milliseconds is a 10-second fallback in case PasswordChanged never arrives.
-            WaitResetMismatchPasswordTimer = new System.Timers.Timer(10000);
-            // With SynchronizingObject set to the form, Elapsed is raised on the UI thread rather
-            // than on a thread-pool thread.
-            WaitResetMismatchPasswordTimer.SynchronizingObject = this;
-            WaitResetMismatchPasswordTimer.Elapsed += new System.Timers.ElapsedEventHandler(WaitResetMismatchPasswordTimedEvent);
-            // AutoReset false makes the timer fire once only.
-            WaitResetMismatchPasswordTimer.AutoReset = false;
-            WaitResetMismatchPasswordTimer.Enabled = true;
-            WaitResetMismatchPasswordTimer.Start();
 
             #endregion
         }
@@ -166,13 +166,17 @@ namespace SyriRen.Evrotec.SetupWizard
         void WaitResetMismatchPasswordTimedEvent(Object source, ElapsedEventArgs e)
         {
             // Both wait handlers do the same teardown; whichever runs second finds the field
-            // already null and skips disposing the timer.
-            if (WaitResetMismatchPasswordTimer != null)
+            // already null and returns without navigating.
+            System.Timers.Timer timer;
+            lock (m_Lock_WaitResetMismatchPassword)
             {
-                WaitResetMismatchPasswordTimer.Stop();
-                WaitResetMismatchPasswordTimer.Dispose();
+                timer = WaitResetMismatchPasswordTimer;
                 WaitResetMismatchPasswordTimer = null;
             }
+            if (timer == null)
+                return;
+            timer.Stop();
+            timer.Dispose();
 
             // Just in case, we cannot unregister in the callback function.
             G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
@@ -195,12 +199,16 @@ namespace SyriRen.Evrotec.SetupWizard
         /// </summary>
         void WaitResetMismatchPasswordCompleteEvent(object sender, SyriRen.Evrotec.CPassword.PasswordChangedEventArgs e)
         {
-            if (WaitResetMismatchPasswordTimer != null)
+            System.Timers.Timer timer;
+            lock (m_Lock_WaitResetMismatchPassword)
             {
-                WaitResetMismatchPasswordTimer.Stop();
-                WaitResetMismatchPasswordTimer.Dispose();
+                timer = WaitResetMismatchPasswordTimer;
                 WaitResetMismatchPasswordTimer = null;
             }
+            if (timer == null)
+                return;
+            timer.Stop();
+            timer.Dispose();
 
             // Just in case, we cannot unregister in the callback function.
             G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
@@ -303,8 +311,8 @@ namespace SyriRen.Evrotec.SetupWizard
 
         
         /// <summary>
-        /// Returns an array with one slot per network interface, filled from the front; slots with
-        /// no match stay null.
+        /// Returns an array with at least one slot per network interface, filled from the front;
+        /// slots with no match stay null.
         /// </summary>
         string[] Get169AdapterNames()
         {
@@ -351,6 +359,8 @@ namespace SyriRen.Evrotec.SetupWizard
                     if ((sIpAddress.StartsWith("169.254", true, CultureInfo.InvariantCulture))
                         && !CCamMaint.IsIntellonUSB(adapter.Id))
                     {
+                        if (iIndex >= list169AdapterNames.Length)
+                            Array.Resize(ref list169AdapterNames, iIndex + 1);
                         // Each entry pairs the shortened adapter name with the address through the
                         // SetIP resource format.
                         list169AdapterNames[iIndex++] =
@@ -419,6 +429,7 @@ namespace SyriRen.Evrotec.SetupWizard
         // Declare a "Lock" object.
         private Object m_Lock_UsbProblemDetected = new Object();
         private Object m_Lock_CheckConflicting169Adapters_NewThread = new Object();
+        private Object m_Lock_WaitResetMismatchPassword = new Object();
 
         private byte m_u8NumDetected_Prev = 255;
         private byte m_u8NumExpected_Prev = 255;
@@ -585,6 +596,16 @@ namespace SyriRen.Evrotec.SetupWizard
 
             // SyriRen: BZ #10734  START
             G.CameraMgr.OnAnyCameraDiscoveryStatusChanged -= new CCameraMgr.AnyCameraDiscoveryStatusChangedEvent(CameraMgr_AnyCameraDiscoveryStatusChanged);
+            G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
+            lock (m_Lock_WaitResetMismatchPassword)
+            {
+                if (WaitResetMismatchPasswordTimer != null)
+                {
+                    WaitResetMismatchPasswordTimer.Stop();
+                    WaitResetMismatchPasswordTimer.Dispose();
+                    WaitResetMismatchPasswordTimer = null;
+                }
+            }
             // SyriRen: BZ #10734  END
 
             if (!m_bKillEvrotecOnExit)
@@ -624,10 +645,17 @@ namespace SyriRen.Evrotec.SetupWizard
     #endregion Find My Cameras variables
 
         /// <summary>
-        /// Releases the designer's components container before the base form releases itself.
+        /// Releases the designer's components container and the glyph fonts before the base form
+        /// releases itself.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                m_Font_GreenCheck.Dispose();
+                m_Font_RedX.Dispose();
+                m_Font_RightArrow.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
