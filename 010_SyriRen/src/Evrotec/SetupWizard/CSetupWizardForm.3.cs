@@ -319,6 +319,10 @@ namespace SyriRen.Evrotec.SetupWizard
                                );
                 return false;
             }
+            finally
+            {
+                ping.Dispose();
+            }
 
             //
             // Return ping success state...
@@ -564,8 +568,13 @@ namespace SyriRen.Evrotec.SetupWizard
                             File.Move (strSettingsFileName_TempSwap, absoluteSettingsFilePath);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception exception)
                     {
+                        G.MsgToEventLog(
+                                            String.Format(CultureInfo.InvariantCulture,
+                                            "FRW.SaveState() error replacing settings file:  {0}", exception),
+                                            true
+                                       );
                     }
                 }
             }
