@@ -152,7 +152,7 @@ namespace SyriRen.Evrotec.SetupWizard
                     }
                 }
 
-            for (SByte s8CamNum = 1; s8CamNum <= C.s8MaxSyriRenCams; s8CamNum++)
+            for (SByte s8CamNum = 1; (G.CameraMgr != null) && (s8CamNum <= C.s8MaxSyriRenCams); s8CamNum++)
                 {
                 CCamera cam = G.CameraMgr.CameraNumber2Camera(s8CamNum);
                 if (cam != null)
