@@ -131,6 +131,10 @@ namespace SyriRen.Evrotec.SetupWizard
         }
 
 
+		// Made once: the finish page's box keeps drawing with the fonts it was given.
+		private Font m_Font_FinishNormal = new Font("Tahoma", 11, FontStyle.Regular, GraphicsUnit.Pixel);
+		private Font m_Font_FinishBold = new Font("Tahoma", 11, FontStyle.Bold, GraphicsUnit.Pixel);
+
 		private void m_wpComplete_ShowFromNext(object sender, System.EventArgs e)
 		{
 			G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture,
@@ -143,8 +147,8 @@ namespace SyriRen.Evrotec.SetupWizard
 
 			bool bSomethingNeedsToBeFixed = false;
 
-			Font FontNormal = new Font("Tahoma", 11, FontStyle.Regular, GraphicsUnit.Pixel);
-			Font FontBold = new Font("Tahoma", 11, FontStyle.Bold, GraphicsUnit.Pixel);
+			Font FontNormal = m_Font_FinishNormal;
+			Font FontBold = m_Font_FinishBold;
 
 			RichTextBox rtbTmp = m_RichTextBox_FinishPageInfo;
 
