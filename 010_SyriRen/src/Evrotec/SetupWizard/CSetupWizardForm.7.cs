@@ -869,7 +869,7 @@ namespace SyriRen.Evrotec.SetupWizard
 
 		private void RV_UseExistingAccount_AccountValidityResult(bool bValid)
 		{
-			CreateAccountEventCallback_AcctAvailability = null;
+			CreateAccountEventCallback_AcctValidity = null;
 
 			if (m_Timer_WaitingForRvServicesResult != null)
 			{
