@@ -177,6 +177,7 @@ namespace SyriRen.Evrotec.SetupWizard
             else
             {
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "FRW, InstantiateRemoteAdapterWebService failed in SetupRemoteViewing_CheckRVServerConnectionBeforeAdvancingToNewAccountPage"), true);
+                InitialPage_GetAuthTicketResult(false);
             }
         }
 
