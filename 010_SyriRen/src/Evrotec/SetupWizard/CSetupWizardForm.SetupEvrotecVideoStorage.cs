@@ -199,10 +199,17 @@ namespace SyriRen.Evrotec.SetupWizard
         {
             //Update the textbox.
             m_TextBox_VideoPath.Text        = m_strChosenPath;
+            string strPathBeingValidated    = m_strChosenPath;
             
             //Make sure the path is valid
             if (!ValidatePath())
             {
+                //The path was replaced (and handled) while validating; nothing more to do here.
+                if (string.Compare(strPathBeingValidated, m_strChosenPath, true, CultureInfo.InvariantCulture) != 0)
+                {
+                    return;
+                }
+
                 m_Panel_Pie.Hide();
                 m_TextBox_DriveSize.Text            = string.Empty;
                 m_TextBox_FreeSpace.Text            = string.Empty;
@@ -411,7 +418,12 @@ namespace SyriRen.Evrotec.SetupWizard
                 string strWarnning  = string.Format(CultureInfo.CurrentCulture, FirstRunWizardResources.FRW_NoSpaceAndSelectDifferentDrive, strFormattedGBytes(m_s64FreeSpace_Bytes));
                 DisplayWarningMessage(strWarnning);
 
-                m_Button_RestoreRecommendedSettings_Click(null, null);     //Force to Video directory.
+                string strRecommended = string.IsNullOrEmpty(m_RecommendedVideoDirectory) ? G.VideoFileManager.RecommendedVideoDirectory : m_RecommendedVideoDirectory;
+
+                if (string.Compare(m_strChosenPath, strRecommended, true, CultureInfo.InvariantCulture) != 0)
+                {
+                    m_Button_RestoreRecommendedSettings_Click(null, null);     //Force to Video directory.
+                }
                 return false;
             }
 
