@@ -175,6 +175,8 @@ namespace SyriRen.Evrotec.SetupWizard
                                     //Also note a device may have changed its state and command from this application while
                                     //various label texts were being modified in this state machine - such as after the CleanUpForPageExit()
                                     //function is called.
+                                    this.Invoke(new MethodInvoker(delegate
+                                    {
                                     if ((CIntellonUtils.UsbIntellonDeviceNum > 0) && (CIntellonUtils.EthIntellonDeviceNum > 0))
                                     {
                                         m_Label_MultipleHomePlugDevices_Instructions_Top_2.Text = string.Format(CultureInfo.CurrentCulture,
@@ -192,6 +194,7 @@ namespace SyriRen.Evrotec.SetupWizard
                                     {
                                         //or some more wacky condition which really shouldn't be possible
                                     }
+                                    }));
 
                                     m_UsbFailureReason = UsbFailureReasons.MultipleHomePlugDevices;
 
@@ -223,6 +226,10 @@ namespace SyriRen.Evrotec.SetupWizard
                 {
                     Monitor.Exit(m_Lock_UsbProblemDetected);
                 }
+            }
+            else
+            {
+                return;
             }
 
             FindCameras_ComputerSetup_CleanUpForPageExit();
