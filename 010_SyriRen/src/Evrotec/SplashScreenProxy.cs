@@ -96,7 +96,6 @@ namespace SyriRen.Evrotec
             if (m_splashScreen != null)
             {
                 m_splashScreen.Activate_ThreadSafe_Async();
-                m_splashScreen = null;
             }
         }
 
