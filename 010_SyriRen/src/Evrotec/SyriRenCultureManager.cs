@@ -136,9 +136,9 @@ namespace SyriRen.Evrotec
             {
                 s_pendingUICulture.ClearCachedData();
             }
-            if (s_pendingUICulture != null)
+            if (s_activeFormatCulture != null)
             {
-                s_pendingUICulture.ClearCachedData();
+                s_activeFormatCulture.ClearCachedData();
             }
             if (s_availableUICultures != null)
             {
@@ -189,9 +189,9 @@ namespace SyriRen.Evrotec
                                                    G.GetEvrotecVersion().ToString(3));
                     ExitCodes exitCode = G.PerformAdminAction(pamArgs, pamTimeoutMS);
                     LogLevel level = LogLevel.Error;
-                    if (exitCode == ExitCodes.Ok)
+                    if ((exitCode == ExitCodes.Ok) || (exitCode == ExitCodes.LanguageChanged))
                     {
-                        // this happens when we try to set it to what it currently is so it is not an error
+                        // Ok happens when we try to set it to what it currently is; neither result is an error
                         level = LogLevel.Info;
                     }
 
