@@ -132,6 +132,8 @@ namespace SyriRen.Evrotec
 
         protected uint m_lastEventSessionId; // use this to pass the sessionId from an event happening, to a timer event handler
 
+        private readonly object m_unlockSyncLock = new object(); // guards the unlock hold-off timer and the locked state
+
         protected bool m_logActiveSessionMessage = true; // set this to true in responding to some changes to get a fresh logging of session changes
 
         protected DateTime m_lastDisplayResolutionChangeTime = DateTime.MinValue; // date of last display resolution changed event; use this to decide whether to alert a user about resolutions below requirements
@@ -526,7 +528,7 @@ namespace SyriRen.Evrotec
             // the OS asks if the session can end; we log and/or prompt the user and decide to allow the shutdown or not
             G.MsgToEventLog(message, false);
 
-            if (G.MainForm.bShowSystemShutdownWarning == true)
+            if ((G.MainForm != null) && (G.MainForm.bShowSystemShutdownWarning == true))
             {
                 bool bRememberDecision = false;
                 DialogResult dr = CDoNotShowAgainDialog.CreateAndShowDialog(G.MainForm, SystemIcons.Warning, caption, warning, true, ref bRememberDecision, true, 60, true, true);
@@ -748,7 +750,7 @@ namespace SyriRen.Evrotec
                         // show the standby warning if the flag bit is set and the user hasn't turned the warning off
                         if ((((int)message.LParam) & PBTF_APMRESUMEFROMFAILURE) == PBTF_APMRESUMEFROMFAILURE)
                         {
-                            if (G.MainForm.bShowStandbyPowerWarning == true)
+                            if ((G.MainForm != null) && (G.MainForm.bShowStandbyPowerWarning == true))
                             {
                                 bool bRememberDecision = false;
                                 CDoNotShowAgainDialog.CreateAndShowDialog(G.MainForm, SystemIcons.Information, Resources.CommandCenterCaption, Resources.SystemEventsHandler_StandbyModeWarning_Message, true, ref bRememberDecision, true, 20, true, null);
@@ -1232,15 +1234,18 @@ namespace SyriRen.Evrotec
 
         private void HandleSessionLock(uint sessionId)
         {
-            // drop any pending unlock notification
-            if (m_timerHoldOffUnlock != null)
+            lock (m_unlockSyncLock)
             {
-                m_timerHoldOffUnlock.Stop();
-                m_timerHoldOffUnlock = null;
-            }
+                // drop any pending unlock notification
+                if (m_timerHoldOffUnlock != null)
+                {
+                    m_timerHoldOffUnlock.Stop();
+                    m_timerHoldOffUnlock = null;
+                }
 
-            // change our current locked state
-            this.m_isLocked = true;
+                // change our current locked state
+                this.m_isLocked = true;
+            }
 
             // invoke event delegates asynchronously
             EventHelper.FireEventAsync(SessionLock, this, new CSystemEventsHandler.SessionEventArgs(sessionId), G.EvrotecEventLog);
@@ -1251,20 +1256,23 @@ namespace SyriRen.Evrotec
             // record the event session ID for use in the timer handler
             m_lastEventSessionId = sessionId;
 
-            // delay notifications after an unlock by the hold-off time
-            if (m_timerHoldOffUnlock != null)
+            lock (m_unlockSyncLock)
             {
-                // stop and restart the current timer
-                m_timerHoldOffUnlock.Stop();
-                m_timerHoldOffUnlock.Start();
-            }
-            else
-            {
-                // create a new timer
-                m_timerHoldOffUnlock = new Timer(m_eventHoldOffTimerWaitMilliseconds);
-                m_timerHoldOffUnlock.Elapsed += new ElapsedEventHandler(HandleSessionUnlock_TimerElapsed);
-                m_timerHoldOffUnlock.AutoReset = false;
-                m_timerHoldOffUnlock.Start();
+                // delay notifications after an unlock by the hold-off time
+                if (m_timerHoldOffUnlock != null)
+                {
+                    // stop and restart the current timer
+                    m_timerHoldOffUnlock.Stop();
+                    m_timerHoldOffUnlock.Start();
+                }
+                else
+                {
+                    // create a new timer
+                    m_timerHoldOffUnlock = new Timer(m_eventHoldOffTimerWaitMilliseconds);
+                    m_timerHoldOffUnlock.Elapsed += new ElapsedEventHandler(HandleSessionUnlock_TimerElapsed);
+                    m_timerHoldOffUnlock.AutoReset = false;
+                    m_timerHoldOffUnlock.Start();
+                }
             }
         }
 
@@ -1273,17 +1281,20 @@ namespace SyriRen.Evrotec
             // define the local thread's culture info once
             SyriRenCultureManager.SetThreadCulture();
 
-            // process the event carefully
-            if (m_timerHoldOffUnlock != null)
+            lock (m_unlockSyncLock)
             {
-                m_timerHoldOffUnlock.Stop();
-                m_timerHoldOffUnlock = null;
+                // process the event carefully
+                if (m_timerHoldOffUnlock != null)
+                {
+                    m_timerHoldOffUnlock.Stop();
+                    m_timerHoldOffUnlock = null;
 
-                // change our current locked state
-                m_isLocked = false;
+                    // change our current locked state
+                    m_isLocked = false;
 
-                // invoke event delegates
-                EventHelper.FireEventAsync(SessionUnlock, this, new CSystemEventsHandler.SessionEventArgs(m_lastEventSessionId), G.EvrotecEventLog);
+                    // invoke event delegates
+                    EventHelper.FireEventAsync(SessionUnlock, this, new CSystemEventsHandler.SessionEventArgs(m_lastEventSessionId), G.EvrotecEventLog);
+                }
             }
         }
 
