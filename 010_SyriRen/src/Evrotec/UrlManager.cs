@@ -113,7 +113,9 @@ namespace SyriRen.Evrotec
                     using (WaitCursor wc = new WaitCursor())
                     {
                         // This is working fine on Windows XP, but I don't know about Vista.
-                        Process.Start(url);
+                        using (Process.Start(url))
+                        {
+                        }
                     }
                 }
                 catch (Exception)
@@ -122,13 +124,15 @@ namespace SyriRen.Evrotec
                     {
                         using (WaitCursor wc = new WaitCursor())
                         {
-                            url_process = new Process();
-                            url_process.StartInfo.UseShellExecute = true;
-                            url_process.StartInfo.Verb = "open";
-                            url_process.StartInfo.FileName = "iexplore.exe";
-                            url_process.StartInfo.Arguments = url;
+                            using (url_process = new Process())
+                            {
+                                url_process.StartInfo.UseShellExecute = true;
+                                url_process.StartInfo.Verb = "open";
+                                url_process.StartInfo.FileName = "iexplore.exe";
+                                url_process.StartInfo.Arguments = url;
 
-                            url_process.Start();
+                                url_process.Start();
+                            }
                         }
                     }
                     catch (Exception)
