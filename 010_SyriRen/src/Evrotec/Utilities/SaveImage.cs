@@ -182,6 +182,9 @@ namespace SyriRen.Evrotec.Utilities {
 			}
 
 			bitmapCopy.Save(fileName, Imaging.ImageFormat.Bmp);
+			if (bitmapCopy != bitmap) {
+				bitmapCopy.Dispose();
+			}
 		}
 
 		public static void SaveImageAsPng(string fileName, Bitmap bitmap, Imaging.PixelFormat pixelFormat) {
@@ -194,6 +197,9 @@ namespace SyriRen.Evrotec.Utilities {
 			}
 
 			bitmapCopy.Save(fileName, Imaging.ImageFormat.Png);
+			if (bitmapCopy != bitmap) {
+				bitmapCopy.Dispose();
+			}
 		}
 
 		public static void SaveImageAsTiff(string fileName, Bitmap bitmap, Imaging.PixelFormat pixelFormat, Imaging.EncoderValue compression, int colorDepth) {
@@ -212,6 +218,9 @@ namespace SyriRen.Evrotec.Utilities {
 			}
 
 			bitmapCopy.Save(fileName, encoder, parms);
+			if (bitmapCopy != bitmap) {
+				bitmapCopy.Dispose();
+			}
 		}
 
 		#endregion
@@ -806,7 +815,7 @@ namespace SyriRen.Evrotec.Utilities {
 					break;
 				case WM_NOTIFY:
 					NMHDR nmhdr = (NMHDR)Marshal.PtrToStructure(lParam, typeof(NMHDR));
-					if ((nmhdr.code <= CDN_FIRST) || (nmhdr.code >= CDN_LAST)) {
+					if ((nmhdr.code <= CDN_FIRST) && (nmhdr.code >= CDN_LAST)) {
 						OFNOTIFY ofNotify = (OFNOTIFY)Marshal.PtrToStructure(lParam, typeof(OFNOTIFY));
 						OPENFILENAME ofn = (OPENFILENAME)Marshal.PtrToStructure(ofNotify.lpOFN, typeof(OPENFILENAME));
 						switch(nmhdr.code) {
