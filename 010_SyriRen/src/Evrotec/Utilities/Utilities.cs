@@ -766,14 +766,16 @@ namespace SyriRen.Evrotec.Utilities
 							new System.Drawing.Printing.PrintEventHandler(this.OnEndPrint);
 					}//END using system drawing
 
-					// There may be other places to put this, but this should suffice now
-					m_bitmapToPrint.Dispose();
-					
 				}
 				catch (System.Exception exc)
 				{
 					G.MsgToEventLog(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Exception in PromptToPrintImage_NewThread, {0}", exc), false);
 					G.MainForm.ShowModalMessageBox(string.Format(System.Globalization.CultureInfo.CurrentCulture, "Print Current Frame operation failed: {0}", exc.Message));
+				}
+				finally
+				{
+					// There may be other places to put this, but this should suffice now
+					m_bitmapToPrint.Dispose();
 				}
 			}
 			#endregion
@@ -867,6 +869,8 @@ namespace SyriRen.Evrotec.Utilities
 				Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree,
 				System.Security.AccessControl.RegistryRights.ExecuteKey))
 			{
+				if (registryKey == null)
+					return null;
 				return (SaveRegistryBranchAsXml(registryKey));
 			}
 		}
