@@ -76,9 +76,6 @@ namespace SyriRen.Evrotec
                             return;
                         }
 
-                        // Do this for all states we need to change to DetectedAndReady from
-                        cam.UPnPState = CCamera._UPnPState.AddSinkReceived;
-
                         // If RemoveAndAddSink got called within a couple of seconds of this call and still hasn't finished,
                         // it is possible that UDN-based events are not properly routed. We have to wait. An event will eventually
                         // be triggered on by the thread that is currently handling the RemoveAndAddSink call and will reset the state
@@ -98,6 +95,9 @@ namespace SyriRen.Evrotec
                             G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture,
                                 "Timeout waiting for UPnP to reach NotDetected state (in state {0}), /H{1}", cam.UPnPState, cam.s8Index), true);
                         }
+
+                        // Do this for all states we need to change to DetectedAndReady from
+                        cam.UPnPState = CCamera._UPnPState.AddSinkReceived;
 
                         cam.UPnPDetected_Set();
                     }
@@ -136,13 +136,13 @@ namespace SyriRen.Evrotec
                 }
 
             }
-            else if (string.Compare(DeviceUDN, "urn:schemas-upnp-org:device:WANConnectionDevice:", true, CultureInfo.InvariantCulture) == 0 ||
-                string.Compare(DeviceUDN, "urn:schemas-upnp-org:device:InternetGatewayDevice:", true, CultureInfo.InvariantCulture) == 0)
+            else if (string.Compare(DeviceType, 0, "urn:schemas-upnp-org:device:WANConnectionDevice:", 0, "urn:schemas-upnp-org:device:WANConnectionDevice:".Length, true, CultureInfo.InvariantCulture) == 0 ||
+                string.Compare(DeviceType, 0, "urn:schemas-upnp-org:device:InternetGatewayDevice:", 0, "urn:schemas-upnp-org:device:InternetGatewayDevice:".Length, true, CultureInfo.InvariantCulture) == 0)
             {
                 // Indentified return message for some other device.  Some device returns this message we have no idea what it is
                 // Need to include it to prevent it from showing up as a scanning error later
             }
-            else if (string.Compare(DeviceUDN, "urn:schemas-upnp-org:device:WANDevice:", true, CultureInfo.InvariantCulture) == 0)
+            else if (string.Compare(DeviceType, 0, "urn:schemas-upnp-org:device:WANDevice:", 0, "urn:schemas-upnp-org:device:WANDevice:".Length, true, CultureInfo.InvariantCulture) == 0)
             {
                 // Results in addSinkReceived message where none of the parameters are filled (device is an empty-string).
                 // We don't want to record this. Don't need it to resume WiUPnP.
@@ -669,7 +669,7 @@ namespace SyriRen.Evrotec
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture,
                     "ConfigureDeviceWithNewSoftwarePassword failed to set the new password for device with MAC address {0}, status: 0x{1:x8}", 
                     macAddress, clientStatus), true);
-                return ConfigureNewSoftwarePasswordResult.NotADefaultSoftwarePasswordDevice;
+                return ConfigureNewSoftwarePasswordResult.IsDefaultPasswordDeviceButFailedToChangePassword;
             }
 
             return ConfigureNewSoftwarePasswordResult.Success;
