@@ -337,7 +337,14 @@ namespace SyriRen.Evrotec
                             m_document = new System.Xml.XmlDocument();
                             m_document.PreserveWhitespace = true;
 
-                            m_document.Load(resourceStream);
+                            try
+                            {
+                                m_document.Load(resourceStream);
+                            }
+                            finally
+                            {
+                                resourceStream.Dispose();
+                            }
 
                             if (m_document != null)
                             {
