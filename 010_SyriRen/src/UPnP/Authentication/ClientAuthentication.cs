@@ -55,7 +55,7 @@ namespace SyriRen.UPnP.Authentication
         {
             byte[] calculatedPasswordHash = null;
 
-            if (password != null)
+            if (password != null && password.Length > 0)
             {
                 calculatedPasswordHash = AuthenticationMD5.GenerateMD5Hash(Encoding.UTF8.GetBytes(password));
             }
