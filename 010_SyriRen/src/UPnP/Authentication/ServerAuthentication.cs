@@ -10,6 +10,7 @@ namespace SyriRen.UPnP.Authentication
         private byte[] m_passwordHash;
         private OutstandingChallenges m_outstandingChallenges = new OutstandingChallenges();
         private RandomNumberGenerator m_random = RandomNumberGenerator.Create();
+        private readonly object m_challengeLock = new object();
 
         public ServerAuthentication()
 		{
@@ -57,7 +58,7 @@ namespace SyriRen.UPnP.Authentication
         {
             byte[] calculatedPasswordHash = null;
 
-            if (password != null)
+            if (password != null && password.Length > 0)
             {
                 calculatedPasswordHash = AuthenticationMD5.GenerateMD5Hash(Encoding.UTF8.GetBytes(password));
             }
@@ -106,6 +107,8 @@ namespace SyriRen.UPnP.Authentication
             byte[] incomingAuthCode = AuthenticationAlgorithms.ParseAuthenticationCode(authenticationCode);
             byte[] challenge = AuthenticationAlgorithms.ExtractChallengeFromAuthenticationCode(incomingAuthCode);
 
+            lock (m_challengeLock)
+            {
             m_outstandingChallenges.ValidateChallenge(challenge);
 
             byte[] calculatedAuthenticationCode =
@@ -121,6 +124,7 @@ namespace SyriRen.UPnP.Authentication
             }
 
             m_outstandingChallenges.RevokeChallenge(challenge);
+            }
         }
 
         // Method to set an already encrypted new password. authenticationCode must be valid.
