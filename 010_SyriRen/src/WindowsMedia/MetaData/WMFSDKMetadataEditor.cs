@@ -160,8 +160,14 @@ namespace SyriRen.WindowsMedia.MetaData
                 {
                     try
                     {
-                        MetadataEditor.Flush();
-                        MetadataEditor.Close();
+                        try
+                        {
+                            MetadataEditor.Flush();
+                        }
+                        finally
+                        {
+                            MetadataEditor.Close();
+                        }
                     }
                     catch (System.Runtime.InteropServices.COMException comException)
                     {
@@ -320,7 +326,7 @@ namespace SyriRen.WindowsMedia.MetaData
                     }
                     else
                     {
-                        ModifyAttribute(Attribute);
+                        return ModifyAttribute(Attribute);
                     } // if-else
                 } 
                 catch (System.Runtime.InteropServices.COMException comException)
