@@ -34,7 +34,7 @@ namespace Syriren.Core.Tools
 
 			if (dFrac >= 1)
 			{
-				iSecs = (int)Math.Floor(fraction);
+				iSecs += (int)Math.Floor(fraction);
 				dFrac = (fraction - (Math.Floor(fraction)));
 			}
 
