@@ -43,7 +43,7 @@ namespace Syriren.Core.Types
             {
                 string theEmailPattern = @"^([0-9a-zA-Z]+[-._+&])*[0-9a-zA-Z]+@([-0-9a-zA-Z]+[.])+[a-zA-Z]{2,6}$";
                 Regex theEmailPatternRE = new Regex(theEmailPattern);
-                return theEmailPatternRE.IsMatch(this.input);
+                return theEmailPatternRE.IsMatch(this.ToString());
             }
         }
 
