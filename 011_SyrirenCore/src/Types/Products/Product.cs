@@ -279,6 +279,8 @@ namespace Syriren.Core.Types.Products
 					return this.Name.CompareTo(other.Name);
 				case ProductComparer.ComparisonType.Sku:
 					return this.Sku.CompareTo(other.Sku);
+				case ProductComparer.ComparisonType.Description:
+					return string.Compare(this.Description, other.Description);
 				case ProductComparer.ComparisonType.AssignedSite:
 					if (CurrentlyActiveSiteGuid != null && other.CurrentlyActiveSiteGuid != null)
 						return CurrentlyActiveSiteGuid.Value.CompareTo(other.CurrentlyActiveSiteGuid.Value);
