@@ -40,7 +40,7 @@ namespace Syriren.Core.Types.VideoSearch
         [TypeConverter(typeof(SingleConverter))]
         [XmlTypeForFieldType("float")]
         FloatType = 8,
-        [VideoSearchFieldClass(typeof(VideoSearchDataRangeField<float?>))]
+        [VideoSearchFieldClass(typeof(VideoSearchDataRangeField<double?>))]
         [TypeConverter(typeof(DoubleConverter))]
         [XmlTypeForFieldType("double")]
         DoubleType = 9,
