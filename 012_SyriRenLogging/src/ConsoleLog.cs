@@ -1,7 +1,7 @@
 /*
  * Implements ILog for the console-log configuration element; Logs.InitializeApplicationLogs
- * constructs it with the item's name, settings and category dictionary, which the constructor does
- * not keep, and Name returns the fixed text "Name" rather than the configured log name.
+ * constructs it with the item's name, settings and category dictionary; the constructor keeps only
+ * the name, and Name returns the configured log name.
  */
 using System;
 using System.Collections.Generic;
@@ -13,13 +13,16 @@ namespace SyriRen.Logging
     /// </summary>
 	public class ConsoleLog : ILog
 	{
+        private readonly string name;
+
         public ConsoleLog(string name, ConsoleLogSettingsItem settings, Dictionary<string, bool> categories)
         {
+            this.name = name;
         }
 
         public string Name
         {
-            get { return "Name"; }
+            get { return name; }
         }
 
         public void Open()
