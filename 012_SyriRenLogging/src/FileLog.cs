@@ -57,7 +57,7 @@ namespace SyriRen.Logging
 
 		~FileLog()
 		{
-			Dispose();
+			// The stream is released by its own finalizer; nothing managed is touched here.
 		}
 		
 		/// <summary>
@@ -204,6 +204,7 @@ namespace SyriRen.Logging
                         m_fileStream.Name.ToString();
                         m_fileStream.Close();
                         m_fileStream = null;
+                        bool keepPrimary = false;
 
                         try
                         {
@@ -227,6 +228,7 @@ namespace SyriRen.Logging
                             }
                             catch (Exception)
                             { // Well... can't so ignore
+                                keepPrimary = true;
                             }
                         }
 
@@ -234,12 +236,14 @@ namespace SyriRen.Logging
                         try
                         {
                             // CreateF, Need to open in shared mode to allow for greather tail` like real time watching
-                            m_fileStream = new FileStream(m_fileNamePrimary, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                            // The new primary was created with FileMode.Create, truncating any
-                            // content left behind by the fallback copy, and starts with the 3-byte
-                            // UTF-8 byte-order mark.
+                            m_fileStream = new FileStream(m_fileNamePrimary, keepPrimary ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+                            // After a rotation the new primary is created with FileMode.Create,
+                            // truncating any content left behind by the fallback copy; when both
+                            // the move and the copy failed, the primary is kept and appended to.
+                            // An empty file starts with the 3-byte UTF-8 byte-order mark.
                             byte[] preamble = new UTF8Encoding(true).GetPreamble();
-                            m_fileStream.Write(preamble, 0, preamble.Length);
+                            if (m_fileStream.Length == 0)
+                                m_fileStream.Write(preamble, 0, preamble.Length);
                         }
                         catch (Exception)
                         {
@@ -320,8 +324,11 @@ namespace SyriRen.Logging
                     // The closing line goes through the normal Write path, so level filtering and
                     // rotation apply to it as well.
                     Write("Log File Closed");
-                    m_fileStream.Flush();
-                    m_fileStream.Close();
+                    if (m_fileStream != null)
+                    {
+                        m_fileStream.Flush();
+                        m_fileStream.Close();
+                    }
                     m_fileStream = null;
                 }
             }
