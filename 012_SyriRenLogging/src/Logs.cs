@@ -197,14 +197,14 @@ namespace SyriRen.Logging
                                 {
                                     try
                                     {
-                                        // Only the part before the first comma is used, so
-                                        // "My.Ns.Sink, MyAssembly" becomes "My.Ns.Sink", and
-                                        // Type.GetType then searches only the executing assembly
-                                        // and mscorlib for it.
+                                        // The whole name is passed to Type.GetType, so
+                                        // "My.Ns.Sink, MyAssembly" is loaded from MyAssembly; a
+                                        // name without an assembly part is searched for only in
+                                        // the executing assembly and mscorlib.
                                         string[] typeParts = customLogger.Type.Split(',');
                                         if (typeParts.Length >= 1)
                                         {
-                                            Type logType = Type.GetType(typeParts[0].Trim());
+                                            Type logType = Type.GetType(customLogger.Type.Trim());
                                             // The type needs a public constructor taking one
                                             // InitializeData argument; an unknown type, a failing
                                             // constructor or any other exception is logged to the
