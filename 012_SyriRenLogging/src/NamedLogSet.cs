@@ -29,7 +29,7 @@ namespace SyriRen.Logging
 
         ~NamedLogSet()
         {
-            Dispose();
+            // Child logs are managed objects with their own finalizers, so they are not touched here.
         }
 
 
@@ -71,7 +71,7 @@ namespace SyriRen.Logging
         public ILog RemoveLogAt(int index)
         {
             ILog l = m_logs[index];
-            m_logs.Remove(l);
+            m_logs.RemoveAt(index);
             return l;
         }
 
@@ -90,7 +90,7 @@ namespace SyriRen.Logging
             foreach (ILog log in m_logs)
                 log.Close();
             m_logs.Clear();
-            // Keeps the finalizer from calling Dispose again after an explicit dispose.
+            // Removes the set from the finalization queue after an explicit dispose.
             GC.SuppressFinalize(this);
         }
 
@@ -116,7 +116,7 @@ namespace SyriRen.Logging
                 bool isOpen = false;
                 foreach (ILog log in m_logs)
                 {
-                    isOpen = log.IsOpen; 
+                    isOpen |= log.IsOpen; 
                 }
                 return isOpen;
             }
