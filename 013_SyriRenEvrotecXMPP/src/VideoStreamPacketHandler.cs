@@ -241,7 +241,8 @@ namespace SyriRen.Evrotec.XMPP
 		{
 			ClientSessionManager.SetThreadCulture();
 
-			if ((m_session != null) && (m_endVideoStreamHandler != null))
+			ClientSessionManager session = m_session;
+			if ((session != null) && (m_endVideoStreamHandler != null))
 			{
 				EndVideoStreamGetPacket request = state as EndVideoStreamGetPacket;
 
@@ -264,7 +265,7 @@ namespace SyriRen.Evrotec.XMPP
 								break;
 
 							default:
-								ErrorPacketHelper.SendAndForgetErrorPacket(m_session, request,
+								ErrorPacketHelper.SendAndForgetErrorPacket(session, request,
 									new InternalServerErrorPacketException(
 										Resources.InternalServerErrorPacketException_UnexpectedError_Message,
 										request,
@@ -334,6 +335,7 @@ namespace SyriRen.Evrotec.XMPP
 							);
 
 						stopwatch.Stop();
+						if (m_evrotecLog != null)
 						m_evrotecLog.Write(
 							LogLevel.Verbose, "XMPP", string.Format(
 							CultureInfo.InvariantCulture
@@ -426,9 +428,10 @@ namespace SyriRen.Evrotec.XMPP
 		private void SendAndForget(Packet p)
 		{
 			// This relies on short circuiting.
-			if ((m_session != null) && (m_session.IsConnected))
+			ClientSessionManager session = m_session;
+			if ((session != null) && (session.IsConnected))
 			{
-				m_session.SendAndForget(p);
+				session.SendAndForget(p);
 			}
 		}
 
