@@ -653,17 +653,14 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 
                 if (criteriaField.Sort.Allowed)
                 {
+                    XmlElement sortNode = XMLNodeUtilities.GetCreateElement(fieldNode, "sort", VideoSearchConstants.VideoSearchNamespaceUri, true);
                     if (criteriaField.Sort.Order.HasValue)
                     {
-                        XmlElement sortNode = XMLNodeUtilities.GetCreateElement(fieldNode, "sort", VideoSearchConstants.VideoSearchNamespaceUri, true);
-                        if (criteriaField.Sort.Order.HasValue)
-                        {
-                            sortNode.SetAttribute("order", criteriaField.Sort.Order.ToString());
-                        }
-                        if (criteriaField.Sort.Direction.HasValue)
-                        {
-                            sortNode.SetAttribute("direction", criteriaField.Sort.Direction.ToString());
-                        }
+                        sortNode.SetAttribute("order", criteriaField.Sort.Order.ToString());
+                    }
+                    if (criteriaField.Sort.Direction.HasValue)
+                    {
+                        sortNode.SetAttribute("direction", criteriaField.Sort.Direction.ToString());
                     }
                 }
 
