@@ -41,7 +41,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
             if (item.StartTime != null)
             {
                 string startTime =
-                    XmlConvert.ToString(item.StartTime.Value, XmlDateTimeSerializationMode.Unspecified);
+                    XmlConvert.ToString(item.StartTime.Value, XmlDateTimeSerializationMode.RoundtripKind);
 
                 itemElement.SetAttribute(
                     FieldName.StartTime.ToString(),
@@ -72,7 +72,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
             {
                 itemElement.SetAttribute(
                     FieldName.AmountOfMotionRatio.ToString(),
-                    item.AmountOfMotionRatio.ToString());
+                    XmlConvert.ToString(item.AmountOfMotionRatio.Value));
             }
 
             if (item.FileSize != null)
@@ -86,7 +86,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
             {
                 itemElement.SetAttribute(
                     FieldName.BytesPerSecond.ToString(),
-                    item.BytesPerSecond.ToString());
+                    XmlConvert.ToString(item.BytesPerSecond.Value));
             }
 
             if (item.Protected != null)
@@ -186,7 +186,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 
             if (!string.IsNullOrEmpty(amountOfMotionRatioAttribValue))
             {
-                item.AmountOfMotionRatio = float.Parse(amountOfMotionRatioAttribValue);
+                item.AmountOfMotionRatio = XmlConvert.ToSingle(amountOfMotionRatioAttribValue);
             }
             
             string fileSizeAttribValue = itemElement.GetAttribute(FieldName.FileSize.ToString());
@@ -199,7 +199,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 
             if (!string.IsNullOrEmpty(bytesPerSecondAttribValue))
             {
-                item.BytesPerSecond = float.Parse(bytesPerSecondAttribValue);
+                item.BytesPerSecond = XmlConvert.ToSingle(bytesPerSecondAttribValue);
             }
 
             string protectedAttribValue = itemElement.GetAttribute(FieldName.Protected.ToString());
