@@ -126,7 +126,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 			XmlElement root = (XmlElement)properties[IQPacket.ElementName][VideoStreamConstants.EndVideoStreamElementName];
 			this.State = (StateCodes)Convert.ToInt32(XMLNodeUtilities.GetNodeText(root["State"], "0"));
 			this.DurationValid = XmlConvert.ToBoolean(XMLNodeUtilities.GetNodeText(root["DurationValid"], "0"));
-			this.Duration = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(root["Duration"], "0"));
+			this.Duration = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(root["Duration"], XmlConvert.ToString(TimeSpan.Zero)));
 
 		} 
 		public override Packet CreateInstance()
