@@ -138,7 +138,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 			
 			StreamName = XMLNodeUtilities.GetNodeText(request["StreamName"]);
 			Url = new Uri(XMLNodeUtilities.GetNodeText(request["Url"], ""));
-			TimeLimit = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(request["TimeLimit"], "0"));
+			TimeLimit = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(request["TimeLimit"], "PT0S"));
 			DataRate = Convert.ToInt32(XMLNodeUtilities.GetNodeText(request["DataRate"], "144000"));
 			FrameRate = Convert.ToInt16(XMLNodeUtilities.GetNodeText(request["FrameRate"], "15"));
 			RequestIP = IPAddress.Parse(XMLNodeUtilities.GetNodeText(request["RequestIP"], ""));	//use parser
