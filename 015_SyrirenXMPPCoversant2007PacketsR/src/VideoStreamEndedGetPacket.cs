@@ -96,7 +96,7 @@ namespace Syriren.XMPP.Coversant2007.Packets.RemoteViewing
 			Url = new Uri(XMLNodeUtilities.GetNodeText(root["Url"]));
 			State = (StateCodes)Convert.ToInt32(XMLNodeUtilities.GetNodeText(root["State"], "0"));
 			DurationValid = XmlConvert.ToBoolean(XMLNodeUtilities.GetNodeText(root["DurationValid"], "0"));
-			Duration = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(root["Duration"], "0"));
+			Duration = XmlConvert.ToTimeSpan(XMLNodeUtilities.GetNodeText(root["Duration"], XmlConvert.ToString(TimeSpan.Zero)));
 		}
 		public override Packet CreateInstance()
 		{
