@@ -45,6 +45,10 @@ namespace Syriren.Core.Attributes
 		{
 			Type t = value.GetType();
 			FieldInfo fi = t.GetField(value.ToString());
+			if (fi == null)
+			{
+				return value.ToString();
+			}
 			Description[] attributes = (Description[])fi.GetCustomAttributes(typeof(Description), false);
 			if (attributes.Length > 0)
 			{
