@@ -288,7 +288,7 @@ namespace SyriRen.Evrotec.XMPP
 									ex));
 						}
 
-						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(m_session, request,
+						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(session, request,
 							new InternalServerErrorPacketException(
 								string.Format(
 									CultureInfo.CurrentCulture,
@@ -308,7 +308,8 @@ namespace SyriRen.Evrotec.XMPP
 		{
 			ClientSessionManager.SetThreadCulture();
 
-			if ((m_session != null) && (m_videoRequestHandler != null))
+			ClientSessionManager session = m_session;
+			if ((session != null) && (m_videoRequestHandler != null))
 			{
 				VideoRequestGetPacket request = state as VideoRequestGetPacket;
 
@@ -360,7 +361,7 @@ namespace SyriRen.Evrotec.XMPP
 									ex));
 						}
 
-						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(m_session, request,
+						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(session, request,
 							new InternalServerErrorPacketException(
 								string.Format(
 									CultureInfo.CurrentCulture,
@@ -379,7 +380,8 @@ namespace SyriRen.Evrotec.XMPP
 		{
 			ClientSessionManager.SetThreadCulture();
 
-			if ((m_session != null) && (m_videoControlHandler != null))
+			ClientSessionManager session = m_session;
+			if ((session != null) && (m_videoControlHandler != null))
 			{
 				VideoControlMessagePacket request = state as VideoControlMessagePacket;
 
@@ -404,7 +406,7 @@ namespace SyriRen.Evrotec.XMPP
 									ex));
 						}
 
-						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(m_session, request,
+						ErrorPacketHelper.SendAndForgetErrorPacketNoThrow(session, request,
 							new InternalServerErrorPacketException(
 								string.Format(
 									CultureInfo.CurrentCulture,
