@@ -180,13 +180,16 @@ namespace SyriRen.Logging
     #region SystemEventLog
     class SystemEventLog : ILog
     {
+        private readonly string name;
+
         public SystemEventLog(string name, SystemEventLogSettingsItem settings, Dictionary<string, bool> categories)
         {
+            this.name = name;
         }
 
         public string Name
         {
-            get { return "Name"; }
+            get { return name; }
         }
 
         public void Open()
