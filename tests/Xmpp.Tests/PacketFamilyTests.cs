@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using Coversant.SoapBox.Base;
@@ -267,6 +268,52 @@ namespace Xmpp.Tests
 			{
 				_xmpp.Site.RemoveHandler(message.GetType(), handler);
 			}
+		}
+
+		[Fact]
+		public void CameraSettingsWithoutAnAlertActionArrive()
+		{
+			PacketFactory.PacketReceivedDelegate handler = r => _xmpp.Site.SendAndForget(new CameraGetSettingsResultResponse((CameraGetSettingsPacket)r)
+			{
+				SiteGuid = SiteGuid, Mac = Mac, Online = true, Firmware = "2.1.7", Name = "Porch", ProductId = 7, Resolution = "640x480", FrameRate = 15, BitRate = 512,
+				AlertsEnabled = true, MinAlertMotion = 2, MinAlertMotionUnits = "s", MaxAlertFrequency = 3, MaxAlertFrequencyUnits = "min"
+			});
+			_xmpp.Site.AddHandler(typeof(CameraGetSettingsPacket), handler);
+			try
+			{
+				CameraGetSettingsResultResponse result = (CameraGetSettingsResultResponse)_xmpp.Viewer.Send(new CameraGetSettingsPacket { Mac = Mac, To = _xmpp.Site.ClientJID });
+				Assert.Equal("Porch", result.Name);
+				Assert.Equal(3, result.MaxAlertFrequency);
+				Assert.True(string.IsNullOrEmpty(result.AlertAction));
+			}
+			finally
+			{
+				_xmpp.Site.RemoveHandler(typeof(CameraGetSettingsPacket), handler);
+			}
+		}
+
+		[Fact]
+		public void VideoSearchRatesWrittenInOneCultureReadInAnother()
+		{
+			VideoSearchQueryResultPacket written = new VideoSearchQueryResultPacket(new VideoSearchQueryGetPacket());
+			VideoSearchResultItem v = written.ResultItems.AddNew("v1");
+			v.AmountOfMotionRatio = 0.25f; v.BytesPerSecond = 1500.5f;
+			VideoSearchQueryResultPacket read = new VideoSearchQueryResultPacket();
+			CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = Culture;
+				XmlDocument doc = written.XMLSkeleton;
+				written.GetProperties(doc);
+				Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+				read.SetProperties(doc);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = saved;
+			}
+			Assert.Equal(0.25f, read.ResultItems[0].AmountOfMotionRatio);
+			Assert.Equal(1500.5f, read.ResultItems[0].BytesPerSecond);
 		}
 
 		[Theory]
