@@ -890,20 +890,12 @@ namespace SyriRen.Evrotec
 				}
 				else
 				{ // no more cameras selectedd
-					EnableAllCameras(true);
-					m_bTestInProgress = false;
-
-					m_button_Run_Individual.Enabled = true;
-					m_Button_StartSimultaneous.Enabled = true;
+					FinishTestRun();
 				}
 			}
 			else
 			{ // no more cameras selectedd
-				EnableAllCameras(true);
-				m_bTestInProgress = false;
-
-				m_button_Run_Individual.Enabled = true;
-				m_Button_StartSimultaneous.Enabled = true;
+				FinishTestRun();
 			}
 
 
