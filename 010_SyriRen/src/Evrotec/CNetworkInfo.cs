@@ -37,6 +37,9 @@ namespace SyriRen.Evrotec
                 case IPConfigConst.ERROR_BUFFER_OVERFLOW:
                     {
                         byte[] OutBuf = new byte[s32OutBufLen];
+                        GCHandle hParamsBuf = GCHandle.Alloc(OutBuf, GCHandleType.Pinned);
+                        try
+                        {
                         s32CallStatus = Iphlpapi.GetNetworkParams(OutBuf, ref s32OutBufLen);
                         if (s32CallStatus != 0)
                         {
@@ -58,6 +61,11 @@ namespace SyriRen.Evrotec
                             MemoryCopier.IntPtr_To_IPAddrString(ref PIPAddr, pTemp, Marshal.SizeOf(PIPAddr));
 
                             pTemp = PIPAddr.NextPointer;
+                        }
+                        }
+                        finally
+                        {
+                            hParamsBuf.Free();
                         }
 
                         s32CallStatus = Iphlpapi.GetAdaptersInfo(null, ref s32OutBufLen);
