@@ -17,6 +17,7 @@ using Syriren.Core.Interfaces;
 using Syriren.Core.Types;
 using Syriren.Core.Types.Products;
 using Syriren.Core.Types.RemoteViewing;
+using Syriren.Core.Types.VideoSearch;
 using Syriren.XMPP.Coversant2007.Packets.RemoteViewing;
 using SyriRen.Evrotec;
 using SyriRen.Evrotec.RecordedVideo;
@@ -233,6 +234,57 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
         Assert.Equal(StreamType.Push, G.RemoteViewing.StreamingStatus);
         Ask<EndVideoStreamResultResponse>(new EndVideoStreamGetPacket { StreamName = "live12", Url = request.Url });
         Assert.Equal(StreamType.None, G.RemoteViewing.StreamingStatus);
+    }
+
+    /// <summary>Records segments on the camera (panic recording) until it has the given number.</summary>
+    private void RecordSegments(CCamera cam, int count)
+    {
+        while (cam.VideoSegments.Count < count)
+        {
+            int before = cam.VideoSegments.Count;
+            p.Ui(() => G.CameraMgr.PanicRecordMode_AddTime(30));
+            ProgramFixture.Wait(() => cam.bRecordingActive, 20, "recording started");
+            System.Threading.Thread.Sleep(2000);
+            p.Ui(() => G.CameraMgr.PanicRecordMode_Stop());
+            ProgramFixture.Wait(() => cam.VideoSegments.Count > before && !cam.bRecordingActive, 30, "a recorded segment");
+        }
+    }
+
+    [Fact]
+    public void ViewerEndsAPlaybackStreamOfARecordedVideo()
+    {
+        CCamera cam = G.CameraMgr.MacAddress2Camera(FrontDoor);
+        RecordSegments(cam, 1);
+        VideoRequestGetPacket request = new VideoRequestGetPacket { StreamName = "playback12", Url = new Uri("rtmp://127.0.0.1/live"), RequestIP = IPAddress.Loopback, Stream = StreamType.Push, Width = 320, Height = 240, FrameRate = 10, DataRate = 300 };
+        request.Sources = new List<Syriren.Core.Interfaces.RemoteViewing.IVideoSource>();
+        request.Sources.Add(new VideoSource { StreamFunction = StreamFunctionType.PlaybackMulti, CameraMac = new MacAddress(FrontDoor), File = cam.VideoSegments.VideoIdFromVideoSegment(cam.VideoSegments.FindLatest()) });
+        Assert.Equal(StateCodes.Success, Ask<VideoRequestResultResponse>(request).State);
+        Assert.Equal(StreamType.Push, G.RemoteViewing.StreamingStatus);
+        System.Threading.Thread.Sleep(1500);
+        // the playback stream itself is stopped: it answers the seconds it ran
+        EndVideoStreamResultResponse ended = Ask<EndVideoStreamResultResponse>(new EndVideoStreamGetPacket { StreamName = "playback12", Url = request.Url });
+        Assert.True(ended.DurationValid);
+        Assert.True(ended.Duration >= TimeSpan.FromSeconds(1));
+        Assert.Equal(StreamType.None, G.RemoteViewing.StreamingStatus);
+    }
+
+    [Fact]
+    public void ViewerPagesThroughTheVideosForwardAndBack()
+    {
+        RecordSegments(G.CameraMgr.MacAddress2Camera(FrontDoor), 2);
+        Func<Action<VideoSearchResultSet>, string> page = set =>
+        {
+            VideoSearchQueryGetPacket query = new VideoSearchQueryGetPacket();
+            query.ResultSet.Max = 1;
+            set(query.ResultSet);
+            query.ResultFields.AddNewNameOnlyField(FieldName.StartTime);
+            query.CriteriaFields.AddNew(FieldName.CameraMacAddress).Values.Add(FrontDoor);
+            return Ask<VideoSearchQueryResultPacket>(query).ResultItems.Single().Id;
+        };
+        string first = page(r => r.Index = 0), second = page(r => r.Index = 1);
+        Assert.NotEqual(first, second);
+        Assert.Equal(second, page(r => r.After = first));
+        Assert.Equal(first, page(r => r.Before = second));
     }
 
     [Fact]
