@@ -46,6 +46,27 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void TurningASecondCameraOnInTheOneWindowLayoutEnlargesItToShowBoth()
+    {
+        CCamera front = HardwareTests.Ready(HardwareTests.FrontDoor), garage = HardwareTests.Ready(HardwareTests.Garage);
+        ImageLayoutStyle layout = G.WindowMgr.ActiveLayoutStyleEnum;
+        try
+        {
+            p.Ui(() => garage.bEnabled_Live = false);
+            Click(G.MainForm, "m_Button_LayoutSelect_1_Click");
+            Assert.Equal(1, G.WindowMgr.s8NumWindows);
+            p.Ui(() => garage.bEnabled_Live = true);
+            ProgramFixture.Wait(() => p.Ui(() => G.WindowMgr.Camera2Window(front) != null && G.WindowMgr.Camera2Window(garage) != null), 10, "a window for each camera");
+            Assert.Equal(ImageLayoutStyle.FourImages, G.WindowMgr.ActiveLayoutStyleEnum);
+        }
+        finally
+        {
+            p.Ui(() => { garage.bEnabled_Live = true; G.MainForm.UpdateUserSelectedLayout(layout); });
+            HardwareTests.Ready(HardwareTests.Garage);
+        }
+    }
+
+    [Fact]
     public void FullScreenMovesVideoToAScreenSizedFormAndTrayShowBringsItBack()
     {
         Click(G.MainForm, "m_Button_FullScreen_Click");
