@@ -224,7 +224,9 @@ namespace SyriRen.Evrotec
 
 			Region region = new Region(path);
 			region.Translate(m_Panel_AnalogClock.Location.X, m_Panel_AnalogClock.Location.Y);
-			m_Panel_MainSkin.Region.Exclude(region);
+			Region skinRegion = m_Panel_MainSkin.Region.Clone();
+			skinRegion.Exclude(region);
+			m_Panel_MainSkin.Region = skinRegion;
 
 			Button_Setup_UpdateGui();
 			Button_LiveSearch_UpdateGui();
@@ -437,7 +439,9 @@ namespace SyriRen.Evrotec
 		private void CutoutControlRegionInMainSkinPanel(Control c)
 		{
 			Rectangle rect = new Rectangle(c.Location, c.Size);
-			m_Panel_MainSkin.Region.Exclude(rect);
+			Region skinRegion = m_Panel_MainSkin.Region.Clone();
+			skinRegion.Exclude(rect);
+			m_Panel_MainSkin.Region = skinRegion;
 		}
 		#endregion
 		#endregion
