@@ -253,6 +253,40 @@ public class HardwareTests
         Assert.Contains(SyriRen.Evrotec.Properties.Resources.FirmwareUpdateManager_Status_UpdateComplete, statuses);
         Assert.Equal(new Version(2, 9), Ready(FrontDoor).GetFwVersion());
     }
+
+    [Fact]
+    public void FirmwareUpdateThatFailsOffersEachVersionOnceAgain()
+    {
+        CCamera c = Ready(FrontDoor);
+        string bin = Path.Combine(Application.StartupPath, "FRM-CLC-110i_v3.1.bin");   // an empty image: the camera's loader refuses it
+        File.WriteAllBytes(bin, new byte[0]);
+        FirmwareUpdateForm_All form = null;
+        try
+        {
+            G.FirmwareUpdateCheck.SearchForLatestFirmwareFiles();
+            form = p.Ui(() => { var f = new FirmwareUpdateForm_All(); f.Show(); return f; });
+            var grid = (DataGridView)F(form, "m_DataGridView");
+            string newRev = ((DataGridViewColumn)F(form, "NewRev")).Name, select = ((DataGridViewColumn)F(form, "SelectedForUpdate")).Name;
+            Func<string[]> offered = () => p.Ui(() => ((DataGridViewComboBoxCell)grid.Rows.Cast<DataGridViewRow>().First(r => r.Tag == c).Cells[newRev]).Items.Cast<object>().Select(i => i.ToString()).ToArray());
+            string[] before = offered();
+            Assert.Contains("3.1", before);
+            p.Ui(() =>
+            {
+                foreach (DataGridViewRow r in grid.Rows) r.Cells[select].Value = r.Tag == c;
+                ((Button)F(form, "m_Button_Update")).PerformClick();
+            });
+            // the failed update gives the rows back for another try
+            ProgramFixture.Wait(() => p.Ui(() => ((Button)F(form, "m_Button_Close")).Enabled), 60, "the failed update");
+            Assert.Equal(before, offered());
+        }
+        finally
+        {
+            if (form != null) p.Ui(() => form.Close());
+            File.Delete(bin);
+            G.FirmwareUpdateCheck.SearchForLatestFirmwareFiles();
+        }
+        Ready(FrontDoor);
+    }
 }
 
 /// <summary>Digital PTZ, a paid feature: the products come from the online service (gateway stand-in) after login.</summary>

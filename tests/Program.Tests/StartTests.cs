@@ -21,6 +21,45 @@ public class StartTests
         Assert.Equal(DvssModes.LiveView, p.Ui(() => G.MainForm.DvssMode));
         Assert.True(File.Exists(Path.Combine(G.GetSettingsPerApplicationFolder(), "SyriRen Event Log.txt")), "log " + System.Configuration.ConfigurationManager.AppSettings["wsUrl"]);
     }
+
+    [Fact]
+    public void PasswordFormStaysOpenWhenTheConfirmationDiffersFromTheCurrentPasswordTypedAsNew()
+    {
+        HardwareTests.Ready(HardwareTests.FrontDoor);
+        HardwareTests.Ready(HardwareTests.Garage);
+        ProgramFixture.Wait(() => G.Password.bPasswordIsDefault && G.BkgdErrorChecker.bLocalAdapterPasswordMatch && G.CameraMgr.bAllExpectedCamerasFound, 30, "the default password, matched, all cameras");
+        string current = G.Password.GetUserPassword();
+        // cameras on the LAN, as the wizard's connection page sets it (no powerline adapter here)
+        var connection = G.MainForm.NetworkConnectionType;
+        p.Ui(() => G.MainForm.NetworkConnectionType = CMainForm.NetworkConnectionTypes.NonHomePlug);
+        G.MainForm.BeginInvoke(new Action(() =>
+        {
+            G.SetupControls.ShowFormRequest();
+            G.SetupControls.SetActiveTabPageIndex(CSetupControls.TabPageIndex.Advanced);
+            ((Button)HardwareTests.F(G.SetupControls, "m_Button_ChangePassword")).PerformClick();
+        }));
+        Form d = null;
+        ProgramFixture.Wait(() => (d = p.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x is CPasswordEntryForm && x.Visible))) != null, 30, "the password form");
+        try
+        {
+            p.Ui(() =>
+            {
+                ((TextBox)HardwareTests.F(d, "m_TextBox_NewPassword")).Text = current;
+                ((TextBox)HardwareTests.F(d, "m_TextBox_NewPasswordConfirm")).Text = current + "x";
+            });
+            ProgramFixture.Wait(() => p.Ui(() => ((Button)HardwareTests.F(d, "m_Button_Accept")).Enabled), 10, "Accept enabled");
+            // the mismatch message is answered by the fixture
+            p.Ui(() => ((Button)HardwareTests.F(d, "m_Button_Accept")).PerformClick());
+            lock (p.Messages) Assert.Contains(p.Messages, m => m.Contains(SyriRen.Evrotec.Properties.Resources.PasswordEntryForm_NotMatch_Msg));
+            Assert.True(p.Ui(() => !d.IsDisposed && d.Visible), "the password form stays open for another try");
+        }
+        finally
+        {
+            G.MainForm.BeginInvoke(new Action(() => { if (!d.IsDisposed) ((Button)HardwareTests.F(d, "m_Button_Cancel")).PerformClick(); }));
+            ProgramFixture.Wait(() => p.Ui(() => d.IsDisposed || !d.Visible), 30, "the password form closed");
+            p.Ui(() => G.MainForm.NetworkConnectionType = connection);
+        }
+    }
 }
 
 /// <summary>
