@@ -321,6 +321,7 @@ namespace SyriRen.Evrotec.RecordedVideo
             else
             {
                 // Same sub-second rounding as for the duration, applied to the amount of motion.
+                amountOfMotion = TimeSpan.FromTicks((long)Math.Round((double)amountOfMotion.Ticks / TimeSpan.TicksPerMillisecond) * TimeSpan.TicksPerMillisecond);
                 hundredsOfThousandthsOfASecondRoundedToNearestThousandth = (int)Math.Round((double)(amountOfMotion.Ticks - amountOfMotion.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond)
                                               / TimeSpan.TicksPerMillisecond);
 
