@@ -233,6 +233,32 @@ public class SchedulerTests
         }
     }
 
+    /// <summary>A recording block that ended a few seconds ago is not begun again when the schedule is taken up (its re-sync
+    /// with the clock), since no end trigger would come to end it.</summary>
+    [Fact]
+    public void BlockThatJustEndedIsNotBegunAgainByTheResync()
+    {
+        try
+        {
+            int began = p.Ui(() =>
+            {
+                using (var made = new CScheduler(false))
+                {
+                    made.AddNewEvent(Block(CScheduleEvent.ScheduleEvents.ForceContinuousRecording, DateTime.Now.AddMinutes(-2), DateTime.Now.AddSeconds(-5)), false, DaysOfWeek.None);
+                    made.SaveChanges();
+                    G.Scheduler.TerminateSchedulerEvent(null);
+                    G.Scheduler.ChangeToSchedule(made.ScheduleFileName);
+                }
+                return G.Scheduler.ActiveEvents_Recording.Count;
+            });
+            Assert.Equal(0, began);
+        }
+        finally
+        {
+            p.Ui(() => { G.Scheduler.TerminateSchedulerEvent(null); G.Scheduler.Schedule_ClearAllEvents(); G.Scheduler.SaveChanges(); });
+        }
+    }
+
     [Fact]
     public void ManualArmingCountsDownThenDisarms()
     {
