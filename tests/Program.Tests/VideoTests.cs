@@ -308,6 +308,33 @@ public class VideoTests : IDisposable
     }
 
     [Fact]
+    public void PropertiesShowDurationAndMotionRoundedToTheMillisecond()
+    {
+        CCamera cam = Camera();
+        VideoSegment recorded = cam.VideoSegments.FindLatest() ?? Record(cam), s = recorded.Clone();
+        s.Duration100ns = 19996000;       // 1.9996 s
+        s.AmountOfMotion100ns = 9996000;  // 0.9996 s
+        File.Copy(FileOf(cam, recorded), FileOf(cam, s), true); // the file's name carries duration and motion
+        try
+        {
+            Ui(() =>
+            {
+                using (var f = new VideoSegmentPropertiesForm { Camera = cam, Segment = s })
+                {
+                    f.Show(G.MainForm);
+                    string t = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator, d = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+                    Assert.Equal("00" + t + "00" + t + "02" + d + "000", ((TextBox)Get(f, "DurationTextBox")).Text);
+                    Assert.Equal("00" + t + "00" + t + "01" + d + "000", ((TextBox)Get(f, "AmountOfMotionTextBox")).Text);
+                }
+            });
+        }
+        finally
+        {
+            File.Delete(FileOf(cam, s));
+        }
+    }
+
+    [Fact]
     public void SendToRecipientQueuesMailWithStillOrSegment()
     {
         CCamera cam = Camera();
