@@ -3653,7 +3653,7 @@ namespace SyriRen.Evrotec
                         CRightClickMenu RCMenu = new CRightClickMenu(cam.s8CameraNumber);
                         ContextMenu contextMenu = RCMenu.RCMenu;
                         if (this.Visible)
-                            contextMenu.Show(this, new Point(e.X, e.Y));
+                            contextMenu.Show((Control)sender, new Point(e.X, e.Y));
                     }
                     break;
             }
