@@ -391,7 +391,7 @@ namespace SyriRen.Evrotec.Utilities {
 			[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
 			internal struct NMHDR {
 				public IntPtr hwndFrom;
-				public Int32 idFrom;
+				public UIntPtr idFrom;
 				public Int32 code;
 			}
 
