@@ -35,7 +35,7 @@ namespace SyriRen.Evrotec.Diagnostics
         private struct NMHDR
 		{
 			public IntPtr hwndFrom;
-			public UInt32 idFrom;
+			public UIntPtr idFrom;
 			public UInt32 code;
         }
 
