@@ -892,9 +892,11 @@ namespace SyriRen.Evrotec.Diagnostics
 				return;
 			}
 
+			System.Threading.Timer abortTimer = null;
+
 			try
 			{
-				System.Threading.Timer abortTimer = new System.Threading.Timer(TimerCallback_IntellonAbort, null, 2 * C.s32_1MS_Per_Minute, -1);
+				abortTimer = new System.Threading.Timer(TimerCallback_IntellonAbort, null, 2 * C.s32_1MS_Per_Minute, -1);
 
 				if (CIntellonUtils.bIntellonApiReady == false)
 				{
@@ -1003,6 +1005,11 @@ namespace SyriRen.Evrotec.Diagnostics
 			}
 			finally
 			{
+				if (abortTimer != null)
+				{
+					abortTimer.Dispose();
+				}
+
 				m_intellonWorkerThread = null;
 			}
 		}
