@@ -325,6 +325,25 @@ public class SetupTests
         finally { p.Ui(() => d.Close()); }
     }
 
+    /// <summary>With remote viewing off and not logged in, the summary shows the online login status as disabled, not as an error.</summary>
+    [Fact]
+    public void Diagnostics_ShowsTheOnlineLoginDisabled_WhenRemoteViewingIsOff()
+    {
+        p.Ui(() => Call(G.SetupControls, "SyriRenOnlineDisconnectButton_Click", null, EventArgs.Empty));
+        Assert.False(G.RemoteViewing.Enabled);
+        Assert.NotEqual(SyriRen.Evrotec.XMPP.LoginStatus.LoggedIn, G.RemoteViewing.LoginStatus);
+        p.Ui(() => G.MainForm.bShowDiagnosticsTestWarning = false);
+        DiagnosticsSummaryForm d = p.Ui(() => { var f = new DiagnosticsSummaryForm(); f.Show(G.MainForm); return f; });
+        try
+        {
+            Func<ListViewItem> login = () => p.Ui(() => F<ListView>(d, "m_ListView_Summary").Items.Cast<ListViewItem>()
+                .FirstOrDefault(i => i.Text == DiagnosticsResources.DiagnosticsSummary_SyriRenOnline_Status));
+            ProgramFixture.Wait(() => login() != null, 30, "the online login status row");
+            Assert.Equal(System.Drawing.SystemColors.GrayText, p.Ui(() => login().SubItems[1].ForeColor));
+        }
+        finally { p.Ui(() => d.Close()); }
+    }
+
     /// <summary>Issue 20, point 11: the "video disabled temporarily" notice closes itself at the end of its countdown and
     /// leaves the Diagnostics window usable (Mono left the owner of a hidden modal dialog disabled).</summary>
     [Fact]
