@@ -482,6 +482,7 @@ namespace SyriRen.Evrotec
 			catch(Exception)
 			{
                 G.Mail.PromptUserToFixEmailSetupProblems();
+                return false;
             }
 
 			return true;
