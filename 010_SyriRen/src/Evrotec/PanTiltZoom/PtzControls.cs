@@ -1271,7 +1271,7 @@ namespace SyriRen.Evrotec.PanTiltZoom
    UpdateCameraPtzPresetInfo(m_ptzEditAndPreview.SelectedPtzCameraButton);
    
    // Update the percentage shown in the zoom range...
-   m_zoomRange.ZoomRangePercent = ((m_ptzEditAndPreview.MaxZoomOutPtz.Width - m_ptzEditAndPreview.CurrentPtzPosition.Width) * 1.0f) / (m_ptzEditAndPreview.MaxZoomInPtzSize.Width  * 1.0f);
+   m_zoomRange.ZoomRangePercent = ((m_ptzEditAndPreview.MaxZoomOutPtz.Width - m_ptzEditAndPreview.CurrentPtzPosition.Width) * 1.0f) / (Math.Max(m_ptzEditAndPreview.MaxZoomOutPtz.Width - m_ptzEditAndPreview.MaxZoomInPtzSize.Width, 1) * 1.0f);
    m_zoomRange.ToolTipText = string.Format(System.Globalization.CultureInfo.CurrentCulture, PtzControlResources.PtzToolTip_ZoomRangeButtonFormat, (m_ptzEditAndPreview.MaxZoomOutPtz.Width * 1.0f) / (m_ptzEditAndPreview.CurrentPtzPosition.Width  * 1.0f));
    
    // If the new position does not match with our current position/preset, go and unselect that position...
