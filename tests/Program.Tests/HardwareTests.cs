@@ -287,6 +287,14 @@ public class HardwareTests
         }
         Ready(FrontDoor);
     }
+
+    [Fact]
+    public void PowerlinePerformanceGradesALinkAboveTheBaseRateExcellent()
+    {
+        // 14 Mbps is the base rate of a HomePlug 1.0 adapter, 85 of a Turbo one (the diagnostics grade the link as this does)
+        Assert.Equal(CCamMaint.PowerlinePerformance.Excellent, G.CameraMgr.GetPowerlinePerformance(16, CCamera.HomePlugDeviceType.HomePlug_1));
+        Assert.Equal(CCamMaint.PowerlinePerformance.Excellent, G.CameraMgr.GetPowerlinePerformance(100, CCamera.HomePlugDeviceType.Turbo));
+    }
 }
 
 /// <summary>Digital PTZ, a paid feature: the products come from the online service (gateway stand-in) after login.</summary>
@@ -326,6 +334,38 @@ public class HardwarePtzTests : IClassFixture<RemoteSite>
             ProgramFixture.Wait(() => cam().X == 0, 10, "pan left");
             p.Ui(() => { ptz.SelectPtzPresetButton(null); ((PtzWindowlessControl)HardwareTests.F(ptz, "m_presetButtonA")).OnClick(EventArgs.Empty); });
             ProgramFixture.Wait(() => cam() == kept, 10, "preset A");
+        }
+        finally
+        {
+            s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct>());
+            ProgramFixture.Wait(() => !ptz.IsPtzControlAvailable, 10, "PTZ unavailable again");
+        }
+    }
+
+    [Fact]
+    public void PtzZoomRangeZoomsAllTheWayInAndShowsTheZoom()
+    {
+        CCamera c = HardwareTests.Ready(HardwareTests.Garage);
+        RemoteSite.LogIn(p);
+        var ptz = p.Ui(() => (PtzControls)HardwareTests.F(G.MainForm, "PanTiltZoomControls"));
+        var preview = ptz.PtzEditAndPreviewControl;
+        var range = (PtzWindowlessZoomRangeControl)HardwareTests.F(ptz, "m_zoomRange");
+        try
+        {
+            s.Gateway.SetRegisteredProducts(s.SiteJid.BareJID, new ProductCollection<RegisteredProduct> { new RegisteredProduct { ProductId = Guid.NewGuid(), Name = "Platinum", DateExpires = DateTime.Now.AddDays(30) } });
+            ProgramFixture.Wait(() => ptz.IsPtzControlAvailable, 10, "PTZ available");
+            Func<Rectangle> cam = () => { int x, y, w, h; Assert.True(WiUPnPInterface.WiUPnPCPGetPtzPosition(c.DeviceUDN, out x, out y, out w, out h)); return new Rectangle(x, y, w, h); };
+            p.Ui(() => ptz.SelectCameraForPtzControl(c));
+            Size zoomOut = c.PtzZoomOutMaxSize, zoomIn = c.PtzZoomInMaxSize;
+            // the zoom range knob dragged half way, as the control hands it on
+            p.Ui(() => preview.PerformPtzSetZoomRangePercent(0.5f));
+            ProgramFixture.Wait(() => cam().Width == (zoomOut.Width + zoomIn.Width) / 2, 10, "half the zoom range");
+            Assert.Equal(0.5f, p.Ui(() => range.ZoomRangePercent), 2);
+            // the keypad's * key: all the way in
+            p.Ui(() => preview.PerformPtzSetZoomRangePercent(1.0f));
+            ProgramFixture.Wait(() => cam().Size == zoomIn, 10, "the full zoom");
+            p.Ui(() => preview.PerformPtzSetZoomRangePercent(0.0f));
+            ProgramFixture.Wait(() => cam().Size == zoomOut, 10, "zoom out");
         }
         finally
         {
