@@ -8,7 +8,7 @@
  * point does not hold (AddSink); authentication is the cameras' side of the project's UPnP/Authentication
  * (ServerAuthentication: MD5 password hash, 4-byte challenges, at most 10 outstanding); settings travel in the
  * packed strCamCtrl block (72 bytes, bin-hex). Firmware upload (CamFwUpdate.c), the bandwidth test and the
- * powerline key switch (CamMaintenance.c) reach the cameras through the sim_* functions. Build: see 010_SyriRen/SyriRen.csproj.
+ * powerline key switch (CamMaintenance.c) reach the cameras through the sim_* functions. Build: see SyriRen/SyriRen.csproj.
  * Strings go out as BSTRs in Mono's Unix layout (4-byte byte-length prefix, UTF-16).
  */
 #include <stdio.h>
