@@ -1,4 +1,4 @@
-// The main window and the tray (issue 7), driven through the handlers their buttons and menu items are wired to.
+// The main window and the tray, driven through the handlers their buttons and menu items are wired to.
 using System;
 using System.Drawing;
 using System.IO;

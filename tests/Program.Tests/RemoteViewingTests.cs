@@ -1,4 +1,4 @@
-// Remote viewing (issue 12), through the program's own classes, against prosody (stubs/prosody), the gateway
+// Remote viewing, through the program's own classes, against prosody (stubs/prosody), the gateway
 // stand-in (stubs/Gateway, started here and stopped at the end: one gateway component at a time) and the
 // web-service stand-in (stubs/WebService, on the program's configured loopback port). A remote viewer is a
 // second XMPP client (a Coversant Session) that sends its requests to the site's full JID.

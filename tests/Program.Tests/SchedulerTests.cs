@@ -17,7 +17,7 @@ using SyriRen.Evrotec.Alerts;
 using SyriRen.Evrotec.Scheduler;
 using Xunit;
 
-/// <summary>Schedule editing and running, manual arming, the paid gate, alerts and e-mail (issue 9).</summary>
+/// <summary>Schedule editing and running, manual arming, the paid gate, alerts and e-mail.</summary>
 [Collection("Program")]
 public class SchedulerTests
 {
@@ -397,7 +397,7 @@ public class SchedulerTests
         }
     }
 
-    /// <summary>Issue 20, point 3: after the "invalid address" box the recipient dialog stays open, and the corrected
+    /// <summary>After the "invalid address" box the recipient dialog stays open, and the corrected
     /// address is added to the list.</summary>
     [Fact]
     public void RecipientDialogKeepsTheCorrectedAddressAfterTheInvalidAddressBox()

@@ -344,7 +344,7 @@ public class SetupTests
         finally { p.Ui(() => d.Close()); }
     }
 
-    /// <summary>Issue 20, point 11: the "video disabled temporarily" notice closes itself at the end of its countdown and
+    /// <summary>The "video disabled temporarily" notice closes itself at the end of its countdown and
     /// leaves the Diagnostics window usable (Mono left the owner of a hidden modal dialog disabled).</summary>
     [Fact]
     public void Diagnostics_IsUsableAgainAfterItsNoticeClosesItself()

@@ -1,4 +1,4 @@
-// Recorded video and playback (issue 8), through the program's own classes, on the simulated cameras of the
+// Recorded video and playback, through the program's own classes, on the simulated cameras of the
 // device stand-in and the video engine stand-in (stubs/DxCam: real segment files; remote streams are accepted
 // and timed, but no real WMV stream is produced or sent).
 using System;
