@@ -81,9 +81,9 @@ namespace SyriRen.Evrotec
 				{
 					RegisterForCameraEvents(m_SelectedCamera);
 				}
-				if (bChanged && hh != null)
+				if (bChanged && m_OnSelectedCameraChangedEvent != null)
 				{
-					hh(this, EventArgs.Empty);
+					m_OnSelectedCameraChangedEvent(this, EventArgs.Empty);
 				}
 				CurrentTabPage_UpdateFromCameraAndRepaint();
 			}

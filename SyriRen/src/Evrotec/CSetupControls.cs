@@ -72,8 +72,8 @@ namespace SyriRen.Evrotec
 		private const string _alertSoundChoiceBrowseId = "_Browse_";
 
 		/// <summary>
-		/// Explicit accessors store subscribers in the private delegate hh instead of a field the
-		/// compiler would generate, so raising the event means invoking hh.
+		/// Explicit accessors store subscribers in the private delegate m_OnSelectedCameraChangedEvent instead of a field the
+		/// compiler would generate, so raising the event means invoking m_OnSelectedCameraChangedEvent.
 		/// </summary>
 		public event EventHandler OnSelectedCameraChangedEvent
 		{
@@ -83,12 +83,12 @@ namespace SyriRen.Evrotec
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				hh += value;
+				m_OnSelectedCameraChangedEvent += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				hh -= value;
+				m_OnSelectedCameraChangedEvent -= value;
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace SyriRen.Evrotec
 		/// Backing delegate for OnSelectedCameraChangedEvent; it stays null while nobody has
 		/// subscribed, so any invoke of it must check for null first.
 		/// </summary>
-		private EventHandler hh;
+		private EventHandler m_OnSelectedCameraChangedEvent;
 
 		private System.Windows.Forms.Button SetupEmailButton;
 		private System.Windows.Forms.CheckBox MotionDetectionNotificationWindowCheckBox;
