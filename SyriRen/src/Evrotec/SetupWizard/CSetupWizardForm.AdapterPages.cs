@@ -387,8 +387,8 @@ namespace SyriRen.Evrotec.SetupWizard
         }
 
         public delegate void OnFirstRunWizardCloseEvent(object Sender, FrwCloseEventArgs e);
-        private OnFirstRunWizardCloseEvent af;
-        private EventHandler ag;
+        private OnFirstRunWizardCloseEvent m_OnFirstRunWizardClose;
+        private EventHandler m_OnChosenPathChanged;
         /// <summary>
         /// The Synchronized attribute makes add and remove lock on the form, so subscribers on
         /// different threads do not overwrite each other.
@@ -396,9 +396,9 @@ namespace SyriRen.Evrotec.SetupWizard
         public event OnFirstRunWizardCloseEvent OnFirstRunWizardClose
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { af += value; }
+            add { m_OnFirstRunWizardClose += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { af -= value; }
+            remove { m_OnFirstRunWizardClose -= value; }
         }
 
         private string m_RecommendedVideoDirectory = string.Empty;
@@ -409,9 +409,9 @@ namespace SyriRen.Evrotec.SetupWizard
         private event EventHandler OnChosenPathChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ag += value; }
+            add { m_OnChosenPathChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ag -= value; }
+            remove { m_OnChosenPathChanged -= value; }
         }
 
         private Color PieColor_NonEvrotec = Color.LightSkyBlue;
@@ -616,15 +616,15 @@ namespace SyriRen.Evrotec.SetupWizard
             // full wizard run.
             if (bRunningFindMyCamerasOnly)
             {
-                if (af != null)
-                    af(this, new FrwCloseEventArgs(FrwCloseEventArgs.EventTypes.WizardType_FindMyCameras));
+                if (m_OnFirstRunWizardClose != null)
+                    m_OnFirstRunWizardClose(this, new FrwCloseEventArgs(FrwCloseEventArgs.EventTypes.WizardType_FindMyCameras));
 
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "Find My Cameras Wizard closing"), false);
             }
             else
             {
-                if (af != null)
-                    af(this, new FrwCloseEventArgs(FrwCloseEventArgs.EventTypes.WizardType_FirstRunWizard));
+                if (m_OnFirstRunWizardClose != null)
+                    m_OnFirstRunWizardClose(this, new FrwCloseEventArgs(FrwCloseEventArgs.EventTypes.WizardType_FirstRunWizard));
 
                 G.MsgToEventLog(string.Format(CultureInfo.InvariantCulture, "First Run Wizard closing"), false);
             }

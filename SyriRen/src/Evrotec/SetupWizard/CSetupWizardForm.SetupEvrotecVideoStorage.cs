@@ -185,10 +185,10 @@ namespace SyriRen.Evrotec.SetupWizard
                 {
                     m_strChosenPath = value;
 
-                    if (ag != null)
+                    if (m_OnChosenPathChanged != null)
                     {
                         //Send the OnChosenPathChanged event.
-                        ag.Invoke(this, null);
+                        m_OnChosenPathChanged.Invoke(this, null);
                     }
                 }
             }
