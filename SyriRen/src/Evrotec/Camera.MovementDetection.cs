@@ -394,7 +394,7 @@ namespace SyriRen.Evrotec
             }
         }
 
-        private Image.GetThumbnailImageAbort dy;
+        private Image.GetThumbnailImageAbort m_ThumbnailImageAbort;
         private bool ThumbnailImageCallback() { return false; }
 
         private void FireOnCameraMinimumMotionDetectedForRecordingCallback(
@@ -415,11 +415,11 @@ namespace SyriRen.Evrotec
                         Bitmap bitmap = image;
                         int thumbWidth = 128;   // img size
                         int thumbHeight = 96;   // img size
-                        if (dy == null)
-                            dy =
+                        if (m_ThumbnailImageAbort == null)
+                            m_ThumbnailImageAbort =
                                 new Image.GetThumbnailImageAbort(ThumbnailImageCallback);
                         using (Image thumb = bitmap.GetThumbnailImage(thumbWidth, thumbHeight,
-                                                                    dy,
+                                                                    m_ThumbnailImageAbort,
                                                                     System.IntPtr.Zero))
                             img = new Bitmap(thumb);
                         image.Dispose();
