@@ -38,7 +38,7 @@ namespace SyriRen.Evrotec
                                 m_Timer_FwUpdate_DataXferTimeout = new System.Timers.Timer();
                                 m_Timer_FwUpdate_DataXferTimeout.AutoReset = false;
 
-                                m_Timer_FwUpdate_DataXferTimeout.Interval = (double)60000; //60 seconds = 1 minute
+                                m_Timer_FwUpdate_DataXferTimeout.Interval = 60000; //60 seconds = 1 minute
                                 m_Timer_FwUpdate_DataXferTimeout.Elapsed += new System.Timers.ElapsedEventHandler(m_Timer_FwUpdate_DateXferTimeout_Elapsed);
                             }
                             m_Timer_FwUpdate_DataXferTimeout.Stop(); 
@@ -338,7 +338,7 @@ namespace SyriRen.Evrotec
                     if(GetFwVersion() >= new System.Version(1, 54))
                     {
                         this.bEnableStatusLEDs = m_SavedData.bStatusLedsEnabled;
-                        int bStatLedEnabled = (m_SavedData.bStatusLedsEnabled ? (int)1 : (int)0);
+                        int bStatLedEnabled = (m_SavedData.bStatusLedsEnabled ? 1 : 0);
                         if(!WiUPnPInterface.WiUPnPCPSetLedsEnable(this.DeviceUDN, bStatLedEnabled))
                         {
                             bSuccess = false;

@@ -439,8 +439,8 @@ namespace SyriRen.Evrotec
         fAveFramesPerSec = fFramesPerSec_Now_vs_Last;
       }
 
-      Int64 cummulativeRecvedKBytesThisConn = s64_Now_vs_Last_Stats_Diff_In_Bytes >> (int)10;
-      Int64 cummulativeRecvedKBytesTotalHistory = Stats.s64ByteCount >> (int)10;
+      Int64 cummulativeRecvedKBytesThisConn = s64_Now_vs_Last_Stats_Diff_In_Bytes >> 10;
+      Int64 cummulativeRecvedKBytesTotalHistory = Stats.s64ByteCount >> 10;
 
       if( m_s32StatsStrings_MaxLength == 0 )
       {

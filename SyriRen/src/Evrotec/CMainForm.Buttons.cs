@@ -742,7 +742,7 @@ namespace SyriRen.Evrotec {
 					break;
 				case 1:
 					// Display Tip of the day
-					ShowTipOfTheDay(true, false, (short)100);
+					ShowTipOfTheDay(true, false, 100);
 					break;
 				case 2:
 					// Display support website

@@ -140,7 +140,7 @@ namespace SyriRen.LUKSDK.DeviceStack {
                int dxCamResult = (int)SyriRen.Evrotec.Interop.CDxCam.AddLUKSDKDestination(aCamera.s8Index, ipAddress.ToString(), PortNumber);
 
                if (dxCamResult >= 0)
-                  return (int)0;
+                  return 0;
 
                return -1;
             }
@@ -159,7 +159,7 @@ namespace SyriRen.LUKSDK.DeviceStack {
       private int GetChallengeString(out string Challenge) {
          lock (UPnPLock) {
             Challenge = G.UPnPLUKSDKServerAuthentication.GenerateChallenge();
-            return (int)0;
+            return 0;
          }
       }
 
@@ -180,7 +180,7 @@ namespace SyriRen.LUKSDK.DeviceStack {
 
                updateTimer.Change(0, Timeout.Infinite);
 
-               return (int)0;
+               return 0;
             }
 
             return -9;
@@ -201,11 +201,11 @@ namespace SyriRen.LUKSDK.DeviceStack {
             }
 
             if (AuthenticatedIPAddressList.Contains(requestingIPAddress))
-               return (int)0;
+               return 0;
 
             if (AuthenticatedIPAddressList.Count < 100) {
                AuthenticatedIPAddressList.AddFirst(requestingIPAddress);
-               return (int)0;
+               return 0;
             }
             else
                return -10;
@@ -218,7 +218,7 @@ namespace SyriRen.LUKSDK.DeviceStack {
             UInt32 requestingIPAddress = (UInt32)IPAddress;
 
             if (AuthenticatedIPAddressList.Contains(requestingIPAddress))
-               return (int)0;
+               return 0;
 
             return -9;
          }
