@@ -736,7 +736,7 @@ namespace SyriRen.Evrotec
 
         private bool DetermineCameraDataPort()
 		{
-			u32DataPort = (UInt32)22211;
+			u32DataPort = C.u32CameraDataPort;
 
 			String pszIPandData = null;
 			if (DeviceType == FirmwareDeviceType.SyriRenGoldenCamera)
