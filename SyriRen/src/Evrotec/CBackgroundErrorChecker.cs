@@ -276,25 +276,13 @@ namespace SyriRen.Evrotec
                     // Stop verifying USB-only problems if using more than one WiUSB device.
                     if (CIntellonUtils.UsbIntellonDeviceNum > 1)
                     {
-                        if (!this.m_Test_UsbDataConnection.bTestCompleted)
+                        foreach (CTestState test in new CTestState[] { this.m_Test_UsbDataConnection, this.m_Test_PasswordMatch, this.m_Test_NicAddressSetup, this.m_Test_MultipleNic })
                         {
-                            this.m_Test_UsbDataConnection.bTestResult = true;
-                            this.m_Test_UsbDataConnection.bTestCompleted = true;
-                        }
-                        if (!this.m_Test_PasswordMatch.bTestCompleted)
-                        {
-                            this.m_Test_PasswordMatch.bTestResult = true;
-                            this.m_Test_PasswordMatch.bTestCompleted = true;
-                        }
-                        if (!this.m_Test_NicAddressSetup.bTestCompleted)
-                        {
-                            this.m_Test_NicAddressSetup.bTestResult = true;
-                            this.m_Test_NicAddressSetup.bTestCompleted = true;
-                        }
-                        if (!this.m_Test_MultipleNic.bTestCompleted)
-                        {
-                            this.m_Test_MultipleNic.bTestResult = true;
-                            this.m_Test_MultipleNic.bTestCompleted = true;
+                            if (!test.bTestCompleted)
+                            {
+                                test.bTestResult = true;
+                                test.bTestCompleted = true;
+                            }
                         }
                     }
 
