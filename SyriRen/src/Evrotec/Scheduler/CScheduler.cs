@@ -342,15 +342,13 @@ namespace SyriRen.Evrotec.Scheduler
 			// block is running now.
 			if ((null != m_Calendar.ItemSelection) && (null != m_Calendar.ItemSelection.Items) && (m_Calendar.ItemSelection.Count > 0))
 			{
-				CScheduleEvent EventToRemove;
 				List<CScheduleEvent> SelectedEvents = new List<CScheduleEvent>();
 				foreach (Item Item in m_Calendar.ItemSelection.Items)
 				{
 					SelectedEvents.Add((CScheduleEvent)Item);
 				}
-				foreach (CScheduleEvent SelectedEvent in SelectedEvents)
+				foreach (CScheduleEvent EventToRemove in SelectedEvents)
 				{
-					EventToRemove = SelectedEvent;
 					RemoveEvent(EventToRemove);
 				}
 			}
