@@ -160,13 +160,11 @@ namespace SyriRen.Evrotec.SetupWizard
         }
 
         /// <summary>
-        /// In the last step (m_wpUsbPasswordMismatch_CloseFromNext), Cursor = Wait and the Next button is disabled; wait until resetting everything
-        /// completes in order to proceed to the next page.
+        /// Takes the wait timer from its field and stops and disposes it; returns false when it was
+        /// already taken (the other wait handler, or the form's closing, ran first).
         /// </summary>
-        void WaitResetMismatchPasswordTimedEvent(Object source, ElapsedEventArgs e)
+        bool StopWaitResetMismatchPasswordTimer()
         {
-            // Both wait handlers do the same teardown; whichever runs second finds the field
-            // already null and returns without navigating.
             System.Timers.Timer timer;
             lock (m_Lock_WaitResetMismatchPassword)
             {
@@ -174,9 +172,22 @@ namespace SyriRen.Evrotec.SetupWizard
                 WaitResetMismatchPasswordTimer = null;
             }
             if (timer == null)
-                return;
+                return false;
             timer.Stop();
             timer.Dispose();
+            return true;
+        }
+
+        /// <summary>
+        /// In the last step (m_wpUsbPasswordMismatch_CloseFromNext), Cursor = Wait and the Next button is disabled; wait until resetting everything
+        /// completes in order to proceed to the next page.
+        /// </summary>
+        void WaitResetMismatchPasswordTimedEvent(Object source, ElapsedEventArgs e)
+        {
+            // Both wait handlers do the same teardown; whichever runs second finds the field
+            // already null and returns without navigating.
+            if (!StopWaitResetMismatchPasswordTimer())
+                return;
 
             // Just in case, we cannot unregister in the callback function.
             G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
@@ -199,16 +210,8 @@ namespace SyriRen.Evrotec.SetupWizard
         /// </summary>
         void WaitResetMismatchPasswordCompleteEvent(object sender, SyriRen.Evrotec.CPassword.PasswordChangedEventArgs e)
         {
-            System.Timers.Timer timer;
-            lock (m_Lock_WaitResetMismatchPassword)
-            {
-                timer = WaitResetMismatchPasswordTimer;
-                WaitResetMismatchPasswordTimer = null;
-            }
-            if (timer == null)
+            if (!StopWaitResetMismatchPasswordTimer())
                 return;
-            timer.Stop();
-            timer.Dispose();
 
             // Just in case, we cannot unregister in the callback function.
             G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
@@ -597,15 +600,7 @@ namespace SyriRen.Evrotec.SetupWizard
             // SyriRen: BZ #10734  START
             G.CameraMgr.OnAnyCameraDiscoveryStatusChanged -= new CCameraMgr.AnyCameraDiscoveryStatusChangedEvent(CameraMgr_AnyCameraDiscoveryStatusChanged);
             G.Password.PasswordChanged -= new SyriRen.Evrotec.CPassword.PasswordChangedEventHandler(WaitResetMismatchPasswordCompleteEvent);
-            lock (m_Lock_WaitResetMismatchPassword)
-            {
-                if (WaitResetMismatchPasswordTimer != null)
-                {
-                    WaitResetMismatchPasswordTimer.Stop();
-                    WaitResetMismatchPasswordTimer.Dispose();
-                    WaitResetMismatchPasswordTimer = null;
-                }
-            }
+            StopWaitResetMismatchPasswordTimer();
             // SyriRen: BZ #10734  END
 
             if (!m_bKillEvrotecOnExit)
