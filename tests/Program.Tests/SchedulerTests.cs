@@ -164,6 +164,8 @@ public class SchedulerTests
             editor.BeginInvoke(new Action(() => Handler(editor, "m_ToolStripMenuItem_ForceContinuousRecording_Click", EventArgs.Empty)));
             Form form = OpenForm("CScheduleEventPropertiesForm");
             Func<string, Control> c = name => form.Controls.Find(name, true).Single();
+            // the re-sync begins a block that is still running 20 s ahead: not in the hour's last half minute
+            ProgramFixture.Wait(() => DateTime.Now.Minute < 59 || DateTime.Now.Second < 30, 40, "the hour's last half minute to pass");
             p.Ui(() =>
             {
                 var start = (DateTimePicker)c("m_DateTimePicker_StartTime");
