@@ -92,6 +92,7 @@ public class SchedulerTests
             {
                 DateTime mon = editor.GetDateTimeForDayInDisplayedWeek(DayOfWeek.Monday);
                 var kept = Block(CScheduleEvent.ScheduleEvents.ForceContinuousRecording, mon.AddHours(10), mon.AddHours(11));
+                kept.bAffectsAllCameras = true;
                 var dropped = Block(CScheduleEvent.ScheduleEvents.TurnRecordingAndAlertsOff, mon.AddHours(12), mon.AddHours(13));
                 editor.AddNewEvent(kept, false, DaysOfWeek.None);
                 editor.AddNewEvent(dropped, false, DaysOfWeek.None);
@@ -112,6 +113,7 @@ public class SchedulerTests
                 Assert.Equal(CScheduleEvent.ScheduleEvents.ForceContinuousRecording, back.ScheduleEventType);
                 Assert.Equal(mon.AddDays(2).AddHours(10), back.StartTime);
                 Assert.Equal(DaysOfWeek.Wednesday, back.Recurrence.DaysOfWeek);
+                Assert.True(back.bAffectsAllCameras);
             }
         });
     }

@@ -272,7 +272,7 @@ namespace SyriRen.Evrotec.Scheduler {
             get { return m_bAffectsAllCameras; }
 
             set {
-                m_bAffectsAllCameras = false;
+                m_bAffectsAllCameras = value;
             }
         }
 
