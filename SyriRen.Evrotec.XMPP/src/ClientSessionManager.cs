@@ -1056,6 +1056,7 @@ namespace SyriRen.Evrotec.XMPP
 				else
 				{
 					m_evrotecLog.Write(LogLevel.Error, "XMPP", string.Format( CultureInfo.InvariantCulture, "XMPP Session Manager: Unexpected error in {0}: received {1}", MethodBase.GetCurrentMethod().Name, p.GetType().Name));
+					FireEventAsync(StoredVideoRequestComplete, new VideoCollectionEventArgs(new InvalidOperationException(p.GetType().Name), false));
 				}
 			}
 			catch (Exception e)
@@ -1064,6 +1065,7 @@ namespace SyriRen.Evrotec.XMPP
 				{
 					m_evrotecLog.Write(LogLevel.Error, "XMPP", string.Format( CultureInfo.InvariantCulture, "XMPP Session Manager: Unexpected error in {0}: {1}", MethodBase.GetCurrentMethod().Name, e));
 				}
+				FireEventAsync(StoredVideoRequestComplete, new VideoCollectionEventArgs(e, false));
 			}
 		}
 
@@ -1086,6 +1088,7 @@ namespace SyriRen.Evrotec.XMPP
 				else
 				{
 					m_evrotecLog.Write(LogLevel.Error, "XMPP", string.Format( CultureInfo.InvariantCulture, "XMPP Session Manager: Unexpected error in {0}: received {1}", MethodBase.GetCurrentMethod().Name, p.GetType().Name));
+					FireEventAsync(StorageSpaceRequestComplete, new GetStorageSpaceEventArgs(new InvalidOperationException(p.GetType().Name), false));
 				}
 			}
 			catch (Exception e)
@@ -1094,6 +1097,7 @@ namespace SyriRen.Evrotec.XMPP
 				{
 					m_evrotecLog.Write(LogLevel.Error, "XMPP", string.Format( CultureInfo.InvariantCulture, "XMPP Session Manager: Unexpected error in {0}: {1}", MethodBase.GetCurrentMethod().Name, e));
 				}
+				FireEventAsync(StorageSpaceRequestComplete, new GetStorageSpaceEventArgs(e, false));
 			}
 		}
 
@@ -1145,6 +1149,7 @@ namespace SyriRen.Evrotec.XMPP
 					else
 					{
 						m_evrotecLog.Write(LogLevel.Error,"XMPP", string.Format( CultureInfo.InvariantCulture, "XMPP Session Manager: Unexpected error in {0}: received {1}", MethodBase.GetCurrentMethod().Name, p.GetType().Name));
+						FireEventAsync(RegisterSiteComplete, new RegisterSiteCompleteEventArgs(ResponseType.Fail, new InvalidOperationException(p.GetType().Name), false));
 					}
 				}
 				catch (Coversant.SoapBox.Base.TimeoutException e)

@@ -76,6 +76,27 @@ namespace Xmpp013.Tests
 		}
 
 		[Fact]
+		public void StoredVideoAndStorageRequestsThatFailReportTheirError()
+		{
+			SyriRen.Evrotec.XMPP.Properties.Settings.Default["XmppGatewayName"] = "nogateway";
+			ClientSessionManager site;
+			try { site = new ClientSessionManager(Guid.NewGuid().ToString(), new Version(3, 1)); }
+			finally { SyriRen.Evrotec.XMPP.Properties.Settings.Default.Reload(); }
+			using (site)
+			{
+				Assert.Equal(ResponseType.Success, SiteFixture.Login(site, SiteFixture.SiteEmail, SiteFixture.SitePassword, "CommandCenter/nogateway").Result);
+				TaskCompletionSource<VideoCollectionEventArgs> videos = new TaskCompletionSource<VideoCollectionEventArgs>();
+				TaskCompletionSource<GetStorageSpaceEventArgs> space = new TaskCompletionSource<GetStorageSpaceEventArgs>();
+				site.StoredVideoRequestComplete += (s, e) => videos.TrySetResult(e);
+				site.StorageSpaceRequestComplete += (s, e) => space.TrySetResult(e);
+				site.GetStoredVideoListAsync();
+				site.GetStorageSpaceAsync();
+				Assert.NotNull(Wait(videos).Error);
+				Assert.NotNull(Wait(space).Error);
+			}
+		}
+
+		[Fact]
 		public void ProductsHandedToTheGatewayReachTheSite()
 		{
 			TaskCompletionSource<ProductCollection<RegisteredProduct>> pushed = new TaskCompletionSource<ProductCollection<RegisteredProduct>>();
