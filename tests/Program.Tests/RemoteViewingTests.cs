@@ -368,6 +368,33 @@ public class RemoteViewingTests : IClassFixture<RemoteSite>
     }
 
     [Fact]
+    public void RouterTestClosedWhileAnotherPortOpeningRunsLeavesRemoteViewingsPortMapped()
+    {
+        LogIn();
+        WiUPnPNATInterface.WiUPnPNATStop();
+        Environment.SetEnvironmentVariable("WIUPNPNAT_ROUTER", "Acme|R-1|100|Acme router|1.2|127.0.0.1|198.51.100.7");
+        WiUPnPNATInterface.Init();
+        try
+        {
+            // remote viewing's own mapping, then another opening that is still running when the test's form is closed
+            Assert.True(G.RemoteViewing.EnableUPnPNAT);
+            Assert.Equal(CUPnP_NAT.ReturnValue.Success, CUPnP_NAT.OpenPortOnUPNPNAT(G.RemoteViewing.RemoteViewingVideoPortAutoStart, G.RemoteViewing.RemoteViewingVideoPortAutoEnd));
+            WiUPnPNATInterface.bPortIsOpening = true;
+            p.Ui(() => { using (var f = new RemoteViewingRouterInfoForm()) { f.Show(G.MainForm); Call(f, "FormOKButton_Click", null, EventArgs.Empty); } });
+            Assert.Equal(0, CUPnP_NAT.iOpenPort);
+            WiUPnPNATInterface.bPortIsOpening = false;
+            ProgramFixture.Wait(() => CUPnP_NAT.iOpenPort == G.RemoteViewing.RemoteViewingVideoPortAutoStart, 10, "remote viewing's port mapped again");
+        }
+        finally
+        {
+            WiUPnPNATInterface.bPortIsOpening = false;
+            WiUPnPNATInterface.WiUPnPNATStop();
+            Environment.SetEnvironmentVariable("WIUPNPNAT_ROUTER", null);
+            WiUPnPNATInterface.Init();
+        }
+    }
+
+    [Fact]
     public void VideoUploadIsRefusedUnpaidAndPostedWithAProduct()
     {
         LogIn();

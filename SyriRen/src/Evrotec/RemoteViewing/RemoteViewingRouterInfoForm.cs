@@ -54,7 +54,7 @@ namespace SyriRen.Evrotec.RemoteViewing
         {
             // Set before the worker starts, because the worker's wait loop and its open step both
             // read this flag. FormOKButton_Click clears it, so a worker still waiting then exits
-            // without opening ports.
+            // without opening ports, unless it is reopening remote viewing's own mapping.
             WiUPnPNATInterface.bTestingUPnPRouter = true;
 
             // The label stays hidden until DisplayUPnPRouterTestResult has a hint to show.
@@ -71,17 +71,21 @@ namespace SyriRen.Evrotec.RemoteViewing
         {
             SyriRenCultureManager.SetThreadCulture();
 
+            // Remote viewing's mapping, closed by StartUPnPRouterTest, is opened again even when
+            // OK cancels the test.
+            bool bReopenForRemoteViewing = !m_bNeedStopUPnPNAT;
+
             // Polls every 100 ms until no other port opening is running, or until the test is
             // cancelled. There is no timeout, so the thread waits as long as bPortIsOpening stays
             // true.
-            while ((WiUPnPNATInterface.bTestingUPnPRouter) && (WiUPnPNATInterface.bPortIsOpening))
+            while ((WiUPnPNATInterface.bTestingUPnPRouter || bReopenForRemoteViewing) && (WiUPnPNATInterface.bPortIsOpening))
             {
                 Thread.Sleep(100);
             }
 
             // Checked again because OK may have been clicked during the wait. In that case nothing
-            // is opened.
-            if (WiUPnPNATInterface.bTestingUPnPRouter)
+            // is opened, unless the mapping was remote viewing's.
+            if (WiUPnPNATInterface.bTestingUPnPRouter || bReopenForRemoteViewing)
             {
                 // Asks for the video range from RemoteViewingVideoPortAutoStart to
                 // RemoteViewingVideoPortAutoEnd. The port actually mapped is later read from
