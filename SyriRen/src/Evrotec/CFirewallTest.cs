@@ -663,7 +663,7 @@ namespace SyriRen.Evrotec
             // to reduce delay on finally detecting that camera was streaming,
             // check for that situation as soon as possible & return a failure,
             // skipping other tests we'd otherwise have to wait for, provided
-            // we haven't already passed the DHCP & BLC tests
+            // the DHCP, XMPP & BLC tests have already finished
             //
 
             if (G.CameraMgr.GetAnyStreamingActive() && bMandatoryTestsDone
@@ -779,6 +779,7 @@ namespace SyriRen.Evrotec
             {
                 return
                     m_bTestComplete_BadLayeredServiceProviders &&
+                    m_bTestComplete_Xmpp &&
                     m_bTestComplete_DhcpPort67 &&
                     m_bTestComplete_DhcpPort68;
             }
