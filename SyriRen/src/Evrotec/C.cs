@@ -186,7 +186,8 @@ namespace SyriRen.Evrotec
         public static Int64 s64_1MS_Per_Year = s64_1MS_Per_Day * 365;
 
         /// <summary>
-        /// Int32 copies of the millisecond chain; one day is 1,000 × 60 × 60 × 24 = 86,400,000 ms.
+        /// Int32 copies of the millisecond chain; one day is 1,000 × 60 × 60 × 24 = 86,400,000 ms. A year
+        /// (31,536,000,000 ms) is past Int32, so s32_1MS_Per_Year is an Int64.
         /// </summary>
         public static Int32 s32_1MS_Per_Second = 1000;
         public static Int32 s32_1MS_Per_10Sec = s32_1MS_Per_Second * 10;
@@ -194,7 +195,7 @@ namespace SyriRen.Evrotec
         public static Int32 s32_1MS_Per_10Min = s32_1MS_Per_Minute * 10;
         public static Int32 s32_1MS_Per_Hour = s32_1MS_Per_Minute * 60;
         public static Int32 s32_1MS_Per_Day = s32_1MS_Per_Hour * 24;
-        public static Int32 s32_1MS_Per_Year = s32_1MS_Per_Day * 365;
+        public static Int64 s32_1MS_Per_Year = (Int64)s32_1MS_Per_Day * 365;
         public const Int32 s32NumHoursInDay = 24;
         public const Int32 s32NumMinutesInHour = 60;
         /// <summary>
